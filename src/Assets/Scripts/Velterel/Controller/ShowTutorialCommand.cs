@@ -1,0 +1,12 @@
+using strange.extensions.command.impl;
+
+namespace Velterel.Controller
+{
+    public class ShowTutorialCommand : EventCommand
+    {
+        public override void Execute()
+        {
+            dispatcher.Dispatch(ScreensEvent.MustOpenTutorial);
+        }
+    }
+}

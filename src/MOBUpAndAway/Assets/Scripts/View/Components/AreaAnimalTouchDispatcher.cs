@@ -1,0 +1,18 @@
+using Velterel.Utils;
+using Velterel.View.Components;
+using UnityEngine;
+
+namespace Velterel.View.Components
+{
+    public class AreaAnimalTouchDispatcher : TouchDispatcher
+    {
+        #region PRIVATE_METHODS
+
+        protected override bool CheckCollision(Vector3 screenPosition)
+        {
+            return ColliderUtil.WasClickOnCollider(_collider2D, screenPosition);
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using strange.extensions.command.impl;
+using strange.extensions.dispatcher.eventdispatcher.api;
+
+using Velterel.Model;
+
+namespace Velterel.Controller
+{
+    public class StartAreaCommand : EventCommand
+    {
+        [Inject]
+        public IUsersModel UsersModel { get; set; }
+
+        [Inject]
+        public IEvent Event { get; set; }
+
+        public override void Execute()
+        {
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+using strange.extensions.command.impl;
+using strange.extensions.dispatcher.eventdispatcher.api;
+using Velterel.Model;
+using Velterel.View;
+
+namespace Velterel.Controller
+{
+	public class TriviaAnimalSelectCommand: EventCommand {
+		
+		[Inject]
+        public IMinigameTriviaModel minigameTriviaModel { get; set; }
+		
+		[Inject]
+		public IEvent Event { get; set; }
+		
+		public override void Execute ()
+		{
+			string arg = Event.data.ToString();
+			
+            minigameTriviaModel.AnimalSelected(arg);	
+		}
+	}
+
+}

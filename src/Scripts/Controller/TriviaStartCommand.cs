@@ -1,0 +1,24 @@
+using UnityEngine;
+using strange.extensions.command.impl;
+using strange.extensions.dispatcher.eventdispatcher.api;
+
+using Velterel.Model;
+using Velterel.View;
+
+namespace Velterel.Controller
+{
+	public class TriviaStartCommand : EventCommand
+	{
+		[Inject]
+		public IMinigameTriviaModel minigameTriviaModel { get; set; }
+		
+		[Inject]
+		public IEvent Event { get; set; }
+		
+		public override void Execute ()
+		{
+			minigameTriviaModel.Initialize(Event.data);	
+		}	
+	}
+
+}

@@ -1,0 +1,20 @@
+using Velterel.View;
+using strange.extensions.mediation.impl;
+
+public class IceAreaMediator : EventMediator
+{
+    [Inject] public IceAreaView View { get; set; }
+
+    private BaseAreaMediatorLogic _mediatorLogic = new BaseAreaMediatorLogic();
+
+    public override void OnRegister()
+    {
+        _mediatorLogic.Init(View, dispatcher);
+        _mediatorLogic.HandleOnRegister();
+    }
+
+    private void OnDestroy()
+    {
+        _mediatorLogic.HandleOnRemove();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace Velterel.View
+{
+    public class LockedOverlayView : BaseView
+    {
+        public LockedOverlayView() : base() { }
+    }
+}
