@@ -51,7 +51,7 @@ namespace Velterel.Constants
         {
             public static string Directory = "Prefabs/UI/AreaMenu/";
 
-            public static string GetFor(Area area = Area.None)
+            public static string GetFor(Area area = Area.Jungle)
             {
                 return Directory + "AreaMenuUI";
             }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Velterel.Constants;
 using Velterel.Controller;
-using Velterel.Controller.Layers;
 using Velterel.Model;
 using Velterel.Service;
 using Velterel.Utils;

@@ -1,11 +1,8 @@
 using System;
 using System.Collections;
 using DG.Tweening;
-using Velterel.Controller.Managers.SoundManager;
 using Velterel.Model;
 using Velterel.Constants;
-using Velterel.Service.LocationsAnimalsService;
-using Velterel.Controller.Local;
 using UnityEngine;
 
 

@@ -1,5 +1,5 @@
 using Velterel.Controller;
-using Velterel.Controller.ScreensEventPayloads;
+using static Velterel.Controller.ScreensEventPayloads;
 using Velterel.Model;
 using System;
 using DG.Tweening;

@@ -1,5 +1,5 @@
 using Velterel.Controller;
-using Velterel.Controller.ScreensEventPayloads;
+using static Velterel.Controller.ScreensEventPayloads;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using strange.extensions.dispatcher.eventdispatcher.api;

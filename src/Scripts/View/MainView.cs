@@ -1,20 +1,18 @@
 using System.Collections;
 using System.Collections.Generic;
 using Velterel.Controller;
-using Velterel.Controller.Events;
-using Velterel.Controller.ScreensEventPayloads;
+using static Velterel.Controller.ScreensEventPayloads;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using Velterel.Constants;
 using strange.extensions.dispatcher.api;
-using Biz.cylaVik.DragonBones_v_ColoredMeshes.Animation.WorldClock;
+using WorldClock = Biz.cylaVik.DragonBones_v_ColoredMeshes.Animation.WorldClock;
 
 using Velterel.Service;
 using Velterel.Model;
 using DG.Tweening;
 using Velterel.View.Utils;
 using Velterel.View.Components;
-using Velterel.View.Areas;
 
 namespace Velterel.View
 {
@@ -195,7 +193,7 @@ namespace Velterel.View
 
         private void Update()
         {
-            Clock.AdvanceTime(Time.deltaTime);
+            WorldClock.Clock.AdvanceTime(Time.deltaTime);
 
             if (Input.GetKeyDown(KeyCode.Escape))
             {

@@ -2,7 +2,6 @@ using DG.Tweening;
 using Velterel.Constants;
 using Velterel.Utils;
 using UnityEngine;
-using strange.extensions.signal.impl;
 using Velterel.View.Components;
 using Velterel.View.TutorialSubviews;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 using Velterel.Constants;
-using Velterel.Controller.ChallengesPayloads;
+using static Velterel.Controller.ChallengesPayloads;
 
 namespace Velterel.Model
 {

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using Com.Norbenia.Utils;
+using Com.Viperstudio.Utils;
 using Velterel.Constants;
 
 using System.IO;
@@ -47,7 +47,7 @@ namespace Velterel.Model
 
             TextReader tr = new StringReader(profileScore);
             
-            var item = Com.Norbenia.Utils.Json.Deserialize(tr) as Dictionary<string, object>;
+            var item = Com.Viperstudio.Utils.Json.Deserialize(tr) as Dictionary<string, object>;
             foreach (KeyValuePair<string, object> kvp in item)
             {
                 Area key = (Area)System.Enum.Parse(typeof(Area), kvp.Key);
@@ -122,7 +122,7 @@ namespace Velterel.Model
         {
             ProfilerUtils.Log("CollectiblesModel.Save", 0, 100);
 
-            string json = Com.Norbenia.Utils.Json.Serialize(_collectibles);
+            string json = Com.Viperstudio.Utils.Json.Serialize(_collectibles);
             PlayerPrefs.SetString(COLLECTIBLES_KEY + "_" + UsersModel.GetUserName(), json);
 			PlayerPrefs.SetInt(COLLECTIBLESICON_KEY + "_" + UsersModel.GetUserName(), isCollectibleParticleActive ? 1 : 0);
         }

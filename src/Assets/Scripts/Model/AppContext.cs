@@ -1,6 +1,5 @@
 using Velterel.Controller;
 using Velterel.Model;
-using Velterel.Model.Localization;
 using Velterel.Service;
 using Velterel.View;
 using Velterel.View.Popups;

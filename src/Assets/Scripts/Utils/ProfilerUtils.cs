@@ -19,6 +19,11 @@ public class ProfilerUtils
 		public const int Other = 100;
 	}
 
+	public enum LoggingServices
+	{
+		Sound = 1
+	}
+
 	private const bool LogsON = true;
 
 	private static readonly int[] ActiveLogGroupes = new int[1] { 100 };
@@ -48,5 +53,10 @@ public class ProfilerUtils
 	{
 		string arg = "#AS2";
 		UnityEngine.Debug.Log(arg + " | " + data);
+	}
+
+	public static void Log(string data, LoggingServices service, int logGroup = 100)
+	{
+		Log(data, (int)service, logGroup);
 	}
 }

@@ -5,8 +5,8 @@ using System.Linq;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes;
 using Velterel.Constants;
 using Velterel.Controller;
-using Velterel.Controller.ChallengesPayloads;
-using Velterel.Controller.ScreensEventPayloads;
+using static Velterel.Controller.ChallengesPayloads;
+using static Velterel.Controller.ScreensEventPayloads;
 using Velterel.Model;
 using Velterel.Service;
 using strange.extensions.mediation.api;
@@ -17,7 +17,6 @@ using strange.extensions.dispatcher.api;
 using Velterel.View.Utils;
 using DG.Tweening;
 using UnityEngine.UI;
-using Velterel.View.DynamicLocations;
 
 namespace Velterel.View
 {
@@ -276,7 +275,7 @@ namespace Velterel.View
             _baseViewUI.OnScrollingFinished();
             CheckIfAreaLocked();
             _baseViewUI.ShowButtons(false);
-            _baseViewUI.ShowAreaSignWithVO();
+            _baseViewUI.ShowAreaSignWithVO(null);
             StartCoroutine(StartLoadingPreviousArea());
             PlaySound();
         }
@@ -764,7 +763,7 @@ namespace Velterel.View
             Vector2 size = AnimalColliderSize[animalID];
             Vector2 offset = AnimalColliderOffset[animalID];
             
-            animalView.Init(armature, size, offset);
+            animalView.Init(armature, size, offset, null);
             animalView.OnAllAnimationsPlayedCallback = OnAnimalLastAnimationPlayed;
             animalView.OnAnimalClickedCallback += OnAnimalClicked;
             animalView.OnAnimationPlayedCallback += OnAnimationPlayed;
@@ -1327,12 +1326,12 @@ namespace Velterel.View
                                 PopupSystem.Instance.RemoveFullScreenRaycastBlocker();
                             }
 
-                        },  pushCall: true, byPassCoins: true);
+                        });
                     
                     }
-                }, pushCall:true, byPassCoins:true);
+                });
 
-            }, pushCall:true, byPassCoins:true);
+            });
         }
 
         private void OnGoToJungle()
@@ -1340,7 +1339,7 @@ namespace Velterel.View
             PopupSystem.Instance.RemoveFullScreenRaycastBlocker();
 
             ContentManager.SetLastContentPosition(0);
-            dispatcher.Dispatch(ScreensEvent.WantOpenArea, new OpenArea(Area.Jungle));
+            dispatcher.Dispatch(ScreensEvent.WantOpenArea, new OpenArea(Area.Jungle, null, null));
         }
 
         protected void CheckLocked()

@@ -1,11 +1,5 @@
-using cylavik.system.modules;
-using Velterel.Controller.Command;
 using Velterel.Model;
 using Velterel.Service;
-using Velterel.Service.Analytic;
-using Velterel.Service.GlobalUpdater;
-using Velterel.Service.GUI.Bookmark;
-using Velterel.Service.GUI.HelpPanel;
 using UnityEngine;
 
 public class JungleAreaMediator : strange.extensions.mediation.impl.EventMediator

@@ -1,5 +1,4 @@
-using Velterel.Constants.BoneAnimations;
-using Velterel.Model.Events;
+using static Velterel.Constants.BoneAnimations;
 using Velterel.Constants;
 using Velterel.Service;
 using UnityEngine.EventSystems;

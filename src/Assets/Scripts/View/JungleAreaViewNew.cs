@@ -1,5 +1,5 @@
 using Velterel.Constants;
-using Velterel.Constants.BoneAnimations;
+using static Velterel.Constants.BoneAnimations;
 using UnityEngine;
 
 public class JungleAreaViewNew : BaseAreaViewNew

@@ -6,7 +6,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using Velterel.Constants;
-using Velterel.Controller.Local;
 
 namespace Velterel.View
 {
@@ -53,8 +52,8 @@ namespace Velterel.View
         public void ReturnToFair()
         {
             dispatcher.Dispatch(ScreensEvent.WantOpenArea,
-                new ScreensEventPayloads.OpenArea(EnvironmentManager.GetCurrentArea(),
-                    isFromUsualMiniGame: true, animalIndex: Config.GetLastAnimalIndex()));
+                new ScreensEventPayloads.OpenArea(EnvironmentManager.GetCurrentArea(), null, null,
+                    isReturningFromFair: true, lastActiveAnimal: EnvironmentManager.GetLastAnimalIndex()));
         }
 
 

@@ -5,7 +5,6 @@ using Velterel.Service;
 using Velterel.View.Utils;
 using System.Collections;
 using Velterel.Constants;
-using Velterel.Controller.Local;
 using Velterel.View.Popups;
 using UnityEngine;
 
@@ -183,9 +182,9 @@ namespace Velterel.View
         {
             dispatcher.Dispatch(ScreensEvent.WantOpenArea,
                 new ScreensEventPayloads.OpenArea(
-                    EnvironmentManager.GetCurrentArea(),
-                    isFromUsualMiniGame: true,
-                    animalIndex: Config.GetLastAnimalIndex()
+                    EnvironmentManager.GetCurrentArea(), null, null,
+                    isReturningFromFair: true,
+                    lastActiveAnimal: EnvironmentManager.GetLastAnimalIndex()
                 ));
         }
 

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes.Animation;
-using Biz.cylaVik.DragonBones_v_ColoredMeshes.Data;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes.Materials;
 using Velterel.Constants;
 using Velterel.View.Utils;

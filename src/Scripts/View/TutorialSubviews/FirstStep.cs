@@ -1,6 +1,5 @@
 using Biz.cylaVik.DragonBones_v_ColoredMeshes;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes.Animation;
-using Biz.cylaVik.DragonBones_v_ColoredMeshes.Data;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes.Materials;
 using Velterel.Constants;
 using Velterel.View.Utils;

@@ -1,4 +1,5 @@
 using Biz.cylaVik.DragonBones_v_ColoredMeshes;
+using Biz.cylaVik.DragonBones_v_ColoredMeshes.Animation;
 using Velterel.Constants;
 using Velterel.Model;
 using Velterel.View;

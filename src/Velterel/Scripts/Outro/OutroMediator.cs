@@ -1,5 +1,5 @@
 using Velterel.Controller;
-using Velterel.Controller.ScreensEventPayloads;
+using static Velterel.Controller.ScreensEventPayloads;
 using strange.extensions.mediation.impl;
 using Velterel.Model;
 using strange.extensions.dispatcher.eventdispatcher.api;
@@ -30,7 +30,7 @@ namespace Velterel.View
 
         private void ViewWantOpenAreaMenuHandler(IEvent payload)
         {
-			dispatcher.Dispatch(ScreensEvent.WantOpenArea, new OpenArea(EnvironmentManager.GetCurrentArea(), null, null, true, null, Constants.Config.GetLastAnimalIndex(), true));
+			dispatcher.Dispatch(ScreensEvent.WantOpenArea, new OpenArea(EnvironmentManager.GetCurrentArea(), null, null, true, null, EnvironmentManager.GetLastAnimalIndex(), true));
 		}
     }
 }

@@ -7,7 +7,7 @@ namespace Velterel.View
 	using Biz.cylaVik.DragonBones_v_ColoredMeshes;
 	using Biz.cylaVik.DragonBones_v_ColoredMeshes.Animation;
 	using Controller;
-	using Controller.ScreensEventPayloads;
+	using static Controller.ScreensEventPayloads;
 	using Model;
 	using strange.extensions.mediation.impl;
     using Service;
@@ -149,7 +149,7 @@ namespace Velterel.View
 
         private void ReturnToFair()
         {
-            dispatcher.Dispatch(ScreensEvent.WantOpenArea, new OpenArea(EnvironmentManager.GetCurrentArea(), null, null, true, null, Constants.Config.GetLastAnimalIndex(), true));
+            dispatcher.Dispatch(ScreensEvent.WantOpenArea, new OpenArea(EnvironmentManager.GetCurrentArea(), null, null, true, null, EnvironmentManager.GetLastAnimalIndex(), true));
         }
 
         private void OpenMinigame()

@@ -1,7 +1,7 @@
 namespace Velterel.Model {
     public static class ArabicSupportWrapper
     {
-        public static string Fix(string text)
+        public static string Fix(this string text)
         {
 			string result = string.Empty;
 			string delimeter = "\n";

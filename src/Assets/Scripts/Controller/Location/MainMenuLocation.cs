@@ -1,5 +1,4 @@
 using Velterel.Model;
-using Velterel.Model.Localization;
 using Velterel.View;
 using System.Collections;
 using System.Collections.Generic;

@@ -164,7 +164,7 @@ namespace Velterel.Service
 
             SoundsDelay.InitAreaSounds();
 
-            if (OptionsModel.LocalizationLanguage != LocalizationLanguage.EN &&
+            if (OptionsModel.LocalizationLanguage != LocalizationLanguage.English_US &&
                 !LocalizationModel.IsVOPackIntegrated(OptionsModel.LocalizationLanguage))
             {
                 string bunldeName = "audiopack_" + LocalizationModel.LocalizationLanguageToLanguageCode(LocalizationModel.CurrentLanguage).ToLower();
@@ -317,7 +317,7 @@ namespace Velterel.Service
         }
 
         public static float PlaySound(string soundName,
-                                     SoundType type,
+                                     SoundType type = SoundType.SFX,
                                      int sourceIndex = -1,
                                      bool loop = false,
                                      bool cached = false,
@@ -377,7 +377,7 @@ namespace Velterel.Service
             instance.UpdateSoundsStatus();
         }
 
-        public static float PlaySoundAndGetLength(string soundName, SoundType type, bool loop = false, int index = -1)
+        public static float PlaySoundAndGetLength(string soundName, SoundType type = SoundType.SFX, bool loop = false, int index = -1)
         {
             string pathModifier = (type == SoundType.VoiceOver) ? LocalizationModel.CurrentLanguageCode + "/" + soundName : soundName;
 

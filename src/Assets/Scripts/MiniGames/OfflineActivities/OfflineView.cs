@@ -32,7 +32,7 @@ namespace Velterel.View
 
         private void FinishGame(IEvent payload)
 		{
-            this.dispatcher.Dispatch(ScreensEvent.WantOpenArea, new ScreensEventPayloads.OpenArea(EnvironmentManager.GetCurrentArea(), null, null, true, null, Config.GetLastAnimalIndex()));
+            this.dispatcher.Dispatch(ScreensEvent.WantOpenArea, new ScreensEventPayloads.OpenArea(EnvironmentManager.GetCurrentArea(), null, null, true, null, EnvironmentManager.GetLastAnimalIndex()));
 		}
 
 		private void OnSaveUserData()

@@ -28,5 +28,9 @@ namespace Velterel.Controller
 
 public class ShowMainMenuUI : strange.extensions.command.impl.EventCommand
 {
-	public override void Execute(){}
+	public override void Execute()
+	{
+		dispatcher.Dispatch(Velterel.Controller.ScreensEvent.MustCloseLockedOverlay);
+		dispatcher.Dispatch(Velterel.Controller.ScreensEvent.MustOpenMainMenu, new Velterel.Controller.MainMenuPayloads(false, false));
+	}
 }

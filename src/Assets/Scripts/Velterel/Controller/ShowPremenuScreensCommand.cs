@@ -138,7 +138,7 @@ namespace Velterel.Controller
 				_skipFirstLaunch = false;
 			}
             
-			if (Model.OptionsModel.LocalizationLanguage == LocalizationLanguage.NONE)
+			if (Model.OptionsModel.LocalizationLanguage == LocalizationLanguage.NotSelected)
 			{
 				if (_skipFirstLaunch && _isFirstLaunch)
 				{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using Velterel.Model;
-using Velterel.Bumps;
 using Velterel.Constants;
 using Velterel.Service;
 

@@ -3,7 +3,6 @@ using Velterel.Model;
 using Velterel.View.Utils;
 using Velterel.Constants;
 using Velterel.Service;
-using Velterel.Bumps;
 
 namespace Velterel.View
 { 

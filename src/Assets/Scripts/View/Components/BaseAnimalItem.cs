@@ -5,7 +5,6 @@ using DG.Tweening;
 using Velterel.Service;
 using Velterel.View.Components;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 namespace Velterel.View {
 

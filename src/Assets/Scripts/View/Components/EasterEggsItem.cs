@@ -1,6 +1,6 @@
 using Biz.cylaVik.DragonBones_v_ColoredMeshes;
 using DG.Tweening;
-using Velterel.Constants.BoneAnimations;
+using static Velterel.Constants.BoneAnimations;
 using Velterel.Model;
 using Velterel.Service;
 using Velterel.View.Components;

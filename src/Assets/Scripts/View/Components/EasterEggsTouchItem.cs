@@ -1,5 +1,5 @@
 using Biz.cylaVik.DragonBones_v_ColoredMeshes;
-using Velterel.Constants.BoneAnimations;
+using static Velterel.Constants.BoneAnimations;
 using Velterel.Service;
 using Velterel.View.Components;
 using UnityEngine;

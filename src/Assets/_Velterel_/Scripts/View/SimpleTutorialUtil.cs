@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes;
 using DG.Tweening;
 using Velterel.Constants;
-using Velterel.Model.Localization;
 using Velterel.View.Components;
 using Velterel.View.Utils;
 using UnityEngine;

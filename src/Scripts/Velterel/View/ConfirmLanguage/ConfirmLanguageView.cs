@@ -174,9 +174,9 @@ namespace Velterel.View
         protected override void Start ()
         {
             base.Start ();
-            if (OptionsModel.LocalizationLanguage == LocalizationLanguage.Undefined)
+            if (OptionsModel.LocalizationLanguage == LocalizationLanguage.NotSelected)
             {
-                if (LocalizationModel.CurrentLanguage == LocalizationLanguage.Undefined)
+                if (LocalizationModel.CurrentLanguage == LocalizationLanguage.NotSelected)
                 {
                     LocalizationModel.SetCurrentLanguage(LocalizationLanguage.English_US);
                     _language = LocalizationModel.CurrentLanguage;

@@ -1,6 +1,6 @@
 using Velterel.Constants;
 using Velterel.Controller;
-using Velterel.Controller.MiniGamePayloads;
+using static Velterel.Controller.MiniGamePayloads;
 using Velterel.View.Utils;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;

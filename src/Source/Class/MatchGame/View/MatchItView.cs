@@ -2,20 +2,16 @@ using System.Collections;
 using System.Collections.Generic;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes.Animation;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes.Core;
-using CielaSpike;
 using DG.Tweening;
 using Velterel.Constants;
 using Velterel.Controller;
-using Velterel.Controller.MiniGamePayloads;
+using static Velterel.Controller.MiniGamePayloads;
 using Velterel.Model;
-using Velterel.Model.AnimalData;
 using Velterel.Service;
 using Velterel.View.Components;
 using Velterel.View.Utils;
 using UnityEngine;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes;
-using Velterel.Model.Dialog;
-using Velterel.View.Dialogs;
 
 namespace Velterel.View
 {

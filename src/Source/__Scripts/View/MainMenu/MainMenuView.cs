@@ -150,10 +150,10 @@ namespace Velterel.View
 
 		private void ShowTutorial()
 		{
-			PopupController popupController = PopupSystem.Instance.Show (PopupType.Tutorial, null, null, false, true);
+			IPopup popupController = PopupSystem.Instance.Show (PopupType.Tutorial, null, null, false, true);
 			_contentManager.SetScrollerActive (false);
 			
-			Tutorial tutorial = popupController as Tutorial;
+			Components.Tutorial tutorial = popupController as Components.Tutorial;
 			if (tutorial != null) 
 			{
 				tutorial.SetClosedHandler (OnTutorialPopupClosed);

@@ -782,7 +782,7 @@ namespace Velterel.Model
             }
 
             if (infoJson.ContainsKey (JungleAreaCompleteKey) && infoJson [JungleAreaCompleteKey] != null) {
-                jungleAreaAnimalsComplete = infoJson [JungleAreaCompleteKey] as int[];
+                jungleAreaAnimalsComplete = (infoJson [JungleAreaCompleteKey] as List<object>).ConvertAll (item => int.Parse (item.ToString ())).ToArray ();
             }
 
             if (infoJson.ContainsKey (FirstChallengeKey)) {

@@ -10,7 +10,7 @@ namespace Velterel.View.Utils
 	{
 		#region Public methods
 
-		public static T Instantinate<T>(T prefab, Transform root, bool setAsFirstSibling = false) where T : Component
+		public static T Instantinate<T>(this T prefab, Transform root, bool setAsFirstSibling = false) where T : Component
 		{
 			var go = Instantinate(prefab.gameObject, root, setAsFirstSibling, false);
 			return go.GetComponent<T>();

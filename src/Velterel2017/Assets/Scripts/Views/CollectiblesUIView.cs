@@ -10,7 +10,7 @@ using Velterel.Model;
 using Velterel.View.Components;
 using Velterel.View.Utils;
 using Velterel.Constants;
-using Velterel.Controller.SocialEventPayloads;
+using static Velterel.Controller.SocialEventPayloads;
 
 
 namespace Velterel.View

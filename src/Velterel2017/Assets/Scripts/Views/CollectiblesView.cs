@@ -1,7 +1,8 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Velterel.Controller.ScreensEventPayloads;
+using static Velterel.Controller.ScreensEventPayloads;
+using Velterel.Controller;
 using Velterel.Model;
 using Velterel.Service;
 using Velterel.View.Components;

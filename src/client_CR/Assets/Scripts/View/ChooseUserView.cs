@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Velterel.Constants;
 using Velterel.Controller;
-using Velterel.Controller.ScreensEventPayloads;
+using static Velterel.Controller.ScreensEventPayloads;
 using Velterel.Model;
 using Velterel.Service;
 using Velterel.View.ChooseUser;

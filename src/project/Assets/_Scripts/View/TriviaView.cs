@@ -285,7 +285,7 @@ namespace Velterel.View
                 return;
             }
 
-            _clickedAnimal = _location + data;
+            _clickedAnimal = _location + data.ToString();
             if (_lockAnimals.Contains(_clickedAnimal))
                 return;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Velterel.Controller.MiniGamePayloads;
+using static Velterel.Controller.MiniGamePayloads;
 using Velterel.Constants;
 
 namespace Velterel.Model

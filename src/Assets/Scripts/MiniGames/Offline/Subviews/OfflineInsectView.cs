@@ -3,7 +3,6 @@ using Velterel.Service;
 using DG.Tweening;
 using Velterel.View.Utils;
 using Velterel.View.Components;
-using Velterel.Configs.Runtime;
 using Velterel.Constants;
 
 namespace Velterel.View

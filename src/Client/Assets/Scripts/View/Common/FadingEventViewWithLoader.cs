@@ -16,7 +16,7 @@ namespace Velterel.View
 
             SetLoadingParams();
 
-            _loadingBackground = ViewUtil.Instantinate<LoadingBackground>(UIPrefabPathes.Common.LoadingBackground, transform, worldPositionStays: true);
+            _loadingBackground = ViewUtil.Instantinate<LoadingBackground>(UIPrefabPathes.Common.LoadingBackground, transform);
             _loadingBackground.OnFinished = LoadingFinishedHandler;
             _loadingBackground.Play(_loadingParams.backgorundColor, _loadingParams.loaderColor, _loadingParams.duration, _loadingParams.delay, _loadingParams.finishOnTap);
         }

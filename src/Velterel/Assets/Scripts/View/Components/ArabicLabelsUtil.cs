@@ -8,7 +8,7 @@ namespace Velterel.View.Components
     public static class ArabicLabelsUtil
     {
         #region API
-        public static void SetSimpleOrArab(Text text, string localized)
+        public static void SetSimpleOrArab(this Text text, string localized)
         {
             if (LocalizationModel.CurrentLanguage == LocalizationLanguage.Arabic)
             {

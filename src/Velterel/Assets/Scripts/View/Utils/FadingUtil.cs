@@ -60,7 +60,7 @@ namespace Velterel.View.Utils
 
         private static void ChangeMesheColor(Mesh mesh, Color color)
         {
-            mesh.ChangeColor(color);
+            mesh.ChangeVerticesColor(color);
         }
         #endregion
 

@@ -1,6 +1,6 @@
 using Velterel.Controller;
 using Velterel.Service;
-using strange.extensions.dispatcher.api;
+using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using UnityEngine.SceneManagement;

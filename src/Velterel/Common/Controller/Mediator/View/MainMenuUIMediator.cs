@@ -1,5 +1,5 @@
 using Velterel.Controller;
-using strange.extensions.dispatcher.api;
+using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -5,7 +5,6 @@ using Velterel.Constants;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes.Animation;
 using DG.Tweening;
-using Velterel.Model.Progress;
 using Velterel.Service;
 using Velterel.Utils;
 using Velterel.View.Components;

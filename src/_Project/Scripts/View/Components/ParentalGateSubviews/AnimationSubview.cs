@@ -34,10 +34,10 @@ namespace Velterel.View.ParentalGateSubviews
         private void AddParentalScott()
         {
             _parentalScott = ViewUtil.CreateMeshedBoneAnimation(BoneAnimations.Directory + BoneAnimations.Names.ParentalScott + "/",
-                BoneAnimations.Names.ParentalScott, rootAnimationName: "skeleton");
+                BoneAnimations.Names.ParentalScott, regularSkeleton: "skeleton");
             _parentalScott.Display.UnityTransform.SetParent(_anchor, false);
 
-            _parentalScott.Display.UnityTransform.gameObject.AddComponent<ArmatureDisposer>().Init(_parentalScott);
+            _parentalScott.Display.UnityTransform.gameObject.AddComponent<SimpleTutorialUtil.ArmatureBehaviour>().Init(_parentalScott);
 
             _parentalScott.GoFirstFrame("anim");
         }

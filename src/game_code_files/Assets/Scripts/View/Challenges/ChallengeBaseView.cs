@@ -6,7 +6,6 @@ using Velterel.Model;
 using Velterel.Service;
 using Velterel.View.Components;
 using Velterel.View.Utils;
-using Velterel.View.Interfaces;
 
 namespace Velterel.View
 {

@@ -3,7 +3,6 @@ using Biz.cylaVik.DragonBones_v_ColoredMeshes;
 using DG.Tweening;
 using Velterel.Constants;
 using Velterel.Controller;
-using Velterel.Controller.Collectibles;
 using Velterel.Model;
 using Velterel.Service;
 using Velterel.View.Components;
@@ -115,7 +114,7 @@ namespace Velterel.View
 		{
 			Velterel.Service.SoundService.PlaySound("sfx_puzzle_game_select_piece", SoundService.SoundType.SFX, -1, false, false, 1.0f);
 			
-			_snapshotArmature = ViewUtil.CreateMeshedBoneAnimation(BoneAnimations.CollectiblesDirectory + animationName + "/", animationName, stageColorRequired: false);
+			_snapshotArmature = ViewUtil.CreateMeshedBoneAnimation(BoneAnimations.CollectiblesDirectory + animationName + "/", animationName);
 			_snapshotArmature.Display.UnityTransform.SetParent(this.transform, false);
 			_snapshotArmature.Display.UnityTransform.localPosition = new Vector3(0, -0.06f, 0);
 
@@ -180,7 +179,7 @@ namespace Velterel.View
 		
 		private void PlayAnimation(string animName, Vector3 position)
 		{
-			var armature = ViewUtil.CreateMeshedBoneAnimation(BoneAnimations.CollectiblesDirectory + animName + "/", animName, stageColorRequired: false);
+			var armature = ViewUtil.CreateMeshedBoneAnimation(BoneAnimations.CollectiblesDirectory + animName + "/", animName);
 			armature.Display.UnityTransform.SetParent(this.transform, false);
 			armature.Display.UnityTransform.localPosition = position;
 			armature.GoFirstFrame(animName);

@@ -7,7 +7,6 @@ using System.Collections.Generic;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes;
 using Velterel.View.Utils;
 using Velterel.Constants;
-using Velterel.View.Interfaces;
 using strange.extensions.mediation.impl;
 
 namespace Velterel.View

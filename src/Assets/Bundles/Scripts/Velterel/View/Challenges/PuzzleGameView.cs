@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using System.Collections;
 
 using Velterel.Constants;
-using Velterel.Controller.ChallengesPayloads;
+using static Velterel.Controller.ChallengesPayloads;
 using Velterel.Model;
 using Velterel.Service;
 using Velterel.Utils;

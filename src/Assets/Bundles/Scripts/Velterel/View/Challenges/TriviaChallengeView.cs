@@ -7,7 +7,7 @@ using System.Collections.Generic;
 using strange.extensions.mediation.impl;
 
 using Velterel.Constants;
-using Velterel.Controller.ChallengesPayloads;
+using static Velterel.Controller.ChallengesPayloads;
 using Velterel.Model;
 using Velterel.Service;
 using Velterel.Utils;
@@ -71,7 +71,7 @@ namespace Velterel.View
 
 			SetAnimalToDivine ();
 
-            if (_data.ChallengeData.ChallengeType == Model.Challenge.TriviaName)
+            if (_data.ChallengeData.ChallengeType == Model.Challenge.NameTrivia)
             {
                 if (!UsersModel.GetIsFirstChallenge())
                 {
@@ -114,7 +114,7 @@ namespace Velterel.View
 
         private void OnVOTutorialComplete(Challenge challengeType)
         {
-            if(challengeType == Challenge.TriviaName)
+            if(challengeType == Challenge.NameTrivia)
             {
                 StartCoroutine(PlayTriviaNameIntro());
             }

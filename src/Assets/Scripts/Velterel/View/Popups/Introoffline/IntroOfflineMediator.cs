@@ -3,7 +3,8 @@ using strange.extensions.mediation.impl;
 using Velterel.Service;
 using Velterel.Model;
 using Velterel.Constants;
-using Velterel.Controller.ScreensEventPayloads;
+using static Velterel.Controller.ScreensEventPayloads;
+using Velterel.Controller;
 
 namespace Velterel.View.Popups
 {

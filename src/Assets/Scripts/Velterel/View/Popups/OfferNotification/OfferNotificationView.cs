@@ -7,7 +7,6 @@ using Velterel.Service;
 using Velterel.Constants;
 using Velterel.Model;
 using Velterel.View.Utils;
-using Velterel.Common;
 
 namespace Velterel.View.Popups
 {
@@ -55,7 +54,7 @@ namespace Velterel.View.Popups
 		public void OnPackBought(string boughtPackID)
 		{
 			_wasPackBought = true;
-            PopupSystem.Instance.Show(PopupType.PurchaseSuccessPopup, onFinish: _onSuccessPopupClosed, queued: false);
+            PopupSystem.Instance.Show(PopupType.PurchaseSuccessPopup, null, _onSuccessPopupClosed);
             PopupSystem.Instance.RemovePopup(this);
             if (_onFinish != null)
 			{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using strange.extensions.mediation.impl;
-using Velterel.Common.EventData;
 using Velterel.Model;
 using Velterel.Utils;
 using Velterel.Constants;

@@ -4,6 +4,7 @@ using Velterel.View.Components;
 using System;
 using System.Collections.Generic;
 using Velterel.View.Utils;
+using Velterel.View;
 using UnityEngine;
 
 public class MatchItPieceView:BaseView
@@ -116,7 +117,7 @@ public class MatchItPieceView:BaseView
 
         var set = 0;
         var color = 0;
-        if (_theme == MinigameMatchItModel.PieceType.Animal)
+        if (_theme == MinigameMatchItModel.PieceType.Head)
         {
             set = 0;
             color = 1;

@@ -1,11 +1,10 @@
 using DG.Tweening;
 using Velterel.Constants;
 using Velterel.Controller;
-using Velterel.Controller.ScreensEventPayloads;
+using static Velterel.Controller.ScreensEventPayloads;
 using Velterel.Model;
 using Velterel.Service;
 using Velterel.View;
-using Velterel.View.Animation.JSON;
 using Velterel.View.Components;
 using Velterel.View.Popups;
 using System;
@@ -581,7 +580,7 @@ public class MainMenuManager : BaseView
 
 		RemoveAreasFromParent();
 		DestroyAreaFromRight();
-		Velterel.View.MainView.Instance().CreateAreaManager(new OpenAreaNew((Area)currentAreaIndex, true));
+		Velterel.View.MainView.Instance().CreateAreaManager(new OpenAreaNew((Area)currentAreaIndex, true, -1, false));
 
 		DestroyManager();
 	}

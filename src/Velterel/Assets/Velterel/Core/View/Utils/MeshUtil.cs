@@ -447,12 +447,12 @@ namespace Velterel.View.Utils
             ChangeCircleVertices(metaMesh.Vertices, verticesOffset, verticesCount, p4, circleCenter, radius, -angle, angle);
         }
 
-        public static void ChangeVerticesColor(Mesh mesh, Color color)
+        public static void ChangeVerticesColor(this Mesh mesh, Color color)
         {
             ChangeVerticesColor(mesh, color, 0, mesh.vertices.Length);
         }
         
-        public static void ChangeVerticesAlpha(Mesh mesh, float value)
+        public static void ChangeVerticesAlpha(this Mesh mesh, float value)
         {
             var colors = mesh.colors;
             for (var i = 0; i < colors.Length; i++)
@@ -475,7 +475,7 @@ namespace Velterel.View.Utils
             mesh.colors = colors;
         }
 
-        public static List<Mesh> GetAllMeshesFrom(GameObject gameObject)
+        public static List<Mesh> GetAllMeshesFrom(this GameObject gameObject)
         {
             var list = new List<Mesh>();
             var meshes = gameObject.GetComponentsInChildren<MeshFilter>(true);

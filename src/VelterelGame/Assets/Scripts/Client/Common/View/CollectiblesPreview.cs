@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes;
 using Velterel.Constants;
+using Velterel.Model;
 using Velterel.Service;
 using Velterel.View.Components;
 using Velterel.View.Utils;

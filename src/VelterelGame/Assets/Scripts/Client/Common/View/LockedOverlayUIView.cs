@@ -1,5 +1,5 @@
 using Velterel.Constants;
-using Velterel.Controller.ScreensEventPayloads;
+using static Velterel.Controller.ScreensEventPayloads;
 using TMPro;
 using UnityEngine;
 

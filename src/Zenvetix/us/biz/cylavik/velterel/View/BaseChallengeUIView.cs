@@ -46,13 +46,13 @@ namespace Velterel.View {
 				MainView.Instance().ClearAllOverlayingScreen();
 				PopupSystem.Instance.RemoveFullScreenRaycastBlocker();
 			} else {
-				dispatcher.Dispatch(ScreensEvent.WantOpenArea, new ScreensEventPayloads.OpenArea(EnvironmentManager.GetCurrentArea(),null, null, true, null, Config.GetLastAnimalIndex()));
+				dispatcher.Dispatch(ScreensEvent.WantOpenArea, new ScreensEventPayloads.OpenArea(EnvironmentManager.GetCurrentArea(),null, null, true, null, EnvironmentManager.GetLastAnimalIndex()));
 			}
 		}
 
 		public void OnCollectiblesClicked() {
 			PopupSystem.Instance.RemoveFullScreenRaycastBlocker();
-			dispatcher.Dispatch(ScreensEvent.WantOpenCollectibles, new ScreensEventPayloads.OpenCollectiblesScreen(Model.EnvironmentManager.GetCurrentArea()));
+			dispatcher.Dispatch(ScreensEvent.WantOpenCollectibles, new ScreensEventPayloads.OpenCollectiblesScreen(Model.EnvironmentManager.GetCurrentArea(), false));
 		}
 
 		public void SetBackButtonVisibility(bool flag) {

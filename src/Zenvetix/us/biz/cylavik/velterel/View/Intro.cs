@@ -8,9 +8,6 @@ using Velterel.Model;
 using Velterel.View.Components;
 using Velterel.Controller;
 using Velterel.Service;
-using Velterel.Service.NetworkAbstraction;
-using Velterel.Service.RemoteConfig;
-using Velterel.Service.NetworkAbstraction.AssetsLoading;
 using Velterel.View.IntroSubviews;
 using Velterel.View.OutroManagers;
 

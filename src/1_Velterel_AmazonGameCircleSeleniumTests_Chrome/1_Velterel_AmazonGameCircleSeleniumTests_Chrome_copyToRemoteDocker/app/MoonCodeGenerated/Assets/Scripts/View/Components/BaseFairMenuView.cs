@@ -2,14 +2,12 @@ using System.Collections;
 using System.Collections.Generic;
 using Biz.cylaVik.DragonBones_v_ColoredMeshes.Animation;
 using Velterel.Constants;
-using Velterel.Controller.ScreensEventPayloads;
+using static Velterel.Controller.ScreensEventPayloads;
 using Velterel.Model;
 using Velterel.Service;
 using UnityEngine;
 using Velterel.View.Components;
 using Velterel.View.Utils;
-using Velterel.View.Views.UI;
-using UnityEngine.Serialization;
 
 namespace Velterel.View
 {
@@ -194,8 +192,8 @@ namespace Velterel.View
                     targetMiniGame = _offlineIcon;
                     break;
             }
-            SimpleTutorialUtil.ShowHintForActiveAnimal(targetMiniGame, delay:0.4f, 
-                delayBetweenHints:0.3f, repeat:true, isUiTarget:true);
+            SimpleTutorialUtil.ShowHintForActiveAnimal(targetMiniGame, 
+                loopAnimation:true);
             GuidedTutorial.SetStepAsPassed(GuidedTutorialEnum.Started);
             dispatcher.Dispatch(AreaMenuEvents.SaveUserData);
             ProfilerUtils.Log("CheckGuidedExperienceLogic", 2, 100);

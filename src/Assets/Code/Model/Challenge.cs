@@ -1,0 +1,9 @@
+namespace Velterel.Model
+{
+    public enum Challenge
+    {
+        NameTrivia,
+        SoundTrivia,
+        Puzzle
+    }
+}

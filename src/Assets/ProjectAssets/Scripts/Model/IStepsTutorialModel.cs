@@ -1,0 +1,9 @@
+namespace Velterel.Model
+{
+    public interface IStepsTutorialModel
+    {
+        void Load();
+        StepData GetCurrentStepData();
+        void CompleteCurrentStep();
+    }
+}

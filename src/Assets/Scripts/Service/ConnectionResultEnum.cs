@@ -1,0 +1,9 @@
+namespace Velterel.Service
+{
+    public enum ConnectionResultEnum
+    {
+        Pending,
+        HasInternet,
+        NoInternet
+    }
+}

@@ -1,0 +1,7 @@
+namespace Velterel.Service
+{
+    // Bound in AppContext as IDownloadablesService; nothing in the game injects it yet.
+    public class DownloadablesService : IDownloadablesService
+    {
+    }
+}

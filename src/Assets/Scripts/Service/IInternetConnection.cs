@@ -1,0 +1,9 @@
+using System;
+
+namespace Velterel.Service
+{
+    public interface IInternetConnection
+    {
+        void CheckInternetConnection(Action onConnectionFound, Action onConnectionNotFound);
+    }
+}

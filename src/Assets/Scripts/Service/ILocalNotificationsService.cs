@@ -1,0 +1,9 @@
+namespace Velterel.Service
+{
+    public interface ILocalNotificationsService
+    {
+        void Init();
+        void ActivateLocalNotifications();
+        void ClearNotifications();
+    }
+}

@@ -1,0 +1,9 @@
+namespace Velterel.Service
+{
+    public interface IPurchasesService
+    {
+        void Init();
+        void TryBuyPurchase(string productID);
+        void RestorePurchases();
+    }
+}

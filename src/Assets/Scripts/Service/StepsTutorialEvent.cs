@@ -1,0 +1,7 @@
+namespace Velterel.Service
+{
+    public enum StepsTutorialEvent
+    {
+        TutorialStepChanged
+    }
+}

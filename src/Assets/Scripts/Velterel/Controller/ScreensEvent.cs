@@ -1,0 +1,33 @@
+namespace Velterel.Controller
+{
+    public enum ScreensEvent
+    {
+        WantOpenTutorial,
+        WantOpenMainMenu,
+        WantOpenOptions,
+        WantOpenCollectibles,
+        WantOpenMiniGame,
+        WantOpenArea,
+        WantOpenChallenge,
+        WantCloseChallenge,
+        WantCloseGame,
+        MustOpenGameCover,
+        MustOpenConfirmLanguage,
+        MustOpenChooseUser,
+        MustOpenTutorial,
+        MustOpenMainMenu,
+        MustOpenOptions,
+        MustOpenCollectibles,
+        MustOpenMiniGame,
+        MustOpenArea,
+        MustEnterArea,
+        MustOpenChallenge,
+        MustCloseChallenge,
+        MustOpenChallengeCollectibleScreen,
+        MustOpenLockedOverlay,
+        MustCloseLockedOverlay,
+        NewViewCreated,
+        SetNewView,
+        PurchaseSuccessPopupClosed
+    }
+}

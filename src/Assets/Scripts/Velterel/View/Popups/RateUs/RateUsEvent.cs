@@ -1,0 +1,7 @@
+namespace Velterel.View.Popups
+{
+    public enum RateUsEvent
+    {
+        WantCollectGift
+    }
+}

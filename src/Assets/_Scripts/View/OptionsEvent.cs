@@ -1,0 +1,10 @@
+namespace Velterel.View
+{
+    public enum OptionsEvent
+    {
+        HomeClicked,
+        WantResetStats,
+        WantChooseLanguage,
+        WantEditUsers
+    }
+}

@@ -1,0 +1,5 @@
+namespace Biz.cylaVik.DragonBones_v_ColoredMeshes.Animation {
+	public interface IAnimatable {
+		void AdvanceTime (float passedTime);
+	}
+}

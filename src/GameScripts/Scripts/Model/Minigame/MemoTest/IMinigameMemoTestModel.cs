@@ -1,0 +1,8 @@
+namespace Velterel.Model
+{
+    public interface IMinigameMemoTestModel
+    {
+        void Initialize(object data);
+        void PieceSelected(MemoTestItem item);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Velterel.Controller
+{
+    public enum ChallengeEvent
+    {
+        AnimalViewed,
+        WantHideChallenge,
+        MustHideChallenge
+    }
+}

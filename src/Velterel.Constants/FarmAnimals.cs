@@ -1,0 +1,16 @@
+namespace Velterel.Constants
+{
+    public enum FarmAnimals
+    {
+        Cow,
+        Chicken,
+        Horse,
+        Sheep,
+        Chick,
+        Peacock,
+        Duckling,
+        Rooster,
+        Pig,
+        Pigeon
+    }
+}

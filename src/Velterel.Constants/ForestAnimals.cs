@@ -1,0 +1,16 @@
+namespace Velterel.Constants
+{
+    public enum ForestAnimals
+    {
+        Owl,
+        Beaver,
+        Fox,
+        Deer,
+        Woodpecker,
+        Panda,
+        Skunk,
+        Raccoon,
+        Koala,
+        Bat
+    }
+}

@@ -1,0 +1,10 @@
+namespace Velterel.View
+{
+    public enum AreaMenuEvents
+    {
+        HomeClicked,
+        AreaChanged,
+        SaveUserData,
+        CollectiblesClicked
+    }
+}

@@ -1,0 +1,9 @@
+namespace Velterel.View
+{
+    public enum ChooseUserEvent
+    {
+        Skiped,
+        Choosed,
+        UsersChanged
+    }
+}

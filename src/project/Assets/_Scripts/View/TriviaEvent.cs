@@ -1,0 +1,9 @@
+namespace Velterel.View
+{
+    public enum TriviaEvent
+    {
+        AnimalClicked,
+        AfterAnimalSelection,
+        NewDifficultyLevelShown
+    }
+}

@@ -1,0 +1,87 @@
+// Stand-in for UnityEngine.Purchasing (Unity IAP) products: written for this project from its callers, PurchasesService and PurchasesModel.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine.Purchasing
+{
+    public enum ProductType
+    {
+        NonConsumable
+    }
+
+    public class ProductDefinition
+    {
+        public string id { get; }
+        public ProductType type { get; }
+
+        internal ProductDefinition(string id, ProductType type)
+        {
+            this.id = id;
+            this.type = type;
+        }
+    }
+
+    // The stand-in store has no price list: every product shows the same token price.
+    public class ProductMetadata
+    {
+        public string localizedPriceString { get; } = "$0.01";
+        public decimal localizedPrice { get; } = 0.01m;
+    }
+
+    public class Product
+    {
+        public ProductDefinition definition { get; }
+        public ProductMetadata metadata { get; } = new ProductMetadata();
+        public bool availableToPurchase { get; } = true;
+        public string transactionID { get; internal set; }
+        public string receipt { get; internal set; }
+        public bool hasReceipt
+        {
+            get { return !string.IsNullOrEmpty(receipt); }
+        }
+
+        internal Product(ProductDefinition definition)
+        {
+            this.definition = definition;
+        }
+    }
+
+    public class ProductCollection
+    {
+        public Product[] all { get; }
+
+        internal ProductCollection(Product[] all)
+        {
+            this.all = all;
+        }
+    }
+
+    // A product's id in each named store, as `new IDs { { id, GooglePlay.Name } }`.
+    public class IDs : IEnumerable
+    {
+        private readonly Dictionary<string, string> _idByStore = new Dictionary<string, string>();
+
+        public void Add(string id, params string[] stores)
+        {
+            foreach (string store in stores)
+            {
+                _idByStore[store] = id;
+            }
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return _idByStore.GetEnumerator();
+        }
+    }
+
+    public static class GooglePlay
+    {
+        public const string Name = "GooglePlay";
+    }
+
+    public static class AppleAppStore
+    {
+        public const string Name = "AppleAppStore";
+    }
+}
