@@ -28,6 +28,7 @@ namespace Velterel.Controller
                    LocalNotificationsModelObj.AppEnteredTimes >= LocalNotificationsModelObj.GetRequiredLaunchesNumber("RateUs"))
                 {
                     LocalNotificationsModelObj.LastRateUsShownDay = DateTime.Now.DayOfYear;
+                    LocalNotificationsModelObj.Save();
 
                     PopupSystem.Instance.Show(PopupType.RateUs, null, (object data) => {
                             bool response = (bool)data;

@@ -6,8 +6,6 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum LoopType { Restart, Yoyo }
-
     public enum RotateMode { Fast, FastBeyond360 }
 
     public enum PathType { Linear }
@@ -20,9 +18,8 @@ namespace DG.Tweening
         internal object target;
         internal float delay, duration;
         internal int loops = 1;
-        internal LoopType loopType;
         internal Ease ease = Ease.OutQuad;
-        internal TweenCallback onStart, onUpdate, onComplete;
+        internal TweenCallback onUpdate, onComplete;
         internal bool active = true, started, completed;
         internal float position;
         int _lastLoop;
@@ -49,7 +46,6 @@ namespace DG.Tweening
             {
                 started = true;
                 Startup();
-                if (onStart != null) onStart();
             }
             int loop;
             float local;
@@ -72,7 +68,6 @@ namespace DG.Tweening
             if (loop != _lastLoop) NewLoop();
             _lastLoop = loop;
             float p = duration <= 0 ? 1 : local / duration;
-            if (loopType == LoopType.Yoyo && loop % 2 == 1) p = 1 - p;
             Render(p);
             if (onUpdate != null) onUpdate();
             if (done && !completed)
@@ -126,7 +121,6 @@ namespace DG.Tweening
         readonly List<KeyValuePair<float, Tween>> _children = new List<KeyValuePair<float, Tween>>();
         readonly List<KeyValuePair<float, TweenCallback>> _callbacks = new List<KeyValuePair<float, TweenCallback>>();
         float _prevTime = -1;
-        internal float lastInsert;
 
         internal Sequence() { ease = Ease.Linear; }
 
@@ -139,7 +133,6 @@ namespace DG.Tweening
         {
             TweenManager.Remove(t);
             _children.Add(new KeyValuePair<float, Tween>(at, t));
-            lastInsert = at;
             duration = Math.Max(duration, at + t.FullDuration);
         }
 
@@ -153,7 +146,7 @@ namespace DG.Tweening
 
         internal override void NewLoop()
         {
-            if (loopType == LoopType.Restart) ToStart();
+            ToStart();
         }
 
         internal override void ToStart()

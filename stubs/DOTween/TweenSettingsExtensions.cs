@@ -15,12 +15,6 @@ namespace DG.Tweening
             return t;
         }
 
-        public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
-        {
-            t.loopType = loopType;
-            return t.SetLoops(loops);
-        }
-
         public static T SetDelay<T>(this T t, float delay) where T : Tween
         {
             t.delay = delay;
@@ -30,12 +24,6 @@ namespace DG.Tweening
         public static T SetTarget<T>(this T t, object target) where T : Tween
         {
             t.target = target;
-            return t;
-        }
-
-        public static T OnStart<T>(this T t, TweenCallback action) where T : Tween
-        {
-            t.onStart = action;
             return t;
         }
 
@@ -54,12 +42,6 @@ namespace DG.Tweening
         public static Sequence Append(this Sequence s, Tween t)
         {
             s.Place(s.duration, t);
-            return s;
-        }
-
-        public static Sequence Join(this Sequence s, Tween t)
-        {
-            s.Place(s.lastInsert, t);
             return s;
         }
 

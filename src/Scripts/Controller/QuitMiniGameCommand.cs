@@ -28,7 +28,7 @@ namespace Velterel.Controller
                 UsersModel.Save();
             }
 
-            dispatcher.Dispatch(ScreensEvent.MustOpenMainMenu) ;
+            dispatcher.Dispatch(ScreensEvent.MustOpenMainMenu, new MainMenuPayloads(false, false));
         }
     }
 }

@@ -100,7 +100,7 @@ namespace Velterel.Model
 					_viewedAnimals.Add(animalIndex);
 				}
 			} else {
-				animalIndex = ProcessViewedAnimal(area, animalIndex, _challengesTable[nextChallengeIndex]);
+				animalIndex = ProcessViewedAnimal(area, animalIndex, _challengesTable[nextChallengeIndex < _challengesTable.Count ? nextChallengeIndex : LAST_CYCLE_CHALLENGE_INDEX]);
 				_viewedAnimals.Add(animalIndex);
 			}
 

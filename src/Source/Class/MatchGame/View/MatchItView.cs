@@ -143,7 +143,7 @@ namespace Velterel.View
             {
                 for (int j = 0; j < _pieces[i].Count; j++)
                 {
-                    bool isValid = MinigameMatchItModel.IsValidPiece(i, j);
+                    bool isValid = MinigameMatchItModel.IsValidPiece(i, _pieces[i][j].GetPieceIndex());
 
                     // Same thing for enabled, no need to check
                     if (isValid)

@@ -247,7 +247,7 @@ namespace Velterel.View
 
 		public void OnPurchaseClicked()
 		{
-			dispatcher.Dispatch(PurchasesEvent.WantBuy, Purchase.Type.PremiumBundle);
+			dispatcher.Dispatch(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK);
 		}
 
 		public void UpdateTitle(Area area)

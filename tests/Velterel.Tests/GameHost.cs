@@ -1,0 +1,141 @@
+// The tests' host: starts the game as example/ does (its scene: a main camera, AppContextView with its root Transform,
+// the popup system; then frames on the UnityEngine stand-in), and reaches the context through its own binders.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using strange.extensions.command.impl;
+using strange.extensions.context.impl;
+using strange.extensions.dispatcher.eventdispatcher.api;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Velterel.Tests
+{
+    internal sealed class GameHost : IDisposable
+    {
+        public const float FrameTime = 1f / 30f;
+
+        public readonly List<string> Log = new List<string>();
+        public readonly string DataPath;
+        public AppContextView ContextView { get; private set; }
+
+        // A fresh data folder, or the one of an earlier run (to read its PlayerPrefs back).
+        public GameHost(string dataPath = null, bool start = true)
+        {
+            Engine.Reset();
+            DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "velterel-tests", Guid.NewGuid().ToString("N"));
+            Application.persistentDataPath = DataPath;
+            UnityEngine.Random.InitState(7);
+            Application.logMessageReceived += OnLog;
+            if (start)
+            {
+                Start();
+            }
+        }
+
+        public MVCSContext Context
+        {
+            get { return (MVCSContext)ContextView.context; }
+        }
+
+        public IEventDispatcher Dispatcher
+        {
+            get { return Context.dispatcher; }
+        }
+
+        public void Start()
+        {
+            ContextView = Program.BuildScene();
+            Frames(2);
+        }
+
+        public void Frames(int count = 1)
+        {
+            for (int i = 0; i < count; i++)
+            {
+                Engine.Frame(FrameTime);
+            }
+        }
+
+        public void Seconds(float seconds)
+        {
+            Frames((int)Math.Ceiling(seconds / FrameTime));
+        }
+
+        // What a view's mediator does: dispatch on the context dispatcher. As in Unity, an exception thrown on
+        // the way (a screen prefab that is not here) is logged and the game goes on.
+        public void Send(object evt, object data = null)
+        {
+            try
+            {
+                Dispatcher.Dispatch(evt, data);
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+        }
+
+        // Records every dispatch of evt on the context dispatcher. Bound commands run before listeners,
+        // so the record is made even when MainView's handler then fails on a missing screen prefab.
+        public List<IEvent> Record(object evt)
+        {
+            Context.commandBinder.Bind(evt).To<RecordCommand>();
+            List<IEvent> seen;
+            if (!RecordCommand.Seen.TryGetValue(evt, out seen))
+            {
+                seen = new List<IEvent>();
+                RecordCommand.Seen[evt] = seen;
+            }
+            return seen;
+        }
+
+        // The context's instance for T, taken through the injection binder as a command gets it.
+        public T Get<T>()
+        {
+            object key = typeof(T);
+            Context.commandBinder.Bind(key).To<GetCommand<T>>().Once();
+            Dispatcher.Dispatch(key);
+            return GetCommand<T>.Last;
+        }
+
+        public void Dispose()
+        {
+            Application.logMessageReceived -= OnLog;
+            RecordCommand.Seen.Clear();
+            Engine.Reset();
+        }
+
+        private void OnLog(string condition, string stackTrace, LogType type)
+        {
+            Log.Add(type == LogType.Log ? condition : type + ": " + condition);
+        }
+
+        public class RecordCommand : EventCommand
+        {
+            public static readonly Dictionary<object, List<IEvent>> Seen = new Dictionary<object, List<IEvent>>();
+
+            [Inject]
+            public IEvent Event { get; set; }
+
+            public override void Execute()
+            {
+                Seen[Event.type].Add(Event);
+            }
+        }
+
+        public class GetCommand<T> : EventCommand
+        {
+            public static T Last;
+
+            [Inject]
+            public T Value { get; set; }
+
+            public override void Execute()
+            {
+                Last = Value;
+            }
+        }
+    }
+}
