@@ -114,6 +114,7 @@ public class MainMenuManager : BaseView
 		_mainMenuScroller.SetColliders(null, _scrollingCollider);
 		_mainMenuScroller.OnTouchBegin = OnTouchBegin;
 		_mainMenuScroller.OnDraggingBegin = OnDraggingBegin;
+		_mainMenuScroller.OnValueChanged = OnValueChanged;
 		_mainMenuScroller.OnDragEnds = OnMainMenuDragEnds;
 
 		if ( !mainMenuPayloads.showingMainMenuFirstTime )
