@@ -93,21 +93,21 @@ namespace DG.Tweening
         }
 
         // Random offsets of decaying strength around the start position, back to it at the end.
-        public static Tweener DOShakePosition(this Transform target, float duration, float strength = 1, int vibrato = 10, float randomness = 90, bool snapping = false)
+        public static Tweener DOShakePosition(this Transform target, float duration, float strength, int vibrato, float randomness = 90, bool snapping = false)
         {
             var s = new Vector3(strength, strength, strength);
             return Run(target, duration, () => Polyline(Shake(target.localPosition, s, duration, vibrato, randomness), false,
                 v => target.localPosition = snapping ? Round(v) : v));
         }
 
-        public static Tweener DOShakeRotation(this Transform target, float duration, Vector3 strength, int vibrato = 10, float randomness = 90)
+        public static Tweener DOShakeRotation(this Transform target, float duration, Vector3 strength, int vibrato, float randomness)
         {
             return Run(target, duration, () => Polyline(Shake(target.localEulerAngles, strength, duration, vibrato, randomness), false,
                 v => target.localEulerAngles = v));
         }
 
-        // Swings to start + punch, then back and forth (elasticity scales the back swings) with decaying amplitude.
-        public static Tweener DOPunchRotation(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1)
+        // Swings to start + punch, then back and forth with decaying amplitude.
+        public static Tweener DOPunchRotation(this Transform target, Vector3 punch, float duration, int vibrato)
         {
             return Run(target, duration, () =>
             {
@@ -117,14 +117,14 @@ namespace DG.Tweening
                 points[0] = points[n + 1] = start;
                 for (int i = 0; i < n; i++)
                 {
-                    points[i + 1] = start + punch * ((i % 2 == 0 ? 1 : -elasticity) * (n - i) / n);
+                    points[i + 1] = start + punch * ((i % 2 == 0 ? 1 : -1) * (n - i) / n);
                 }
                 return Polyline(points, false, v => target.localEulerAngles = v);
             });
         }
 
         // numJumps arcs of height jumpPower while moving from the start to endValue.
-        public static Sequence DOLocalJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+        public static Sequence DOLocalJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration)
         {
             int jumps = Math.Max(1, numJumps);
             var jump = new Tweener(() =>
@@ -135,7 +135,7 @@ namespace DG.Tweening
                     float f = p * jumps % 1f;
                     var v = start + (endValue - start) * p;
                     v.y += jumpPower * 4 * f * (1 - f);
-                    target.localPosition = snapping ? Round(v) : v;
+                    target.localPosition = v;
                 };
             }, duration);
             jump.target = target;

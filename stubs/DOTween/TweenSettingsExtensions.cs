@@ -66,10 +66,10 @@ namespace DG.Tweening
 
     public static class TweenExtensions
     {
-        // Stops the tween (first sending it to its end, firing OnComplete, when complete is true and it does not loop forever).
-        public static void Kill(this Tween t, bool complete = false)
+        // Stops the tween where it is.
+        public static void Kill(this Tween t)
         {
-            TweenManager.Kill(t, complete);
+            TweenManager.Kill(t, false);
         }
     }
 }

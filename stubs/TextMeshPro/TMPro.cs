@@ -1,5 +1,4 @@
 // Stand-in for TextMeshPro (TMPro, Unity's text package): TMP_Text and its two components as holders of their values. Written for this project from its callers.
-using UnityEngine;
 using UnityEngine.UI;
 
 namespace TMPro

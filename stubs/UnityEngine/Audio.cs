@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public sealed class AudioClip : Object
     {
-        public float length { get; internal set; }
+        public float length { get; }
     }
 
     public sealed class AudioSource : Behaviour

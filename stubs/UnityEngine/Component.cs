@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine (Unity's engine API): Component and Behaviour; written for this project from its callers.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -16,13 +15,9 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
 
-        public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
-
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
 
         public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
     }
 
     public class Behaviour : Component

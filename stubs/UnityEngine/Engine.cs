@@ -28,7 +28,6 @@ namespace UnityEngine
         // Runs one frame as Unity does: Start, FixedUpdate, Update, Invoke/coroutines, LateUpdate, end-of-frame coroutines, then the pending Destroys.
         public static void Frame(float deltaTime)
         {
-            Time.unscaledDeltaTime = deltaTime;
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += deltaTime;

@@ -3,9 +3,7 @@ namespace UnityEngine.EventSystems
 {
     public class PointerEventData
     {
-        public Vector2 position { get; set; }
-
-        public Vector2 delta { get; set; }
+        public Vector2 delta { get; }
     }
 
     public interface IEventSystemHandler

@@ -1,7 +1,6 @@
 // Stand-in for UnityEngine (Unity's engine API): GameObject, its components and its active state; written for this project from its callers.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {

@@ -51,11 +51,6 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null) routine.m_Done = true;
-        }
-
         public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 
         public void Invoke(string methodName, float time) { Engine.s_Invokes.Add(new Engine.Invocation { Owner = this, Method = methodName, Time = Time.time + time }); }

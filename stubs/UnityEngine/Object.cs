@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Object
     {
         [NonSerialized] internal bool m_Destroyed;
-        [NonSerialized] internal bool m_DontDestroyOnLoad;
         [NonSerialized] string m_Name = "";
 
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
@@ -33,21 +32,13 @@ namespace UnityEngine
 
         public override int GetHashCode() { return base.GetHashCode(); }
 
-        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false, null, null); }
+        public static Object Instantiate(Object original) { return Cloner.Clone(original, null, false); }
 
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Clone(original, parent, false, null, null); }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Clone(original, parent, instantiateInWorldSpace, null, null); }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, null, false, position, rotation); }
+        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Clone(original, parent, instantiateInWorldSpace); }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)Instantiate((Object)original, position, rotation); }
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
 
@@ -57,20 +48,14 @@ namespace UnityEngine
             Engine.ScheduleDestroy(obj, t);
         }
 
-        public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-            if (IsNull(target)) return;
-            var go = target is Component c ? c.gameObject : target as GameObject;
-            (go != null ? go.transform.root.gameObject : target).m_DontDestroyOnLoad = true;
-        }
+        // No scene is ever unloaded here (LoadScene only logs), so every object already stays.
+        public static void DontDestroyOnLoad(Object target) { }
     }
 
     // Instantiate: copies a GameObject tree with its components' serialized fields, remapping references inside the tree.
     static class Cloner
     {
-        internal static Object Clone(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion? rotation)
+        internal static Object Clone(Object original, Transform parent, bool worldStays)
         {
             if (IsNullOrDestroyed(original)) throw new ArgumentException("The Object you want to instantiate is null.");
             var srcGo = original as GameObject ?? (original as Component)?.gameObject;
@@ -94,8 +79,7 @@ namespace UnityEngine
                 root.name = srcGo.name + "(Clone)";
                 Transform rt = root.transform, st = srcGo.transform;
                 if (parent != null) rt.SetParent(parent, false);
-                if (position.HasValue) { rt.position = position.Value; rt.rotation = rotation.Value; }
-                else if (parent == null || worldStays) { rt.position = st.position; rt.rotation = st.rotation; }
+                if (parent == null || worldStays) { rt.position = st.position; rt.rotation = st.rotation; }
             }
             finally
             {

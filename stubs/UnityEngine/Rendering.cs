@@ -59,11 +59,9 @@ namespace UnityEngine
     public class Material : Object
     {
         public Material(Shader shader) { name = shader == null ? "" : shader.name; }
-
-        public Color color { get; set; } = Color.white;
     }
 
-    public enum FilterMode { Point, Bilinear, Trilinear }
+    public enum FilterMode { Trilinear }
 
     public enum TextureFormat { ARGB32 = 5 }
 
@@ -156,10 +154,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class Font : Object
-    {
-    }
-
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
@@ -225,13 +219,6 @@ namespace UnityEngine
             return transform.TransformPoint(Vector3.Scale(local, Inverse(transform.lossyScale)));
         }
 
-        public Vector3 WorldToScreenPoint(Vector3 p)
-        {
-            var local = Vector3.Scale(transform.InverseTransformPoint(p), transform.lossyScale);
-            float pixelsPerUnit = pixelHeight / (2f * orthographicSize);
-            return new Vector3(local.x * pixelsPerUnit + pixelWidth * 0.5f, local.y * pixelsPerUnit + pixelHeight * 0.5f, local.z);
-        }
-
         // An orthographic camera's rays all run along its forward axis, from the screen point on the camera plane.
         public Ray ScreenPointToRay(Vector3 pos) { return new Ray(ScreenToWorldPoint(new Vector3(pos.x, pos.y, 0f)), transform.rotation * Vector3.forward); }
 
@@ -240,14 +227,13 @@ namespace UnityEngine
         public void Render() { }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperLeft, UpperRight, MiddleLeft, MiddleRight, LowerLeft, LowerRight }
 
     public sealed class TextMesh : Component
     {
         public string text { get; set; } = "";
         public Color color { get; set; } = Color.white;
         public TextAnchor anchor { get; set; }
-        public TextAnchor alignment { get; set; }
     }
 
     public sealed class ParticleSystem : Component
@@ -256,21 +242,13 @@ namespace UnityEngine
 
         public float startSpeed { get; set; } = 5f;
 
-        public float gravityModifier { get; set; }
-
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = true; }
-
-        public void Stop() { isPlaying = false; }
+        public float gravityModifier { get; }
     }
 
     public sealed class Animator : Behaviour
     {
-        internal string m_State;
+        public void Play(string stateName, int layer) { }
 
-        public void Play(string stateName, int layer) { m_State = stateName; }
-
-        public void SetTrigger(string name) { m_State = name; }
+        public void SetTrigger(string name) { }
     }
 }

@@ -21,8 +21,6 @@ namespace UnityEngine
 
         public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
 
-        public byte[] bytes { get { return (byte[])m_Bytes.Clone(); } }
-
         // As in Unity, a text asset prints as its text.
         public override string ToString() { return text; }
     }

@@ -1,13 +1,10 @@
 // Stand-in for UnityEngine (Unity's engine API): Time, advanced by Engine.Frame, and Random over System.Random; written for this project from its callers.
-using System;
-
 namespace UnityEngine
 {
     public static class Time
     {
         public static float time { get; internal set; }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
         public static float timeScale { get; set; } = 1f;
@@ -15,7 +12,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
+            time = deltaTime = realtimeSinceStartup = 0f;
             frameCount = 0;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;

@@ -1,11 +1,10 @@
 // Stand-in for UnityEngine (Unity's engine API): Transform and RectTransform, the object tree and world values through the parent chain; written for this project from its callers.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         [NonSerialized] internal Transform m_Parent;
         [NonSerialized] internal readonly List<Transform> m_Children = new List<Transform>();
@@ -16,7 +15,6 @@ namespace UnityEngine
         public Transform parent
         {
             get { return m_Parent; }
-            set { SetParent(value, true); }
         }
 
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -41,13 +39,9 @@ namespace UnityEngine
 
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-        public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
-
         public int childCount { get { return m_Children.Count; } }
 
         public Transform GetChild(int index) { return m_Children[index]; }
-
-        public IEnumerator GetEnumerator() { return m_Children.ToArray().GetEnumerator(); }
 
         // A path of child names separated by '/'.
         public Transform Find(string n)
@@ -86,7 +80,7 @@ namespace UnityEngine
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
 
-        public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
+        public Quaternion localRotation { set { m_LocalRotation = value; } }
 
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
 
@@ -138,7 +132,7 @@ namespace UnityEngine
 
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
 
-        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
+        public Vector2 pivot { get { return m_Pivot; } }
 
         public Rect rect { get { return new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y); } }
 
@@ -162,23 +156,11 @@ namespace UnityEngine
         public Vector2 offsetMin
         {
             get { return anchoredPosition - new Vector2(m_SizeDelta.x * m_Pivot.x, m_SizeDelta.y * m_Pivot.y); }
-            set
-            {
-                var d = value - offsetMin;
-                m_SizeDelta -= d;
-                anchoredPosition += new Vector2(d.x * (1f - m_Pivot.x), d.y * (1f - m_Pivot.y));
-            }
         }
 
         public Vector2 offsetMax
         {
             get { return anchoredPosition + new Vector2(m_SizeDelta.x * (1f - m_Pivot.x), m_SizeDelta.y * (1f - m_Pivot.y)); }
-            set
-            {
-                var d = value - offsetMax;
-                m_SizeDelta += d;
-                anchoredPosition += new Vector2(d.x * m_Pivot.x, d.y * m_Pivot.y);
-            }
         }
     }
 }

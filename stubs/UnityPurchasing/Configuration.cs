@@ -36,17 +36,14 @@ namespace UnityEngine.Purchasing
         // The stand-in is none of the stores that storeIDs name, so each product keeps its own id.
         public void AddProduct(string id, ProductType type, IDs storeIDs)
         {
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
         }
 
-        // The key is kept, not checked: the stand-in validates no receipts.
         private class GooglePlayConfiguration : IGooglePlayConfiguration
         {
-            internal string PublicKey;
-
+            // The key is not checked: the stand-in validates no receipts.
             public void SetPublicKey(string key)
             {
-                PublicKey = key;
             }
         }
     }

@@ -12,12 +12,10 @@ namespace UnityEngine.Purchasing
     public class ProductDefinition
     {
         public string id { get; }
-        public ProductType type { get; }
 
-        internal ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
-            this.type = type;
         }
     }
 
@@ -34,11 +32,6 @@ namespace UnityEngine.Purchasing
         public ProductMetadata metadata { get; } = new ProductMetadata();
         public bool availableToPurchase { get; } = true;
         public string transactionID { get; internal set; }
-        public string receipt { get; internal set; }
-        public bool hasReceipt
-        {
-            get { return !string.IsNullOrEmpty(receipt); }
-        }
 
         internal Product(ProductDefinition definition)
         {

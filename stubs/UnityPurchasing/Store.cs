@@ -70,7 +70,7 @@ namespace UnityEngine.Purchasing
     {
         private static bool _answerNextPurchaseAsPaid;
 
-        // The next InitiatePurchase is answered as paid (ProcessPurchase with a receipt) instead of failing.
+        // The next InitiatePurchase is answered as paid (ProcessPurchase) instead of failing.
         public static void AnswerNextPurchaseAsPaid()
         {
             _answerNextPurchaseAsPaid = true;
@@ -87,7 +87,6 @@ namespace UnityEngine.Purchasing
     internal class StandInStoreController : IStoreController, IExtensionProvider, IAppleExtensions
     {
         private readonly IStoreListener _listener;
-        private Action<Product> _deferredListener; // no purchase is ever deferred here
 
         public ProductCollection products { get; }
 
@@ -106,7 +105,6 @@ namespace UnityEngine.Purchasing
                 return;
             }
             product.transactionID = "stand-in-" + Guid.NewGuid().ToString("N");
-            product.receipt = "{\"Store\":\"StandInStore\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"" + productId + "\"}";
             _listener.ProcessPurchase(new PurchaseEventArgs(product));
         }
 
@@ -115,9 +113,9 @@ namespace UnityEngine.Purchasing
             return (T)(object)this;
         }
 
+        // No purchase is ever deferred here.
         public void RegisterPurchaseDeferredListener(Action<Product> callback)
         {
-            _deferredListener = callback;
         }
     }
 }

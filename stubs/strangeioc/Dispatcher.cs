@@ -21,9 +21,8 @@ namespace strange.extensions.dispatcher.eventdispatcher.api
 
     public interface IEvent
     {
-        object type { get; set; }
-        IEventDispatcher target { get; set; }
-        object data { get; set; }
+        object type { get; }
+        object data { get; }
     }
 
     public interface IEventDispatcher : IDispatcher
@@ -32,8 +31,6 @@ namespace strange.extensions.dispatcher.eventdispatcher.api
         void AddListener(object evt, EmptyCallback callback);
         void RemoveListener(object evt, EventCallback callback);
         void RemoveListener(object evt, EmptyCallback callback);
-        void UpdateListener(bool toAdd, object evt, EventCallback callback);
-        void UpdateListener(bool toAdd, object evt, EmptyCallback callback);
     }
 }
 
@@ -41,16 +38,14 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
 {
     internal class TmEvent : IEvent
     {
-        public TmEvent(object type, IEventDispatcher target, object data)
+        public TmEvent(object type, object data)
         {
             this.type = type;
-            this.target = target;
             this.data = data;
         }
 
-        public object type { get; set; }
-        public IEventDispatcher target { get; set; }
-        public object data { get; set; }
+        public object type { get; }
+        public object data { get; }
     }
 
     public class EventDispatcher : IEventDispatcher
@@ -78,16 +73,6 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
         public void RemoveListener(object evt, EmptyCallback callback)
         {
             UpdateListener(false, evt, (Delegate)callback);
-        }
-
-        public void UpdateListener(bool toAdd, object evt, EventCallback callback)
-        {
-            UpdateListener(toAdd, evt, (Delegate)callback);
-        }
-
-        public void UpdateListener(bool toAdd, object evt, EmptyCallback callback)
-        {
-            UpdateListener(toAdd, evt, (Delegate)callback);
         }
 
         private void UpdateListener(bool toAdd, object evt, Delegate callback)
@@ -121,7 +106,7 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
         public void Dispatch(object eventType, object data)
         {
             IEvent forwarded = data as IEvent;
-            IEvent evt = new TmEvent(eventType, this, forwarded != null ? forwarded.data : data);
+            IEvent evt = new TmEvent(eventType, forwarded != null ? forwarded.data : data);
             if (trigger != null)
             {
                 trigger(evt);

@@ -10,9 +10,9 @@ using UnityEngine;
 
 namespace strange.extensions.mediation.api
 {
+    // No member is called through it; it keeps this namespace, which game files import.
     public interface IView
     {
-        bool registeredWithContext { get; set; }
     }
 }
 
@@ -45,7 +45,6 @@ namespace strange.extensions.mediation.impl
             mediator = null;
             if (!ReferenceEquals(removed, null))
             {
-                removed.OnRemove();
                 Destroy(removed);
             }
         }
@@ -91,10 +90,6 @@ namespace strange.extensions.mediation.impl
     public class Mediator : MonoBehaviour
     {
         public virtual void OnRegister()
-        {
-        }
-
-        public virtual void OnRemove()
         {
         }
     }

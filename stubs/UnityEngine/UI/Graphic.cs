@@ -44,23 +44,18 @@ namespace UnityEngine.UI
 
         public TextAnchor alignment { get; set; }
 
-        public TextGenerator cachedTextGenerator { get { return new TextGenerator(text); } }
+        public TextGenerator cachedTextGenerator { get { return new TextGenerator(); } }
     }
 
     // Without fonts there is no line breaking: the text is laid out on one line.
     public sealed class TextGenerator
     {
-        readonly string m_Text;
-
-        internal TextGenerator(string text) { m_Text = text; }
-
-        public UILineInfo[] GetLinesArray() { return new[] { new UILineInfo { startCharIdx = 0, height = m_Text.Length > 0 ? 1 : 0 } }; }
+        public UILineInfo[] GetLinesArray() { return new[] { new UILineInfo { startCharIdx = 0 } }; }
     }
 
     public struct UILineInfo
     {
         public int startCharIdx;
-        public int height;
     }
 
     public struct UIVertex
@@ -77,8 +72,6 @@ namespace UnityEngine.UI
     {
         readonly List<UIVertex> m_Vertices = new List<UIVertex>();
         readonly List<int> m_Indices = new List<int>();
-
-        public VertexHelper() { }
 
         public VertexHelper(Mesh m)
         {

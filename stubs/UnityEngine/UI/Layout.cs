@@ -3,9 +3,9 @@ namespace UnityEngine.UI
 {
     public class ScrollRect : EventSystems.UIBehaviour
     {
-        public RectTransform content { get; set; }
+        public RectTransform content { get; }
 
-        public RectTransform viewport { get; set; }
+        public RectTransform viewport { get; }
 
         public float horizontalNormalizedPosition { get; set; }
 
@@ -19,18 +19,16 @@ namespace UnityEngine.UI
 
     public class HorizontalLayoutGroup : EventSystems.UIBehaviour
     {
-        public float spacing { get; set; }
+        public float spacing { get; }
     }
 
     public class InputField : Selectable
     {
         public string text { get; set; } = "";
 
-        // Focus opens the device keyboard in Unity; here it is only the state.
-        public bool isFocused { get; private set; }
+        // Focus opens the device keyboard in Unity; there is no keyboard here.
+        public void Select() { }
 
-        public void Select() { isFocused = true; }
-
-        public void ActivateInputField() { isFocused = true; }
+        public void ActivateInputField() { }
     }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine.UI
 
         public bool IsInteractable() { return interactable; }
 
-        public Image image { get; set; }
+        public Image image { get; }
     }
 
     public class Button : Selectable, IPointerClickHandler
@@ -21,7 +21,7 @@ namespace UnityEngine.UI
         {
         }
 
-        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
 
         // Stand-in-only (private in Unity): raises onClick when the button is active and interactable.
         public void Press()

@@ -1,5 +1,4 @@
 using Velterel.Controller;
-using Velterel.Model;
 using strange.extensions.dispatcher.eventdispatcher.api;
 
 namespace Velterel.View

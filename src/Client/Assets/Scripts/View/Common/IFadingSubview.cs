@@ -2,8 +2,5 @@ namespace Velterel.View
 {
     public interface IFadingSubview
     {
-        void FadeIn(float time, float delay = 0);
-        void FadeOut(float time, float delay = 0);
-        void FadeOutAndDeactivate(float time, float delay = 0);
     }
 }

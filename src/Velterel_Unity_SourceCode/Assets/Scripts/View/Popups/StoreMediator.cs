@@ -1,6 +1,5 @@
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
-using Velterel.Model;
 using Velterel.Service;
 
 namespace Velterel.View.Popups
