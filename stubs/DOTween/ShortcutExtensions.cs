@@ -9,22 +9,12 @@ namespace DG.Tweening
     {
         public static Tweener DOLocalMoveX(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return Run(target, duration, () => Float(target.localPosition.x, endValue, snapping, x =>
-            {
-                var v = target.localPosition;
-                v.x = x;
-                target.localPosition = v;
-            }));
+            return Axis(target, duration, () => target.localPosition, v => target.localPosition = v, false, endValue, snapping);
         }
 
         public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
-            return Run(target, duration, () => Float(target.localPosition.y, endValue, snapping, y =>
-            {
-                var v = target.localPosition;
-                v.y = y;
-                target.localPosition = v;
-            }));
+            return Axis(target, duration, () => target.localPosition, v => target.localPosition = v, true, endValue, snapping);
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
@@ -34,22 +24,12 @@ namespace DG.Tweening
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
-            return Run(target, duration, () => Float(target.position.x, endValue, false, x =>
-            {
-                var v = target.position;
-                v.x = x;
-                target.position = v;
-            }));
+            return Axis(target, duration, () => target.position, v => target.position = v, false, endValue, false);
         }
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
-            return Run(target, duration, () => Float(target.position.y, endValue, false, y =>
-            {
-                var v = target.position;
-                v.y = y;
-                target.position = v;
-            }));
+            return Axis(target, duration, () => target.position, v => target.position = v, true, endValue, false);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
@@ -64,22 +44,12 @@ namespace DG.Tweening
 
         public static Tweener DOScaleX(this Transform target, float endValue, float duration)
         {
-            return Run(target, duration, () => Float(target.localScale.x, endValue, false, x =>
-            {
-                var v = target.localScale;
-                v.x = x;
-                target.localScale = v;
-            }));
+            return Axis(target, duration, () => target.localScale, v => target.localScale = v, false, endValue, false);
         }
 
         public static Tweener DOScaleY(this Transform target, float endValue, float duration)
         {
-            return Run(target, duration, () => Float(target.localScale.y, endValue, false, y =>
-            {
-                var v = target.localScale;
-                v.y = y;
-                target.localScale = v;
-            }));
+            return Axis(target, duration, () => target.localScale, v => target.localScale = v, true, endValue, false);
         }
 
         public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
@@ -176,6 +146,17 @@ namespace DG.Tweening
             var t = new Tweener(setup, duration);
             t.target = target;
             return TweenManager.Add(t);
+        }
+
+        // One axis (x, or y when `y`) of a Vector3 property moves; the other values are kept as they are at each step.
+        static Tweener Axis(Transform target, float duration, Func<Vector3> get, Action<Vector3> set, bool y, float endValue, bool snapping)
+        {
+            return Run(target, duration, () => Float(y ? get().y : get().x, endValue, snapping, a =>
+            {
+                var v = get();
+                if (y) v.y = a; else v.x = a;
+                set(v);
+            }));
         }
 
         static Action<float> Float(float start, float end, bool snapping, Action<float> set)
