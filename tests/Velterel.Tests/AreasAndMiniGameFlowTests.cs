@@ -40,7 +40,7 @@ namespace Velterel.Tests
                 var areaUI = new GameObject("AreaUI").AddComponent<BaseAreaMenuUIView>();
                 ViewSend(areaUI, ChallengeEvent.AnimalViewed, new ChallengesPayloads.ChallengeAnimalView(Area.Forest, 3));
                 ViewSend(areaUI, AreaMenuEvents.SaveUserData);
-                Guard(areaUI.ReturnToMainMenu);
+                GameHost.AsUnity(areaUI.ReturnToMainMenu);
                 Assert.Single(saved);
                 Assert.False(((MainMenuPayloads)menu.Single().data).showingMainMenuFirstTime);
             }
@@ -99,8 +99,8 @@ namespace Velterel.Tests
             {
                 var fair = new GameObject("Fair").AddComponent<BaseFairMenuView>();
                 List<Transform> overlays = Enumerable.Range(0, 8).Select(i => new GameObject("Lock" + i).transform).ToList();
-                SetField(fair, "_minigamesLockedOverlays", overlays);
-                SetField(fair, "_animalsToHide", new List<GameObject>());
+                GameHost.SetField(fair, "_minigamesLockedOverlays", overlays);
+                GameHost.SetField(fair, "_animalsToHide", new List<GameObject>());
                 Func<MiniGame, bool> locked = miniGame => overlays[(int)miniGame].gameObject.activeSelf;
 
                 fair.UpdateLocks();
@@ -122,16 +122,16 @@ namespace Velterel.Tests
             using (var game = StartWithKid())
             {
                 GameObject[] animals = { new GameObject("Bear"), new GameObject("Owl"), new GameObject("Fox") };
-                SetField(new GameObject("ForestScene(Clone)").AddComponent<MusicalMinigame>(), "_animals", animals);
+                GameHost.SetField(new GameObject("ForestScene(Clone)").AddComponent<MusicalMinigame>(), "_animals", animals);
                 game.Seconds(0.2f);
 
-                var sounds = (AudioObjectController)GetField(game.Get<ISoundService>(), "soundsController");
+                var sounds = (AudioObjectController)GameHost.GetField(game.Get<ISoundService>(), "soundsController");
                 AudioSource owlChannel = sounds.sfxSources[2];
                 TouchDispatcher owl = animals[1].GetComponent<TouchDispatcher>();
                 var volumes = new List<float>();
                 for (int touch = 0; touch < 3; touch++)
                 {
-                    Guard(() => owl.OnTouchUp(animals[1]));
+                    GameHost.AsUnity(() => owl.OnTouchUp(animals[1]));
                     volumes.Add(owlChannel.volume);
                 }
                 Assert.Equal(new[] { 1f, 0f, 1f }, volumes);
@@ -148,15 +148,15 @@ namespace Velterel.Tests
                 game.Send(AreaMenuEvents.AreaChanged, new ChangeArea(Area.Jungle));
                 var opened = game.Record(ScreensEvent.MustOpenArea);
                 var offline = new GameObject("Offline").AddComponent<OfflineView>();
-                SetField(offline, "_subviewContainer", new GameObject("Subviews").transform);
+                GameHost.SetField(offline, "_subviewContainer", new GameObject("Subviews").transform);
                 var ui = new GameObject("UI").AddComponent<BaseMiniGameUIView>();
-                Guard(() => offline.StartWith(ui, new OpenMiniGame(MiniGame.Offline, Area.Jungle)));
+                GameHost.AsUnity(() => offline.StartWith(ui, new OpenMiniGame(MiniGame.Offline, Area.Jungle)));
                 string subviewPath = GamePrefabPathes.MiniGames.Offline.Subviews + Area.Jungle;
                 Assert.Contains(game.Log, l => l.Contains("no asset at '" + subviewPath + "'"));
 
                 // The subview prefab is a scene: here the jungle subview is added by hand and joined as InitGame joins it.
                 var subview = new GameObject("Jungle").AddComponent<OfflineJungleView>();
-                SetField(offline, "view", subview);
+                GameHost.SetField(offline, "view", subview);
                 subview.SetFinishHandler((Action)Delegate.CreateDelegate(typeof(Action), offline, "FinishGame"));
                 subview.StartWith(null, Area.Jungle);
                 Assert.Empty(opened);
@@ -183,15 +183,15 @@ namespace Velterel.Tests
 
                 game.Send(MiniGameEvent.Started, "3");
                 var musical = new GameObject("Musical").AddComponent<MusicalView>();
-                SetField(musical, "_scenesAnchor", new GameObject("Scenes"));
+                GameHost.SetField(musical, "_scenesAnchor", new GameObject("Scenes"));
                 var ui = new GameObject("UI").AddComponent<BaseMiniGameUIView>();
-                Guard(() => musical.StartWith(ui, new OpenMiniGame(MiniGame.Musical, Area.Farm, 1)));
+                GameHost.AsUnity(() => musical.StartWith(ui, new OpenMiniGame(MiniGame.Musical, Area.Farm, 1)));
                 ViewSend(musical, MiniGameEvent.Finished, new MiniGamePayloads.FinishMinigameParams(MiniGame.Musical, Area.Farm));
                 Assert.Equal(MiniGame.Musical, ((MiniGameEventPayloads.MustShowOutro)outros.Single().data).MiniGame);
                 Assert.Contains(game.Log, l => l.Contains("no asset at '" + GamePrefabPathes.MiniGames.Outro + "'"));
 
                 var outro = new GameObject("Outro").AddComponent<OutroView>();
-                Guard(() => ((IClosable)outro).Close());
+                GameHost.AsUnity(() => ((IClosable)outro).Close());
                 Assert.True(((OpenArea)opened.Single().data).IsReturningFromFair);
 
                 int errors = game.Log.Count(l => l.Contains("NullReferenceException"));
@@ -222,43 +222,8 @@ namespace Velterel.Tests
         // What a view does on its own dispatcher; as in Unity, an exception on the way (a missing prefab) is logged.
         private static void ViewSend(EventView view, object evt, object data = null)
         {
-            Guard(() => view.dispatcher.Dispatch(evt, data));
+            GameHost.AsUnity(() => view.dispatcher.Dispatch(evt, data));
         }
 
-        private static void Guard(Action action)
-        {
-            try
-            {
-                action();
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
-        }
-
-        // A serialized field, as the prefab would set it.
-        private static void SetField(object target, string name, object value)
-        {
-            FieldOf(target, name).SetValue(target, value);
-        }
-
-        private static object GetField(object target, string name)
-        {
-            return FieldOf(target, name).GetValue(target);
-        }
-
-        private static FieldInfo FieldOf(object target, string name)
-        {
-            for (Type type = target.GetType(); type != null; type = type.BaseType)
-            {
-                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                if (field != null)
-                {
-                    return field;
-                }
-            }
-            throw new MissingFieldException(target.GetType().Name, name);
-        }
     }
 }

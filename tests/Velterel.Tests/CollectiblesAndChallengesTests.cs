@@ -36,7 +36,7 @@ namespace Velterel.Tests
                 Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.MiniGames.BaseChallengeUI + "'"));
 
                 var trivia = new GameObject().AddComponent<TriviaChallengeView>();
-                AsUnity(() => trivia.dispatcher.Dispatch(ScreensEvent.WantCloseChallenge, true));
+                GameHost.AsUnity(() => trivia.dispatcher.Dispatch(ScreensEvent.WantCloseChallenge, true));
                 var unlocked = (OpenChallengeCollectible)Assert.Single(piece).data;
                 Assert.Equal(Area.Jungle, unlocked.AreaID);
                 Assert.Equal(0, unlocked.Collectible);
@@ -45,7 +45,7 @@ namespace Velterel.Tests
                 Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.MiniGames.ChallengeCollectible + "'"));
 
                 var pieceView = new GameObject().AddComponent<ChallengeCollectibleView>();
-                AsUnity(() => pieceView.dispatcher.Dispatch(ChallengeCollectibleEvent.Confirmed));
+                GameHost.AsUnity(() => pieceView.dispatcher.Dispatch(ChallengeCollectibleEvent.Confirmed));
                 Assert.Single(closed);
                 Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.Common.BetweenScreen + "'"));
             }
@@ -69,7 +69,7 @@ namespace Velterel.Tests
                 var screen = game.Record(ScreensEvent.MustOpenCollectibles);
                 var challengeUI = new GameObject().AddComponent<BaseChallengeUIView>();
 
-                AsUnity(challengeUI.OnCollectiblesClicked);
+                GameHost.AsUnity(challengeUI.OnCollectiblesClicked);
 
                 var payload = (OpenCollectiblesScreen)Assert.Single(screen).data;
                 Assert.Equal(EnvironmentManager.GetCurrentArea(), payload.AreaID);
@@ -122,19 +122,6 @@ namespace Velterel.Tests
             // starts the next area afresh.
             game.Send(ChallengeEvent.AnimalViewed, new ChallengeAnimalView(Area.Ice, 0));
             return game;
-        }
-
-        // A view's own call (a button, a game's end): as in Unity, an exception on the way is logged and the game goes on.
-        private static void AsUnity(System.Action call)
-        {
-            try
-            {
-                call();
-            }
-            catch (System.Exception e)
-            {
-                Debug.LogException(e);
-            }
         }
 
         // What an area view sends when an animal has been watched; the answers say whether each view opened a challenge.

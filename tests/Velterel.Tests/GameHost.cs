@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using strange.extensions.command.impl;
 using strange.extensions.context.impl;
 using strange.extensions.dispatcher.eventdispatcher.api;
@@ -63,18 +64,48 @@ namespace Velterel.Tests
             Frames((int)Math.Ceiling(seconds / FrameTime));
         }
 
-        // What a view's mediator does: dispatch on the context dispatcher. As in Unity, an exception thrown on
-        // the way (a screen prefab that is not here) is logged and the game goes on.
+        // What a view's mediator does: dispatch on the context dispatcher.
         public void Send(object evt, object data = null)
+        {
+            AsUnity(() => Dispatcher.Dispatch(evt, data));
+        }
+
+        // A view's own call or a dispatch: as in Unity, an exception thrown on the way (a screen prefab that is not
+        // here) is logged and the game goes on.
+        public static void AsUnity(Action call)
         {
             try
             {
-                Dispatcher.Dispatch(evt, data);
+                call();
             }
             catch (Exception e)
             {
                 Debug.LogException(e);
             }
+        }
+
+        // A serialized field (of the object's class or a base class), set or read as the scene or a prefab holds it.
+        public static void SetField(object target, string name, object value)
+        {
+            FieldOf(target, name).SetValue(target, value);
+        }
+
+        public static object GetField(object target, string name)
+        {
+            return FieldOf(target, name).GetValue(target);
+        }
+
+        private static FieldInfo FieldOf(object target, string name)
+        {
+            for (Type type = target.GetType(); type != null; type = type.BaseType)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (field != null)
+                {
+                    return field;
+                }
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
         }
 
         // Records every dispatch of evt on the context dispatcher. Bound commands run before listeners,

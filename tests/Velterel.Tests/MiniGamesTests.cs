@@ -243,8 +243,7 @@ namespace Velterel.Tests
             var card = new GameObject(animal).AddComponent<MemoTestItem>();
             foreach (string face in new[] { "_closedItem", "_animalObject" })
             {
-                typeof(MemoTestItem).GetField(face, BindingFlags.Instance | BindingFlags.NonPublic)
-                    .SetValue(card, new GameObject(face));
+                GameHost.SetField(card, face, new GameObject(face));
             }
             card.Init(animal, "OpenedItemBcg_1", Area.Jungle.ToString(), null, Vector2.zero);
             return card;

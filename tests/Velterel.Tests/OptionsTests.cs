@@ -40,7 +40,7 @@ namespace Velterel.Tests
                 OptionsView view = OpenOptionsScreen(payload, out music, out stats);
                 Assert.True(music.isOn);
 
-                Click(view.OnLanguageClick);
+                GameHost.AsUnity(view.OnLanguageClick);
                 Assert.True(((ScreensEventPayloads.OpenConfirmLanguage)languageScreen.Single().data).IsFromOptions);
                 game.Send(ConfirmLanguageEvent.Confirmed, LocalizationLanguage.German); // the language screen's confirm
                 Assert.Equal(LocalizationLanguage.German, LocalizationModel.CurrentLanguage);
@@ -53,7 +53,7 @@ namespace Velterel.Tests
                 stats.OnResetStatsClicked(); // the stats tab, once the reset is confirmed
                 Assert.Equal(0, users.GetCurrentUser().MinutesPlayed);
 
-                Click(view.OnHomeClick);
+                GameHost.AsUnity(view.OnHomeClick);
                 Assert.Single(menu);
             }
             using (var game = new GameHost(dataPath))
@@ -80,7 +80,7 @@ namespace Velterel.Tests
                 var chooser = game.Record(ScreensEvent.MustOpenChooseUser);
                 var opened = game.Record(ScreensEvent.MustOpenOptions);
                 var view = new GameObject("OptionsUI").AddComponent<OptionsView>();
-                Click(view.OnManageUsersClick);
+                GameHost.AsUnity(view.OnManageUsersClick);
                 var payload = (ScreensEventPayloads.OpenChooseUser)chooser.Single().data;
                 Assert.Equal(ChooseUserView.Type.FromOptionsManage, payload.Type);
 
@@ -148,19 +148,6 @@ namespace Velterel.Tests
             return game;
         }
 
-        // A button's click runs the view's handler; as in Unity, an exception on the way (a missing prefab) is logged.
-        internal static void Click(Action handler)
-        {
-            try
-            {
-                handler();
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
-        }
-
         // The options screen as its prefab holds it (music and sound toggles wired, the stats tab closed), started
         // with the payload as MainView starts a screen.
         internal static OptionsView OpenOptionsScreen(object payload, out Toggle music, out StatsSubview stats)
@@ -175,9 +162,9 @@ namespace Velterel.Tests
             var statsTab = new GameObject("StatsTab");
             statsTab.SetActive(false);
             stats = statsTab.AddComponent<StatsSubview>();
-            SetField(view, "_toggleMusic", music);
-            SetField(view, "_toggleSound", sound);
-            SetField(view, "_statsSubview", stats);
+            GameHost.SetField(view, "_toggleMusic", music);
+            GameHost.SetField(view, "_toggleSound", sound);
+            GameHost.SetField(view, "_statsSubview", stats);
             screen.SetActive(true);
             view.StartWith(payload);
             return view;
@@ -196,9 +183,9 @@ namespace Velterel.Tests
             {
                 new GameObject(n.ToString()).AddComponent<Toggle>().transform.SetParent(toggles, false);
             }
-            SetField(gate, "_questText", AddText(obj, "Quest"));
-            SetField(gate, "_questTextRu", AddText(obj, "QuestRu"));
-            SetField(gate, "_togglesContainer", toggles);
+            GameHost.SetField(gate, "_questText", AddText(obj, "Quest"));
+            GameHost.SetField(gate, "_questTextRu", AddText(obj, "QuestRu"));
+            GameHost.SetField(gate, "_togglesContainer", toggles);
             obj.SetActive(true);
             gate.OnFinished = onFinished;
             game.Frames(1);
@@ -227,9 +214,5 @@ namespace Velterel.Tests
             return text;
         }
 
-        private static void SetField(object target, string name, object value)
-        {
-            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-        }
     }
 }

@@ -62,8 +62,7 @@ namespace Velterel.Tests
                 StatsSubview stats;
                 OptionsView options = OptionsTests.OpenOptionsScreen(opened.Single().data, out music, out stats);
                 // MainView holds it as its UI screen, as ChangeScreen does once the prefab (not here) is made.
-                typeof(MainView).GetField("_currentViewUI", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .SetValue(MainView.Instance(), options);
+                GameHost.SetField(MainView.Instance(), "_currentViewUI", options);
                 music.isOn = false;
                 int logged = game.Log.Count;
                 Input.PressKey(KeyCode.Escape);

@@ -28,7 +28,7 @@ namespace Velterel.Tests
                 Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.Tutorial + "'"));
 
                 var view = new GameObject("TutorialUI").AddComponent<TutorialUIView>();
-                Click(view.OnSkipOrOkClick);
+                GameHost.AsUnity(view.OnSkipOrOkClick);
                 Assert.Contains("#AS2 | ANALYTICS | TutorialSkiped | 0 | ", game.Log);
                 Assert.Single(mainMenu);
             }
@@ -112,8 +112,8 @@ namespace Velterel.Tests
                 view.OnLeftClickCallback = () => arrows++;
                 view.OnRightClickCallback = () => arrows++;
 
-                Click(view.OnCollectiblesClick);
-                Click(view.OnCollectiblesClick);
+                GameHost.AsUnity(view.OnCollectiblesClick);
+                GameHost.AsUnity(view.OnCollectiblesClick);
                 var open = (ScreensEventPayloads.OpenCollectiblesScreen)collectibles.Single().data;
                 Assert.Equal(Area.Jungle, open.AreaID);
                 Assert.True(open.FromMainMenu);
@@ -170,17 +170,5 @@ namespace Velterel.Tests
             return checker;
         }
 
-        // A button press: as in Unity, an exception on the way (a screen prefab that is not here) is logged.
-        private static void Click(Action press)
-        {
-            try
-            {
-                press();
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e);
-            }
-        }
     }
 }
