@@ -180,7 +180,8 @@ namespace UnityEngine
     {
         public Mesh sharedMesh { get; set; }
 
-        public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } }
+        // As in Unity, a filter without a mesh gets its own new empty one.
+        public Mesh mesh { get { return sharedMesh ?? (sharedMesh = new Mesh()); } set { sharedMesh = value; } }
     }
 
     public sealed class Camera : Behaviour

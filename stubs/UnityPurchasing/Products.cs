@@ -19,11 +19,11 @@ namespace UnityEngine.Purchasing
         }
     }
 
-    // The stand-in store has no price list: every product shows the same token price.
+    // The stand-in store has no price list: a price that no store has answered stays empty.
     public class ProductMetadata
     {
-        public string localizedPriceString { get; } = "$0.01";
-        public decimal localizedPrice { get; } = 0.01m;
+        public string localizedPriceString { get; } = "";
+        public decimal localizedPrice { get; }
     }
 
     public class Product

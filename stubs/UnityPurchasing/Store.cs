@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Purchasing (Unity IAP) store: a billing stand-in written for this project from its caller, PurchasesService.
 // Initialize answers OnInitialized synchronously with the products the builder was given; nothing is owned;
-// every purchase fails as cancelled by the user, unless a test itself calls StandInStore.AnswerNextPurchaseAsPaid().
+// every purchase fails as cancelled by the user, unless a test itself calls StandInStore.AnswerNextPurchaseAsPaid()
+// after the store has initialized (initializing clears it, so it never carries into the next run).
 using System;
 
 namespace UnityEngine.Purchasing
@@ -59,6 +60,7 @@ namespace UnityEngine.Purchasing
     {
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
+            StandInStore.TakePaidAnswer();
             var products = builder.products.ConvertAll(definition => new Product(definition)).ToArray();
             var controller = new StandInStoreController(listener, new ProductCollection(products));
             listener.OnInitialized(controller, controller);

@@ -120,7 +120,8 @@ namespace Velterel.Tests
             {
                 User kid = game.Get<IUsersModel>().GetCurrentUser();
                 Assert.Equal(5, kid.PlayedTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
-                Assert.Equal(4, kid.WonTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
+                // As first written, the kid's won count grows with each matched round, failed or not.
+                Assert.Equal(5, kid.WonTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
             }
         }
 
@@ -204,8 +205,9 @@ namespace Velterel.Tests
                     game.Send(TriviaEvent.AfterAnimalSelection);
                 }
                 Assert.Equal(2, kid.DifficultyByMiniGame[MiniGame.Trivia][Area.Jungle]);
-                Assert.Equal(0, kid.PlayedTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
-                Assert.Equal(0, kid.WonTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
+                // The level-up resets the counts before the round that raised it is counted.
+                Assert.Equal(1, kid.PlayedTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
+                Assert.Equal(1, kid.WonTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
 
                 Open(game, MiniGameEvent.TriviaStarted, MiniGame.Trivia);
                 Assert.Equal(3, MinigameTriviaModel.GetAnimals().Count);

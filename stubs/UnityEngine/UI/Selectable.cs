@@ -21,7 +21,7 @@ namespace UnityEngine.UI
         {
         }
 
-        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
 
         // Stand-in-only (private in Unity): raises onClick when the button is active and interactable.
         public void Press()

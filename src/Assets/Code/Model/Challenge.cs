@@ -1,9 +1,9 @@
 namespace Velterel.Model
 {
-    public enum Challenge
-    {
-        NameTrivia,
-        SoundTrivia,
-        Puzzle
-    }
+	public enum Challenge
+	{
+		NameTrivia,
+		SoundTrivia,
+		Puzzle
+	}
 }

@@ -1,10 +1,10 @@
 namespace Velterel.Model
 {
-    public interface ICollectiblesModel
-    {
-        void Load();
-        void Save();
-        void Unlock(Area area, int index);
-        void ResetParticlesFlag();
-    }
+	public interface ICollectiblesModel
+	{
+		void Load();
+		void Save();
+		void Unlock(Area area, int index);
+		void ResetParticlesFlag();
+	}
 }

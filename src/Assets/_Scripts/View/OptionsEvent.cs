@@ -1,10 +1,10 @@
 namespace Velterel.View
 {
-    public enum OptionsEvent
-    {
-        HomeClicked,
-        WantResetStats,
-        WantChooseLanguage,
-        WantEditUsers
-    }
+	public enum OptionsEvent
+	{
+		HomeClicked,
+		WantResetStats,
+		WantChooseLanguage,
+		WantEditUsers
+	}
 }

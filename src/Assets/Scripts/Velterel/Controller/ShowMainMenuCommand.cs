@@ -28,9 +28,5 @@ namespace Velterel.Controller
 
 public class ShowMainMenuUI : strange.extensions.command.impl.EventCommand
 {
-	public override void Execute()
-	{
-		dispatcher.Dispatch(Velterel.Controller.ScreensEvent.MustCloseLockedOverlay);
-		dispatcher.Dispatch(Velterel.Controller.ScreensEvent.MustOpenMainMenu, new Velterel.Controller.MainMenuPayloads(false, false));
-	}
+	public override void Execute(){}
 }

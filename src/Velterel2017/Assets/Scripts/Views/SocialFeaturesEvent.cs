@@ -1,7 +1,7 @@
 namespace Velterel.View
 {
-    public enum SocialFeaturesEvent
-    {
-        SocialShare
-    }
+	public enum SocialFeaturesEvent
+	{
+		SocialShare
+	}
 }

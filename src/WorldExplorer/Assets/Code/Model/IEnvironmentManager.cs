@@ -1,8 +1,8 @@
 namespace Velterel.Model
 {
-    public interface IEnvironmentManager
-    {
-        Area GetCurrentArea();
-        void SetCurrentArea(Area area);
-    }
+	public interface IEnvironmentManager
+	{
+		Area GetCurrentArea();
+		void SetCurrentArea(Area area);
+	}
 }

@@ -319,13 +319,11 @@ namespace Velterel.Model
             if (animalToDivine == _selectedAnimal)
             {
         		_playedGamesCount ++;
-                _currentUser.IncementPlayedTimes(MiniGame.Trivia, _location);
                 ProfilerUtils.Log("Matched");
                 
                 if (_failed == false)
                 {
                 	_wonGamesCount ++;
-                	_currentUser.IncrementWonTimesCount(MiniGame.Trivia, _location);
                 }
                 
                 ProfilerUtils.Log("Played - " + _playedGamesCount + " from " + levelConfig.minPlays);
@@ -355,6 +353,8 @@ namespace Velterel.Model
                     _playedGamesCount = 0;
         		}
 
+                _currentUser.IncrementWonTimesCount(MiniGame.Trivia, _location);
+                _currentUser.IncementPlayedTimes(MiniGame.Trivia, _location);
         		UsersModel.Save();
 
                 if (currentRound >= MAX_ROUNDS)

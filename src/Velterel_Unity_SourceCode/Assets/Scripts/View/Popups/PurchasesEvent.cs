@@ -1,8 +1,8 @@
 namespace Velterel.View
 {
-    public enum PurchasesEvent
-    {
-        WantBuy,
-        RestorePurchases
-    }
+	public enum PurchasesEvent
+	{
+		WantBuy,
+		RestorePurchases
+	}
 }

@@ -1,7 +1,7 @@
 namespace Velterel.View
 {
-    public enum ChallengeCollectibleEvent
-    {
-        Confirmed
-    }
+	public enum ChallengeCollectibleEvent
+	{
+		Confirmed
+	}
 }

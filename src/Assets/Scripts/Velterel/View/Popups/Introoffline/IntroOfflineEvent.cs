@@ -1,7 +1,7 @@
 namespace Velterel.View.Popups
 {
-    public enum IntroOfflineEvent
-    {
-        WantOpenOfflineActivity
-    }
+	public enum IntroOfflineEvent
+	{
+		WantOpenOfflineActivity
+	}
 }

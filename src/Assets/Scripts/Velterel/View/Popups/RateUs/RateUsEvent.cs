@@ -1,7 +1,7 @@
 namespace Velterel.View.Popups
 {
-    public enum RateUsEvent
-    {
-        WantCollectGift
-    }
+	public enum RateUsEvent
+	{
+		WantCollectGift
+	}
 }
