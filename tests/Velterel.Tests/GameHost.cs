@@ -64,6 +64,20 @@ namespace Velterel.Tests
             Frames((int)Math.Ceiling(seconds / FrameTime));
         }
 
+        // A finger put down on the point of the screen that shows target (for the main camera, which is orthographic),
+        // and lifted in the next frame: what the game's touch handling reads through Input.
+        public void Touch(Transform target)
+        {
+            Camera camera = Camera.main;
+            float pixelsPerUnit = Screen.height / (2f * camera.orthographicSize);
+            Vector3 offset = target.position - camera.transform.position;
+            var position = new Vector2(Screen.width * 0.5f + offset.x * pixelsPerUnit, Screen.height * 0.5f + offset.y * pixelsPerUnit);
+            Input.SetTouches(new UnityEngine.Touch { position = position, phase = TouchPhase.Began });
+            Frames();
+            Input.SetTouches(new UnityEngine.Touch { position = position, phase = TouchPhase.Ended });
+            Frames();
+        }
+
         // What a view's mediator does: dispatch on the context dispatcher.
         public void Send(object evt, object data = null)
         {
