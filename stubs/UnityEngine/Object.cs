@@ -48,6 +48,25 @@ namespace UnityEngine
             Engine.ScheduleDestroy(obj, t);
         }
 
+        // The active loaded objects of type T (used by the host, as Unity's FindObjectsOfType).
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var found = new List<T>();
+            foreach (var go in Engine.s_Objects.ToArray())
+            {
+                if (!go.activeInHierarchy) continue;
+                if (go is T self) found.Add(self);
+                foreach (var c in go.m_Components) if (c is T t && !IsNull(c)) found.Add(t);
+            }
+            return found.ToArray();
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            var found = FindObjectsOfType<T>();
+            return found.Length > 0 ? found[0] : null;
+        }
+
         // No scene is ever unloaded here (LoadScene only logs), so every object already stays.
         public static void DontDestroyOnLoad(Object target) { }
     }
