@@ -9,14 +9,15 @@ namespace UnityEngine.Events
 
     public delegate void UnityAction<T0>(T0 arg0);
 
-    // A call serialized in a prefab: a method of a component, with an optional fixed argument; without one, a method
-    // that takes a parameter gets the event's own argument (a dynamic call).
+    // A call serialized in a prefab: a method of a component, with an optional fixed argument (a value, or an object of
+    // the prefab); without one, a method that takes a parameter gets the event's own argument (a dynamic call).
     [Serializable]
     public class PersistentCall
     {
         public Object target;
         public string method;
         public string argument;
+        public Object objectArgument;
 
         internal void Invoke(object[] eventArgs)
         {
@@ -24,7 +25,7 @@ namespace UnityEngine.Events
             var m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (m == null) throw new MissingMethodException(target.GetType().Name, method);
             var parameters = m.GetParameters();
-            object[] args = parameters.Length == 0 ? new object[0] : argument == null ? eventArgs
+            object[] args = parameters.Length == 0 ? new object[0] : !ReferenceEquals(objectArgument, null) ? new object[] { objectArgument } : argument == null ? eventArgs
                 : new[] { parameters[0].ParameterType.IsEnum ? Enum.Parse(parameters[0].ParameterType, argument) : Convert.ChangeType(argument, parameters[0].ParameterType, System.Globalization.CultureInfo.InvariantCulture) };
             try
             {

@@ -247,9 +247,12 @@ namespace UnityEngine
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static float Repeat(float t, float length) { return Clamp(t - Floor(t / length) * length, 0f, length); }
 
+        // As Unity's: NaN counts as positive (no exception).
+        public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
+
         public static float MoveTowards(float current, float target, float maxDelta)
         {
-            return Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
+            return Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
         }
 
         // Unity's critically damped spring (Game Programming Gems 4).

@@ -137,6 +137,7 @@ namespace UnityEngine
         {
             Type found;
             if (s_Types.TryGetValue(name, out found)) return found;
+            LoadReferencedAssemblies();
             foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
             {
                 Type[] types;
@@ -150,6 +151,27 @@ namespace UnityEngine
             }
             if (found == null) throw new ArgumentException("Prefab: no component type '" + name + "'");
             return s_Types[name] = found;
+        }
+
+        // As in Unity, where every script assembly is loaded, a prefab can name a type of an assembly no code has touched yet.
+        static bool s_AssembliesLoaded;
+
+        static void LoadReferencedAssemblies()
+        {
+            if (s_AssembliesLoaded) return;
+            s_AssembliesLoaded = true;
+            var pending = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
+            var seen = new HashSet<string>();
+            foreach (var asm in pending) seen.Add(asm.FullName);
+            while (pending.Count > 0)
+            {
+                foreach (var name in pending.Dequeue().GetReferencedAssemblies())
+                {
+                    if (!seen.Add(name.FullName)) continue;
+                    try { pending.Enqueue(Assembly.Load(name)); }
+                    catch (IOException) { }
+                }
+            }
         }
 
         // Without a prefab root (JsonUtility) only serialized fields are set and other keys are skipped.

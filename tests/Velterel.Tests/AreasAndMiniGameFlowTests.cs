@@ -35,7 +35,6 @@ namespace Velterel.Tests
                 game.Send(ScreensEvent.WantOpenArea, new OpenArea(Area.Forest, null, null));
                 Assert.Equal(Area.Forest, EnvironmentManager.GetCurrentArea());
                 Assert.Equal(Area.Forest, ((OpenArea)opened.Single().data).AreaID);
-                Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.Common.BetweenScreen + "'"));
 
                 var areaUI = new GameObject("AreaUI").AddComponent<BaseAreaMenuUIView>();
                 ViewSend(areaUI, ChallengeEvent.AnimalViewed, new ChallengesPayloads.ChallengeAnimalView(Area.Forest, 3));
@@ -86,7 +85,6 @@ namespace Velterel.Tests
                 Assert.Equal(MiniGame.Memotest, payload.MiniGame);
                 Assert.Equal(Area.Farm, payload.Location);
                 Assert.Equal(1f, payload.Difficulty);
-                Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.Common.BetweenScreen + "'"));
             }
         }
 

@@ -47,7 +47,6 @@ namespace Velterel.Tests
                 var pieceView = new GameObject().AddComponent<ChallengeCollectibleView>();
                 GameHost.AsUnity(() => pieceView.dispatcher.Dispatch(ChallengeCollectibleEvent.Confirmed));
                 Assert.Single(closed);
-                Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.Common.BetweenScreen + "'"));
             }
             using (var game = new GameHost(dataPath))
             {

@@ -8,6 +8,11 @@ using strange.extensions.command.impl;
 using strange.extensions.context.impl;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Velterel.Model;
+using Velterel.View;
+using Velterel.View.Components;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -155,6 +160,51 @@ namespace Velterel.Tests
         private void OnLog(string condition, string stackTrace, LogType type)
         {
             Log.Add(type == LogType.Log ? condition : type + ": " + condition);
+        }
+
+        // Issue 15: the pre-menu and the parental gate as a user passes them.
+
+        // The opened screen, popup or part of type T, found in the scene as Unity finds it.
+        public static T Find<T>() where T : UnityEngine.Object
+        {
+            return UnityEngine.Object.FindObjectOfType<T>();
+        }
+
+        // A finger lifted on the named child of a screen (or on the screen itself): Unity's event system calls its click handlers.
+        public void Tap(Component screen, string path = null)
+        {
+            Transform target = path == null ? screen.transform : screen.transform.Find(path);
+            foreach (IPointerClickHandler handler in target.GetComponents<IPointerClickHandler>())
+            {
+                AsUnity(() => handler.OnPointerClick(new PointerEventData()));
+            }
+            Frames();
+        }
+
+        // From the start: taps the game cover, confirms the offered language and skips the kid; the main menu is asked for.
+        public void PassPremenu()
+        {
+            Seconds(1);
+            Tap(Find<LoadingBackground>());
+            Seconds(2);
+            Tap(Find<ConfirmLanguageView>(), "ButtonConfirm");
+            Seconds(2);
+            Tap(Find<ChooseUserView>(), "StandBy/ButtonSkip");
+            Seconds(2);
+        }
+
+        // Answers the open parental gate: reads the three asked numbers off its question and turns their toggles on.
+        public void PassParentalGate()
+        {
+            ParentalGate gate = Find<ParentalGate>();
+            string[] words = gate.transform.Find("QuestText").GetComponent<Text>().text.Split(new[] { ", " }, StringSplitOptions.None);
+            string[] numbers = { "ONE", "TWO", "THREE", "FOUR", "FIVE", "SIX", "SEVEN", "EIGHT", "NINE" };
+            foreach (string word in words)
+            {
+                int number = Array.FindIndex(numbers, n => LocalizationModel.GetStringFor(n) == word) + 1;
+                AsUnity(() => gate.transform.Find("Toggles/" + number).GetComponent<Toggle>().isOn = true);
+            }
+            Seconds(1);
         }
 
         public class RecordCommand : EventCommand

@@ -2,61 +2,87 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using strange.extensions.dispatcher.eventdispatcher.api;
+using UnityEngine.UI;
 using Velterel.Controller;
 using Velterel.Model;
 using Velterel.View;
+using Velterel.View.Components;
+using Velterel.View.Popups;
 using Xunit;
 
 namespace Velterel.Tests
 {
     public class PremenuTests
     {
-        // Job 2: first launch: cover, language, a kid added and chosen, main menu; the next run reads them back and skips to the menu.
+        private const string Flags = "LanguagesPanel/ScrollView/Viewport/Content/";
+
+        // Job 2, a first launch as a user goes through it: the cover's tap; a language without its voice-over pack asks
+        // for the internet, which is not here; English is chosen and confirmed; two kids are added (a one-letter name
+        // is not taken), one is removed through the confirm popup, and the other one is chosen. The main menu is
+        // asked for, and the next run reads the language and the kid back and goes straight to the menu.
         [Fact]
-        public void FirstLaunchConfirmsLanguageAddsAKidAndTheNextRunGoesStraightToTheMainMenu()
+        public void FirstLaunchConfirmsALanguageAddsAndRemovesKidsAndTheNextRunGoesStraightToTheMenu()
         {
             string dataPath;
             using (var game = NewRun())
             {
                 dataPath = game.DataPath;
-                var language = game.Record(ScreensEvent.MustOpenConfirmLanguage);
-                var chooseUser = game.Record(ScreensEvent.MustOpenChooseUser);
                 var mainMenu = game.Record(ScreensEvent.MustOpenMainMenu);
+                game.Seconds(1);
+                game.Tap(GameHost.Find<LoadingBackground>());
+                game.Seconds(2);
 
-                game.Send(GameCoverEvent.Finished);
-                Assert.False(((ScreensEventPayloads.OpenConfirmLanguage)language.Single().data).IsFromOptions);
+                var language = GameHost.Find<ConfirmLanguageView>();
+                game.Tap(language, Flags + "French");
+                Assert.False(language.transform.Find("ButtonConfirm").gameObject.activeSelf);
+                game.Tap(language, "ButtonDownload");
+                game.Seconds(1);
+                game.Tap(GameHost.Find<NoInternetPopupView>(), "ButtonClose");
+                game.Seconds(1);
+                Assert.Null(GameHost.Find<NoInternetPopupView>());
+                game.Tap(language, Flags + "English_US");
+                game.Tap(language, Flags + "English_US");
+                game.Seconds(2);
+                Assert.Equal(LocalizationLanguage.English_US, OptionsModel.LocalizationLanguage);
 
-                game.Send(ConfirmLanguageEvent.Confirmed, LocalizationLanguage.French);
-                var choose = (ScreensEventPayloads.OpenChooseUser)chooseUser.Single().data;
-                Assert.Equal(ChooseUserView.Type.Default, choose.Type);
-                Assert.True(choose.FirstLaunch);
-                Assert.Empty(choose.Users);
+                var choose = GameHost.Find<ChooseUserView>();
+                game.Tap(choose, "StandBy/ButtonAddKid");
+                game.Seconds(1);
+                TypeName(choose, "A");
+                Assert.False(choose.transform.Find("AddKid/Age").gameObject.activeSelf);
+                AddKid(game, choose, "Ana", 4);
+                game.Tap(choose, "Users/ScrollView/Viewport/Content/AddUser");
+                game.Seconds(1);
+                AddKid(game, choose, "Ben", 6);
+                var users = choose.transform.Find("Users/ScrollView/Viewport/Content").GetComponentsInChildren<UserItem>();
+                Assert.Equal(new[] { "Ana", "Ben" }, users.Select(u => u.User.Name));
 
-                // What ChooseUserView does when a kid is added and then chosen.
-                var kid = new User("Ana", 4, UsersModel.GetFreeColorIndex());
-                choose.Users.Add(kid);
-                game.Send(ChooseUserEvent.UsersChanged);
-                game.Send(ChooseUserEvent.Choosed, kid);
+                game.Tap(users[1], "ButtonRemove");
+                game.Seconds(1);
+                game.Tap(GameHost.Find<ConfirmPopup>(), "ButtonDo");
+                game.Seconds(2);
+                Assert.Equal(new[] { "Ana" }, game.Get<IUsersModel>().GetUsers().Select(u => u.Name));
+                game.Tap(choose, "Users/ButtonContinue");
+                game.Seconds(1);
+                game.Tap(choose.transform.Find("SelectUser/ScrollView/Viewport/Content").GetComponentsInChildren<UserItem>()[0]);
+                game.Seconds(2);
 
-                Assert.Same(kid, game.Get<IUsersModel>().GetCurrentUser());
-                var menu = (MainMenuPayloads)mainMenu.Single().data;
-                Assert.True(menu.showTutorial);
-                Assert.True(menu.showingMainMenuFirstTime);
+                Assert.Equal("Ana", game.Get<IUsersModel>().GetCurrentUser().Name);
+                Assert.True(((MainMenuPayloads)mainMenu.Single().data).showTutorial);
+                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception") || l.Contains("no asset at 'Prefabs/UI/P"));
             }
             using (var game = NewRun(dataPath))
             {
-                var screens = new[] { ScreensEvent.MustOpenConfirmLanguage, ScreensEvent.MustOpenChooseUser }.Select(e => game.Record(e)).ToList();
                 var mainMenu = game.Record(ScreensEvent.MustOpenMainMenu);
-                game.Send(GameCoverEvent.Finished);
+                game.Seconds(1);
+                game.Tap(GameHost.Find<LoadingBackground>());
+                game.Seconds(2);
 
-                Assert.All(screens, Assert.Empty);
+                Assert.Null(GameHost.Find<ConfirmLanguageView>());
+                Assert.Null(GameHost.Find<ChooseUserView>());
                 Assert.False(((MainMenuPayloads)mainMenu.Single().data).showTutorial);
-                Assert.Equal(LocalizationLanguage.French, LocalizationModel.CurrentLanguage);
-                var users = game.Get<IUsersModel>();
-                Assert.Equal(1, users.GetUsersCount());
-                Assert.Equal("Ana", users.GetCurrentUser().Name);
-                Assert.Equal(4, users.GetCurrentUser().Age);
-                Assert.Equal(2, users.GetCurrentUser().TimesAppLaunched);
+                var kid = game.Get<IUsersModel>().GetCurrentUser();
+                Assert.Equal(("Ana", 4, 2), (kid.Name, kid.Age, kid.TimesAppLaunched));
             }
         }
 
@@ -68,9 +94,7 @@ namespace Velterel.Tests
             using (var game = NewRun())
             {
                 dataPath = game.DataPath;
-                game.Send(GameCoverEvent.Finished);
-                game.Send(ConfirmLanguageEvent.Confirmed, LocalizationLanguage.English_US);
-                game.Send(ChooseUserEvent.Skiped);
+                game.PassPremenu();
                 var users = game.Get<IUsersModel>();
                 Assert.Equal(1, users.GetUsersCount());
                 Assert.Same(users.GetUsers()[0], users.GetCurrentUser());
@@ -100,27 +124,45 @@ namespace Velterel.Tests
             return new GameHost(dataPath);
         }
 
+        // The name typed on the add-kid form, and the keyboard closed.
+        private static void TypeName(ChooseUserView choose, string name)
+        {
+            var input = choose.transform.Find("AddKid/InputFieldName").GetComponent<InputField>();
+            input.text = name;
+            input.DeactivateInputField();
+        }
+
+        private static void AddKid(GameHost game, ChooseUserView choose, string name, int age)
+        {
+            TypeName(choose, name);
+            choose.transform.Find("AddKid/Age/" + age).GetComponent<Toggle>().isOn = true;
+            game.Tap(choose, "AddKid/ButtonConfirm");
+            game.Seconds(1);
+        }
+
         // An earlier run that confirmed English and saved these users through UsersModel.
         private static string SavedRun(params User[] users)
         {
             using (var game = NewRun())
             {
-                game.Send(GameCoverEvent.Finished);
-                game.Send(ConfirmLanguageEvent.Confirmed, LocalizationLanguage.English_US);
+                game.PassPremenu();
                 var model = game.Get<IUsersModel>();
+                model.GetUsers().Clear();
                 model.GetUsers().AddRange(users);
                 model.Save();
                 return game.DataPath;
             }
         }
 
-        // The next run's current user and choose-user requests once its game cover has finished.
+        // The next run's current user and choose-user requests once its game cover has been tapped.
         private static (User Current, List<IEvent> ChooseUser) CoverFinished(string dataPath)
         {
             using (var game = NewRun(dataPath))
             {
                 var chooseUser = game.Record(ScreensEvent.MustOpenChooseUser);
-                game.Send(GameCoverEvent.Finished);
+                game.Seconds(1);
+                game.Tap(GameHost.Find<LoadingBackground>());
+                game.Seconds(2);
                 return (game.Get<IUsersModel>().GetCurrentUser(), chooseUser);
             }
         }

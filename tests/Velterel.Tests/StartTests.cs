@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using Velterel.Constants;
 using Velterel.Model;
 using Velterel.View;
 using Xunit;
@@ -9,26 +8,30 @@ namespace Velterel.Tests
 {
     public class StartTests
     {
-        // Job 1 and the start of job 2: StartCommand runs through every model and service, creates MainView,
-        // and MainView's start asks the host for the game cover screen; a second run counts one more entry.
+        // Job 1: StartCommand runs through every model and service and creates MainView, which opens the game cover
+        // from its prefab; the cover ends after its time and the first launch goes on to the language screen.
+        // A second run counts one more entry and opens the cover again.
         [Fact]
-        public void StartRunsThroughStartCommandToTheGameCoverAndCountsEntries()
+        public void StartOpensTheGameCoverWhichEndsInTheLanguageScreenAndCountsEntries()
         {
             string dataPath;
             using (var game = new GameHost())
             {
                 dataPath = game.DataPath;
-                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception") && !l.Contains("instantiate is null"));
-                Assert.Contains("#AS2 | AppEnteredTimes - 1", game.Log);
-                Assert.NotNull(MainView.Instance());
+                Assert.NotNull(GameHost.Find<GameCoverView>());
                 Assert.NotNull(MainView.Instance().GetComponent<MainMediator>());
                 Assert.NotNull(GameObject.Find("AndroidBackButtonController"));
-                Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.GameCoverScreen + "'"));
                 Assert.Equal(1, game.Get<ILocalNotificationsModel>().AppEnteredTimes);
+
+                game.Seconds(6);
+                Assert.Null(GameHost.Find<GameCoverView>());
+                Assert.NotNull(GameHost.Find<ConfirmLanguageView>());
+                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception") || l.Contains("no asset at 'Prefabs/"));
             }
             using (var game = new GameHost(dataPath))
             {
                 Assert.Equal(2, game.Get<ILocalNotificationsModel>().AppEnteredTimes);
+                Assert.NotNull(GameHost.Find<GameCoverView>());
             }
         }
     }

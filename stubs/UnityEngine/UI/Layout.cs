@@ -3,9 +3,9 @@ namespace UnityEngine.UI
 {
     public class ScrollRect : EventSystems.UIBehaviour
     {
-        public RectTransform content { get; }
+        public RectTransform content { get; set; }
 
-        public RectTransform viewport { get; }
+        public RectTransform viewport { get; set; }
 
         public float horizontalNormalizedPosition { get; set; }
 
@@ -24,11 +24,40 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        public string text { get; set; } = "";
+        [System.Serializable]
+        public class OnChangeEvent : Events.UnityEvent<string>
+        {
+        }
+
+        [System.Serializable]
+        public class SubmitEvent : Events.UnityEvent<string>
+        {
+        }
+
+        string m_Text = "";
+
+        public OnChangeEvent onValueChanged = new OnChangeEvent();
+
+        public SubmitEvent onEndEdit = new SubmitEvent();
+
+        // As in Unity, a new text raises onValueChanged.
+        public string text
+        {
+            get { return m_Text; }
+            set
+            {
+                if (m_Text == value) return;
+                m_Text = value ?? "";
+                onValueChanged.Invoke(m_Text);
+            }
+        }
 
         // Focus opens the device keyboard in Unity; there is no keyboard here.
         public void Select() { }
 
         public void ActivateInputField() { }
+
+        // As in Unity, ending the edit (the keyboard's Done) raises onEndEdit.
+        public void DeactivateInputField() { onEndEdit.Invoke(m_Text); }
     }
 }
