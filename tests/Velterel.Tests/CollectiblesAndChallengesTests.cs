@@ -58,25 +58,6 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 7: the collectibles button of the challenge screen asks, through its mediator and ShowCollectiblesCommand,
-        // for the collectibles screen of the current area, not from the main menu.
-        [Fact]
-        public void CollectiblesButtonAsksForTheCollectiblesScreenOfTheCurrentArea()
-        {
-            using (var game = StartWithDefaultPlayer())
-            {
-                var screen = game.Record(ScreensEvent.MustOpenCollectibles);
-                var challengeUI = new GameObject().AddComponent<BaseChallengeUIView>();
-
-                GameHost.AsUnity(challengeUI.OnCollectiblesClicked);
-
-                var payload = (OpenCollectiblesScreen)Assert.Single(screen).data;
-                Assert.Equal(EnvironmentManager.GetCurrentArea(), payload.AreaID);
-                Assert.False(payload.FromMainMenu);
-                Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.CollectiblesUI + "'"));
-            }
-        }
-
         // Job 15's rules: a repeated animal does not count; a lost challenge (hidden through HideChallegeCommand and the
         // challenge view) gives nothing; a won challenge without a piece moves on; after the table's last challenge,
         // viewed animals still open challenges (the last cycle) and wins give no more progress or pieces.

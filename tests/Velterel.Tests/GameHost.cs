@@ -207,6 +207,16 @@ namespace Velterel.Tests
             Seconds(1);
         }
 
+        // Issue 17: options, collectibles, rate-us and the store.
+
+        // The main menu's collectibles button: the collectibles screen of the menu's area, once the between screen is gone.
+        public CollectiblesUIView OpenCollectibles()
+        {
+            Tap(Find<MainMenuUIView>(), "Buttons/Collectibles");
+            Seconds(2);
+            return Find<CollectiblesUIView>();
+        }
+
         public class RecordCommand : EventCommand
         {
             public static readonly Dictionary<object, List<IEvent>> Seen = new Dictionary<object, List<IEvent>>();

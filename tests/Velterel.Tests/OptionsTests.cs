@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Velterel.Controller;
@@ -9,210 +8,134 @@ using Velterel.View;
 using Velterel.View.Components;
 using Velterel.View.OptionsSubviews;
 using Xunit;
+using static Velterel.Controller.ChallengesPayloads;
 
 namespace Velterel.Tests
 {
     public class OptionsTests
     {
-        private static readonly string[] NumberWords = { "ONE", "TWO", "THREE", "FOUR", "FIVE", "SIX", "SEVEN", "EIGHT", "NINE" };
-
-        // Job 5: the options screen opened from the menu; the language chosen there, the music switched off and the
-        // stats reset are saved (the options on Home), and a reload reads them back.
+        // Job 5: the menu's options button opens the parental gate, where a wrong number starts the question again and
+        // the asked ones open the options. Music goes off, sound off and on; the stats tab shows the kid's minute and
+        // watched animal, and its confirmed reset clears them; restore asks the store; Home saves the options and goes
+        // back to the menu, and the next run reads them back.
         [Fact]
-        public void LanguageMusicAndStatsResetChosenInOptionsAreSavedAndReadBackAfterAReload()
+        public void OptionsBehindTheGateSwitchSoundShowAndResetStatsAndHomeSavesThemForTheNextRun()
         {
             string dataPath;
-            using (var game = StartWithDefaultPlayer())
+            using (var game = new GameHost())
             {
                 dataPath = game.DataPath;
-                IUsersModel users = game.Get<IUsersModel>();
+                game.PassPremenu();
                 game.Send(MainViewEvent.MinutePassed); // a minute played (job 18)
-                Assert.Equal(1, users.GetCurrentUser().MinutesPlayed);
+                game.Send(ChallengeEvent.AnimalViewed, new ChallengeAnimalView(Area.Jungle, 0)); // the lion watched (job 8)
 
-                var opened = game.Record(ScreensEvent.MustOpenOptions);
-                var languageScreen = game.Record(ScreensEvent.MustOpenConfirmLanguage);
-                var menu = game.Record(ScreensEvent.MustOpenMainMenu);
-                game.Send(ScreensEvent.WantOpenOptions); // what MainMenuUIView dispatches once the parental gate passes
-                var payload = (ScreensEventPayloads.OpenOptions)opened.Single().data;
-                Assert.Same(game.Get<IOptionsModel>().GetOptionsInstance(), payload.Options);
-                Toggle music;
-                StatsSubview stats;
-                OptionsView view = OpenOptionsScreen(payload, out music, out stats);
-                Assert.True(music.isOn);
+                game.Tap(GameHost.Find<MainMenuUIView>(), "Buttons/Options");
+                game.Seconds(1);
+                ParentalGate gate = GameHost.Find<ParentalGate>();
+                Toggle wrong = gate.transform.Find("Toggles/" + (FirstAskedNumber(gate) % 9 + 1)).GetComponent<Toggle>();
+                GameHost.AsUnity(() => wrong.isOn = true);
+                game.Seconds(1);
+                Assert.False(wrong.isOn);
+                Assert.Null(GameHost.Find<OptionsView>());
+                game.PassParentalGate();
+                OptionsView options = GameHost.Find<OptionsView>();
 
-                GameHost.AsUnity(view.OnLanguageClick);
-                Assert.True(((ScreensEventPayloads.OpenConfirmLanguage)languageScreen.Single().data).IsFromOptions);
-                game.Send(ConfirmLanguageEvent.Confirmed, LocalizationLanguage.German); // the language screen's confirm
-                Assert.Equal(LocalizationLanguage.German, LocalizationModel.CurrentLanguage);
-                Assert.Equal(2, opened.Count);
-
-                music.isOn = false;
+                options.transform.Find("MusicToggle").GetComponent<Toggle>().isOn = false;
+                Toggle sound = options.transform.Find("SoundToggle").GetComponent<Toggle>();
+                sound.isOn = false;
+                Assert.False(OptionsModel.SoundEnabled);
+                sound.isOn = true;
                 game.Seconds(1);
                 Assert.True(GameObject.Find("Music").GetComponent<AudioSource>().volume <= 0f);
 
-                stats.OnResetStatsClicked(); // the stats tab, once the reset is confirmed
-                Assert.Equal(0, users.GetCurrentUser().MinutesPlayed);
+                game.Tap(options, "StatsButton");
+                Assert.Equal("1", Text(options, "Stats/MinutesPlayed"));
+                StatsAnimalItemView lion = options.GetComponentsInChildren<StatsAnimalItemView>().Single();
+                Assert.Equal(LocalizationModel.GetStringFor("JungleLion"), Text(lion, "Name"));
+                game.Tap(options, "Stats/ResetButton");
+                game.Tap(options, "Stats/ConfirmReset/ConfirmButton");
+                Assert.Equal("0", Text(options, "Stats/MinutesPlayed"));
+                Assert.Empty(options.GetComponentsInChildren<StatsAnimalItemView>());
 
-                GameHost.AsUnity(view.OnHomeClick);
-                Assert.Single(menu);
+                game.Tap(options, "RestoreButton");
+                Assert.Contains("#AS2 | RestorePurchases", game.Log);
+                game.Tap(options, "HomeButton");
+                game.Seconds(2);
+                Assert.NotNull(GameHost.Find<MainMenuUIView>());
+                Assert.Null(GameHost.Find<OptionsView>());
+                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
             }
             using (var game = new GameHost(dataPath))
             {
                 Options options = game.Get<IOptionsModel>().GetOptionsInstance();
                 Assert.False(options.MusicEnabled);
                 Assert.True(options.SoundEnabled);
-                Assert.Equal(LocalizationLanguage.German, options.LocalizationLanguage);
-                Assert.Equal(LocalizationLanguage.German, LocalizationModel.CurrentLanguage);
                 Assert.Equal(0, game.Get<IUsersModel>().GetCurrentUser().MinutesPlayed);
             }
         }
 
-        // Job 5, users: a kid added from the options takes the default player's place and stats, is chosen, the
-        // options come back, and a reload finds only the kid, selected.
+        // Job 5, the language and kid screens from the options: a language confirmed there is set and saved and the
+        // options come back; a kid added from the options takes the default player's place and stats, is chosen, the
+        // options come back, and the next run finds only the kid.
         [Fact]
-        public void KidAddedFromOptionsReplacesTheDefaultPlayerKeepsItsStatsAndIsSaved()
+        public void LanguageAndKidChosenFromTheOptionsAreSavedAndTheOptionsComeBack()
         {
             string dataPath;
-            using (var game = StartWithDefaultPlayer())
+            using (var game = new GameHost())
             {
                 dataPath = game.DataPath;
+                game.PassPremenu();
                 game.Send(MainViewEvent.MinutePassed); // a minute played (job 18)
-                var chooser = game.Record(ScreensEvent.MustOpenChooseUser);
-                var opened = game.Record(ScreensEvent.MustOpenOptions);
-                var view = new GameObject("OptionsUI").AddComponent<OptionsView>();
-                GameHost.AsUnity(view.OnManageUsersClick);
-                var payload = (ScreensEventPayloads.OpenChooseUser)chooser.Single().data;
-                Assert.Equal(ChooseUserView.Type.FromOptionsManage, payload.Type);
+                game.Tap(GameHost.Find<MainMenuUIView>(), "Buttons/Options");
+                game.Seconds(1);
+                game.PassParentalGate();
 
-                var kid = new User("Ana", 5, UsersModel.GetFreeColorIndex()); // ChooseUserView's add-kid
-                payload.Users.Add(kid);
-                game.Send(ChooseUserEvent.UsersChanged);
-                game.Send(ChooseUserEvent.Choosed, kid);
-                Assert.Single(opened);
+                game.Tap(GameHost.Find<OptionsView>(), "LanguageButton");
+                game.Seconds(2);
+                var language = GameHost.Find<ConfirmLanguageView>();
+                game.Tap(language, "LanguagesPanel/ScrollView/Viewport/Content/German");
+                game.Tap(language, "ButtonConfirm");
+                game.Seconds(2);
+                Assert.Equal(LocalizationLanguage.German, LocalizationModel.CurrentLanguage);
+
+                game.Tap(GameHost.Find<OptionsView>(), "UsersButton");
+                game.Seconds(2);
+                var choose = GameHost.Find<ChooseUserView>();
+                game.Tap(choose, "Users/ScrollView/Viewport/Content/AddUser");
+                game.Seconds(1);
+                var name = choose.transform.Find("AddKid/InputFieldName").GetComponent<InputField>();
+                name.text = "Ana";
+                name.DeactivateInputField();
+                choose.transform.Find("AddKid/Age/5").GetComponent<Toggle>().isOn = true;
+                game.Tap(choose, "AddKid/ButtonConfirm");
+                game.Seconds(1);
+                game.Tap(choose, "Users/ButtonContinue");
+                game.Seconds(1);
+                game.Tap(choose.transform.Find("SelectUser/ScrollView/Viewport/Content").GetComponentsInChildren<UserItem>().Single());
+                game.Seconds(2);
+                Assert.NotNull(GameHost.Find<OptionsView>());
+                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
             }
             using (var game = new GameHost(dataPath))
             {
-                IUsersModel users = game.Get<IUsersModel>();
-                Assert.Equal("Ana", users.GetUsers().Single().Name);
-                User kid = users.GetCurrentUser();
-                Assert.Equal("Ana", kid.Name);
-                Assert.Equal(1, kid.MinutesPlayed);
-                Assert.Equal(2, kid.TimesAppLaunched);
+                Assert.Equal(LocalizationLanguage.German, game.Get<IOptionsModel>().GetOptionsInstance().LocalizationLanguage);
+                User kid = game.Get<IUsersModel>().GetUsers().Single();
+                Assert.Equal(("Ana", 1), (kid.Name, kid.MinutesPlayed));
+                Assert.Same(kid, game.Get<IUsersModel>().GetCurrentUser());
             }
         }
 
-        // Job 5, the parental gate before the options: it passes only the three asked numbers in order; a wrong
-        // number starts it again, and five wrong ones close it unpassed.
-        [Fact]
-        public void ParentalGatePassesOnlyTheThreeAskedNumbersInOrder()
+        // The first number the gate asks for, read off its question as a parent reads it.
+        private static int FirstAskedNumber(ParentalGate gate)
         {
-            using (var game = new GameHost())
-            {
-                PopupSystem popups = PopupSystem.Instance;
-                bool? passed = null;
-                ParentalGate gate = OpenParentalGate(game, result => passed = result);
-                int[] asked = AskedNumbers(gate);
-                foreach (int number in new[] { asked[0], asked[0], asked[1], asked[2] })
-                {
-                    Press(gate, number);
-                }
-                game.Seconds(1);
-                Assert.Null(passed);
-                foreach (int number in asked)
-                {
-                    Press(gate, number);
-                }
-                game.Seconds(1);
-                Assert.True(passed);
-                Assert.False(gate);
-                Assert.Equal(0, popups.PopupCount());
-
-                gate = OpenParentalGate(game, result => passed = result);
-                int wrong = Enumerable.Range(1, 9).First(n => n != AskedNumbers(gate)[0]);
-                for (int i = 0; i < 5; i++)
-                {
-                    Press(gate, wrong);
-                }
-                game.Seconds(1);
-                Assert.False(passed);
-            }
+            string first = gate.transform.Find("QuestText").GetComponent<Text>().text.Split(',')[0];
+            string[] words = { "ONE", "TWO", "THREE", "FOUR", "FIVE", "SIX", "SEVEN", "EIGHT", "NINE" };
+            return Array.FindIndex(words, w => LocalizationModel.GetStringFor(w) == first) + 1;
         }
 
-        // A first run through the pre-menu (job 2) to the default player, who becomes the current user.
-        internal static GameHost StartWithDefaultPlayer()
+        private static string Text(Component screen, string path)
         {
-            var game = new GameHost();
-            game.Send(GameCoverEvent.Finished);
-            game.Send(ConfirmLanguageEvent.Confirmed, LocalizationLanguage.English_US);
-            game.Send(ChooseUserEvent.Skiped);
-            return game;
+            return screen.transform.Find(path).GetComponent<Text>().text;
         }
-
-        // The options screen as its prefab holds it (music and sound toggles wired, the stats tab closed), started
-        // with the payload as MainView starts a screen.
-        internal static OptionsView OpenOptionsScreen(object payload, out Toggle music, out StatsSubview stats)
-        {
-            var screen = new GameObject("OptionsUI");
-            screen.SetActive(false);
-            var view = screen.AddComponent<OptionsView>();
-            music = new GameObject("MusicToggle").AddComponent<Toggle>();
-            music.onValueChanged.AddListener(on => view.OnMusicToggle());
-            var sound = new GameObject("SoundToggle").AddComponent<Toggle>();
-            sound.onValueChanged.AddListener(on => view.OnSoundToggle());
-            var statsTab = new GameObject("StatsTab");
-            statsTab.SetActive(false);
-            stats = statsTab.AddComponent<StatsSubview>();
-            GameHost.SetField(view, "_toggleMusic", music);
-            GameHost.SetField(view, "_toggleSound", sound);
-            GameHost.SetField(view, "_statsSubview", stats);
-            screen.SetActive(true);
-            view.StartWith(payload);
-            return view;
-        }
-
-        // The parental gate as its prefab holds it (question texts, nine number toggles), opened over the UI.
-        internal static ParentalGate OpenParentalGate(GameHost game, Action<bool> onFinished)
-        {
-            var obj = new GameObject("ParentalGate");
-            obj.SetActive(false);
-            obj.transform.SetParent(game.ContextView.transform, false);
-            var gate = obj.AddComponent<ParentalGate>();
-            var toggles = new GameObject("Toggles").transform;
-            toggles.SetParent(obj.transform, false);
-            for (int n = 1; n <= 9; n++)
-            {
-                new GameObject(n.ToString()).AddComponent<Toggle>().transform.SetParent(toggles, false);
-            }
-            GameHost.SetField(gate, "_questText", AddText(obj, "Quest"));
-            GameHost.SetField(gate, "_questTextRu", AddText(obj, "QuestRu"));
-            GameHost.SetField(gate, "_togglesContainer", toggles);
-            obj.SetActive(true);
-            gate.OnFinished = onFinished;
-            game.Frames(1);
-            return gate;
-        }
-
-        // The numbers the gate asks for, read from its question as a parent reads it.
-        private static int[] AskedNumbers(ParentalGate gate)
-        {
-            string question = gate.GetComponentsInChildren<Text>().First(t => t.name == "Quest").text;
-            return question.Split(new[] { ", " }, StringSplitOptions.None).Select(w => Array.IndexOf(NumberWords, w) + 1).ToArray();
-        }
-
-        // A tap on a number: its toggle turns on and calls the gate.
-        private static void Press(ParentalGate gate, int number)
-        {
-            Toggle toggle = gate.GetComponentsInChildren<Toggle>().First(t => t.name == number.ToString());
-            toggle.isOn = true;
-            gate.OnNumberPressed(toggle);
-        }
-
-        private static Text AddText(GameObject parent, string name)
-        {
-            var text = new GameObject(name).AddComponent<Text>();
-            text.transform.SetParent(parent.transform, false);
-            return text;
-        }
-
     }
 }

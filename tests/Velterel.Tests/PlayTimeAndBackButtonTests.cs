@@ -1,11 +1,9 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 using Velterel.Controller;
 using Velterel.Model;
 using Velterel.View;
-using Velterel.View.OptionsSubviews;
+using Velterel.View.Components;
 using Xunit;
 
 namespace Velterel.Tests
@@ -18,9 +16,10 @@ namespace Velterel.Tests
         public void EachMinuteOfPlayIsCountedOnTheCurrentKidAndSaved()
         {
             string dataPath;
-            using (var game = OptionsTests.StartWithDefaultPlayer())
+            using (var game = new GameHost())
             {
                 dataPath = game.DataPath;
+                game.PassPremenu();
                 var minutes = game.Record(MainViewEvent.MinutePassed);
                 User kid = game.Get<IUsersModel>().GetCurrentUser();
                 game.Seconds(58);
@@ -36,40 +35,34 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 20: the back key in the frame loop. With the parental gate still opening, AndroidBackButtonController
-        // closes it (the top popup) unpassed; with the options as MainView's screen, MainView hands the key to it,
-        // which goes Home: options saved, main menu asked for.
+        // Job 20: the back key in the frame loop. With the parental gate open, AndroidBackButtonController closes it
+        // (the top popup) unpassed; with the options as MainView's screen, MainView hands the key to it, which goes Home.
         [Fact]
         public void BackKeyClosesTheTopPopupAndTakesTheScreenBack()
         {
             using (var game = new GameHost())
             {
+                game.PassPremenu();
                 PopupSystem popups = PopupSystem.Instance;
-                bool? passed = null;
-                var gate = OptionsTests.OpenParentalGate(game, result => passed = result);
+                game.Tap(GameHost.Find<MainMenuUIView>(), "Buttons/Options");
+                game.Seconds(1);
                 Assert.Equal(1, popups.PopupCount());
                 Input.PressKey(KeyCode.Escape);
                 game.Seconds(1);
-                Assert.False(passed);
-                Assert.False(gate);
+                Assert.Null(GameHost.Find<ParentalGate>());
+                Assert.Null(GameHost.Find<OptionsView>());
                 Assert.Equal(0, popups.PopupCount());
                 Assert.False(popups.IsBlockerCreated());
 
-                var menu = game.Record(ScreensEvent.MustOpenMainMenu);
-                var opened = game.Record(ScreensEvent.MustOpenOptions);
-                game.Send(ScreensEvent.WantOpenOptions);
-                Toggle music;
-                StatsSubview stats;
-                OptionsView options = OptionsTests.OpenOptionsScreen(opened.Single().data, out music, out stats);
-                // MainView holds it as its UI screen, as ChangeScreen does once the prefab (not here) is made.
-                GameHost.SetField(MainView.Instance(), "_currentViewUI", options);
-                music.isOn = false;
-                int logged = game.Log.Count;
+                game.Tap(GameHost.Find<MainMenuUIView>(), "Buttons/Options");
+                game.Seconds(1);
+                game.PassParentalGate();
+                Assert.NotNull(GameHost.Find<OptionsView>());
                 Input.PressKey(KeyCode.Escape);
-                game.Frames(1);
-                Assert.Single(menu);
-                Assert.Equal(0, PlayerPrefs.GetInt("music", 1));
-                Assert.DoesNotContain(game.Log.Skip(logged), l => l.StartsWith("Exception") && !l.Contains("instantiate is null"));
+                game.Seconds(2);
+                Assert.Null(GameHost.Find<OptionsView>());
+                Assert.NotNull(GameHost.Find<MainMenuUIView>());
+                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
             }
         }
     }

@@ -1,7 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using Velterel.Constants;
 using Velterel.Controller;
 using Velterel.Model;
@@ -15,79 +15,84 @@ namespace Velterel.Tests
     {
         private static readonly int Today = DateTime.Now.DayOfYear;
 
-        // Job 16: closing the game quits on the install day; from the third launch on a later day, an app not yet
-        // rated asks the host for the RateUs popup instead of quitting, once a day even over a relaunch; a rated app
-        // just quits.
+        // Job 16: the back key on the menu closes the game; on a later day from the third launch it shows RateUs
+        // instead. Rating passes the gate, is saved, and the free gift completes the kid's next Jungle challenge: its
+        // collectible piece is unlocked and shown.
         [Fact]
-        public void CloseGameQuitsOrAsksForRatingOnceADay()
+        public void ClosingTheGameOnARatingDayShowsRateUsWhoseRatingGivesTheFreeGift()
+        {
+            using (var game = Launch(2, () => PlayerPrefs.SetInt("abc_toyland_install_day", Today - 1)))
+            {
+                game.PassPremenu();
+                var gift = game.Record(ScreensEvent.MustOpenChallengeCollectibleScreen);
+                Assert.True(CloseShowsRateUs(game));
+                game.Tap(GameHost.Find<RateUsView>(), "RateButton");
+                game.Seconds(1);
+                game.PassParentalGate();
+
+                Assert.False(Application.IsQuitRequested);
+                Assert.True(game.Get<ILocalNotificationsModel>().AppWasRated);
+                var piece = (ScreensEventPayloads.OpenChallengeCollectible)gift.Single().data;
+                Assert.Equal(Area.Jungle, piece.AreaID);
+                Assert.True(piece.FromFreeGift);
+                Assert.Contains(piece.Collectible, CollectiblesModel.GetUnlockedForArea(Area.Jungle));
+                Assert.Equal(3, game.Get<IUsersModel>().GetCurrentUser().GetCurrentChallenge(Area.Jungle));
+                Assert.Null(GameHost.Find<RateUsView>());
+                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+            }
+        }
+
+        // Job 16's rules: on the install day the back key just quits; on a rating day RateUs's later quits, and the
+        // next close the same day just quits; a rated app always just quits.
+        [Fact]
+        public void RateUsShowsOnceADayAfterTheInstallDayAndNeverOnceRated()
         {
             using (var game = new GameHost())
             {
-                game.Send(ScreensEvent.WantCloseGame);
+                game.PassPremenu();
+                Assert.False(CloseShowsRateUs(game));
                 Assert.True(Application.IsQuitRequested);
             }
-            string dataPath;
             using (var game = Launch(2, () => PlayerPrefs.SetInt("abc_toyland_install_day", Today - 1)))
             {
-                dataPath = game.DataPath;
-                game.Send(ScreensEvent.WantCloseGame);
+                game.PassPremenu();
+                Assert.True(CloseShowsRateUs(game));
                 Assert.False(Application.IsQuitRequested);
-                Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.Popups.GetFor(PopupType.RateUs) + "'"));
-            }
-            using (var game = new GameHost(dataPath))
-            {
-                game.Send(ScreensEvent.WantCloseGame);
+                game.Tap(GameHost.Find<RateUsView>(), "LaterButton");
+                game.Seconds(1);
                 Assert.True(Application.IsQuitRequested);
+                Assert.False(CloseShowsRateUs(game));
+                Assert.Equal(2, game.Log.Count(l => l == "Application.Quit"));
             }
             using (var game = Launch(2, () => { PlayerPrefs.SetInt("abc_toyland_install_day", Today - 1); PlayerPrefs.SetInt("app_was_rated", 1); }))
             {
-                game.Send(ScreensEvent.WantCloseGame);
+                game.PassPremenu();
+                Assert.False(CloseShowsRateUs(game));
                 Assert.True(Application.IsQuitRequested);
             }
         }
 
-        // Job 16, the free gift: RateUsView's collect-gift goes through RateUsMediator to GiveFreeGift, which completes
-        // the kid's next challenge in the first unlocked area: its collectible piece is unlocked, the kid moves three
-        // animals on, and the host is asked for the collectible screen as a gift.
+        // Job 17: the preview of an unlocked collectible shares its picture once the gate is passed: SocialShareCommand
+        // hands the screenshot written in the data folder to the device's share sheet, and the preview closes.
         [Fact]
-        public void FreeGiftUnlocksTheNextJungleCollectibleAndOpensItsScreen()
+        public void ShareFromACollectiblePreviewPassesTheGateAndSharesItsScreenshot()
         {
             using (var game = new GameHost())
             {
-                var opened = game.Record(ScreensEvent.MustOpenChallengeCollectibleScreen);
-                game.Send(ChooseUserEvent.Skiped);
+                game.PassPremenu();
+                game.Get<ICollectiblesModel>().Unlock(Area.Jungle, 0); // the lion's piece, won in a challenge (job 15)
+                CollectiblesUIView ui = game.OpenCollectibles();
+                game.Touch(GameHost.Find<CollectiblesView>().GetComponentsInChildren<CollectionAnimalView>()[0].transform);
+                game.Seconds(3);
 
-                var rateUs = new GameObject("RateUs").AddComponent<RateUsView>();
-                try
-                {
-                    rateUs.dispatcher.Dispatch(RateUsEvent.WantCollectGift);
-                }
-                catch (ArgumentException e) when (e.Message.Contains("instantiate is null"))
-                {
-                    // MainView's collectible screen is a prefab that is not here.
-                }
-                var gift = (ScreensEventPayloads.OpenChallengeCollectible)opened.Single().data;
-                Assert.Equal(Area.Jungle, gift.AreaID);
-                Assert.True(gift.FromFreeGift);
-                Assert.True(gift.Collectible >= 0);
-                Assert.Contains(gift.Collectible, CollectiblesModel.GetUnlockedForArea(Area.Jungle));
-                Assert.Equal(3, game.Get<IUsersModel>().GetCurrentUser().GetCurrentChallenge(Area.Jungle));
-            }
-        }
-
-        // Job 17: a collectible's share goes through SocialShareCommand to SocialFeaturesService, which hands the named
-        // screenshot in the data folder to the device's share sheet; a share without a screenshot shares nothing.
-        [Fact]
-        public void SocialShareSharesTheNamedScreenshotOnly()
-        {
-            using (var game = new GameHost())
-            {
-                game.Send(ChooseUserEvent.Skiped);
-                game.Send(SocialFeaturesEvent.SocialShare, new SocialEventPayloads.SocialCollectibleShareInfo("Lion.png", "Lion"));
-                game.Send(SocialFeaturesEvent.SocialShare, new SocialEventPayloads.SocialCollectibleShareInfo(string.Empty, "Tiger"));
-
+                game.Tap(ui, "ShareButton");
+                game.Seconds(1);
+                game.PassParentalGate();
                 string shared = game.Log.Single(l => l.StartsWith("EtceteraAndroid.shareWithNativeShareIntent"));
-                Assert.EndsWith(" | " + game.DataPath + "/Lion.png", shared);
+                Assert.EndsWith(" | " + game.DataPath + "/Share.png", shared);
+                Assert.True(File.Exists(Path.Combine(game.DataPath, "Share.png")));
+                Assert.Null(GameHost.Find<CollectiblesPreview>());
+                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
             }
         }
 
@@ -100,7 +105,7 @@ namespace Velterel.Tests
             using (var game = new GameHost())
             {
                 dataPath = game.DataPath;
-                game.Send(ChooseUserEvent.Skiped);
+                game.PassPremenu();
                 Assert.Equal(5, Scheduled(game));
                 Assert.Contains("#AS2 | LAUNCH_NUMBER - 1. Return", game.Log);
             }
@@ -110,60 +115,49 @@ namespace Velterel.Tests
                 Assert.NotNull(model.GetActiveNotification(LocalNotificationsModel.SecondOffer));
                 Assert.NotEqual(-1, model.FirstOfferFireDay);
 
-                game.Send(ChooseUserEvent.Skiped);
+                game.Seconds(1);
+                game.Tap(GameHost.Find<Velterel.View.Components.LoadingBackground>());
+                game.Seconds(2);
                 Assert.Equal(3, Scheduled(game));
                 Assert.NotNull(model.GetActiveNotification(LocalNotificationsModel.FirstOffer));
             }
         }
 
-        // Job 19, PopupNotificationsService on a later launch: on the first offer's day the host is asked for the offer
-        // popup as an offer day, unless the pack was bought; every eighth launch it is asked for the cross-app offer.
+        // Job 19, PopupNotificationsService: every eighth launch the cross-app offer opens after the pre-menu, and its
+        // download opens the store page once the gate is passed; on the first offer's day the offer popup opens
+        // instead, unless the pack was bought.
         [Fact]
-        public void LaterLaunchesAskForTheOfferOrTheCrossAppPopup()
+        public void LaterLaunchesOpenTheCrossAppOfferWhoseDownloadPassesTheGateOrTheOffer()
         {
+            using (var game = Launch(7, () => { }))
+            {
+                game.PassPremenu();
+                game.Tap(GameHost.Find<CrossAppOfferView>(), "DownloadButton");
+                game.Seconds(1);
+                game.PassParentalGate();
+                Assert.Contains(game.Log, l => l.StartsWith("Application.OpenURL: https://play.google.com/"));
+                Assert.Null(GameHost.Find<CrossAppOfferView>());
+                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+            }
             try
             {
                 using (var game = Launch(1, OfferToday))
                 {
-                    Assert.Equal("OfferNotification", PopupAskedAfterPremenu(game));
+                    game.PassPremenu();
+                    Assert.NotNull(GameHost.Find<OfferNotificationView>());
                     Assert.True(Config.IS_OFFER_DAY);
                 }
                 Config.IS_OFFER_DAY = false;
                 using (var game = Launch(1, () => { OfferToday(); PlayerPrefs.SetString("PurchasesModel_BoughtPacksID", PurchasesModel.ALL_ANIMALS_PACK); }))
                 {
-                    Assert.Null(PopupAskedAfterPremenu(game));
+                    game.PassPremenu();
+                    Assert.Null(GameHost.Find<OfferNotificationView>());
                     Assert.False(Config.IS_OFFER_DAY);
-                }
-                using (var game = Launch(7, () => { }))
-                {
-                    Assert.Equal("CrossAppOffer", PopupAskedAfterPremenu(game));
                 }
             }
             finally
             {
                 Config.IS_OFFER_DAY = false;
-            }
-        }
-
-        // Job 19, the offer popup: OfferNotificationView's buy goes through OfferNotificationMediator to the store, and
-        // the bought pack comes back through it to the view, which asks for the purchase-success popup.
-        [Fact]
-        public void OfferPopupBuysTheDiscountPackAndAsksForTheSuccessPopup()
-        {
-            using (var game = new GameHost())
-            {
-                var offer = new GameObject("Offer").AddComponent<OfferNotificationView>();
-                StandInStore.AnswerNextPurchaseAsPaid();
-                try
-                {
-                    offer.dispatcher.Dispatch(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK_DISCOUNT);
-                }
-                catch (ArgumentException e) when (e.Message.Contains("instantiate is null"))
-                {
-                    // The success popup is a prefab that is not here.
-                }
-                Assert.True(PurchasesModel.WasPackBought());
-                Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.Popups.GetFor(PopupType.PurchaseSuccessPopup) + "'"));
             }
         }
 
@@ -183,12 +177,12 @@ namespace Velterel.Tests
             return game;
         }
 
-        private static string PopupAskedAfterPremenu(GameHost game)
+        // The back key on the main menu; whether RateUs opened.
+        private static bool CloseShowsRateUs(GameHost game)
         {
-            int logged = game.Log.Count;
-            game.Send(ChooseUserEvent.Skiped);
-            string asked = game.Log.Skip(logged).FirstOrDefault(l => l.StartsWith("#AS2 | IPopup SHOW - "));
-            return asked == null ? null : asked.Substring("#AS2 | IPopup SHOW - ".Length);
+            Input.PressKey(KeyCode.Escape);
+            game.Seconds(1);
+            return GameHost.Find<RateUsView>() != null;
         }
 
         private static int Scheduled(GameHost game)

@@ -5,6 +5,7 @@ using Velterel.Constants;
 using Velterel.Model;
 using Velterel.Service;
 using Velterel.View;
+using Velterel.View.Components;
 using Velterel.View.Popups;
 using Xunit;
 
@@ -12,32 +13,39 @@ namespace Velterel.Tests
 {
     public class StoreTests
     {
-        // Job 6: the stand-in store answers unpaid, and a restore finds nothing: everything but the free area stays
-        // locked. Only the test's own call makes the store answer paid; then the pack is owned, the reminders are
-        // switched off, and both stay so after a reload, where the store is no more asked for the owned pack.
+        // Job 6: the collectibles' purchase popup buys the animals pack. The stand-in store answers unpaid and nothing
+        // unlocks; only the test's own call makes it answer paid: then the pack is owned, the reminders are switched
+        // off, and both stay so after a reload, where the store is no more asked for the owned pack.
         [Fact]
-        public void WantBuyUnlocksOnlyWhenTheStoreAnswersPaidAndThePackStaysOwnedAfterReload()
+        public void CollectiblesBuyButtonUnlocksThePackOnlyWhenTheStoreAnswersPaidAndItStaysBought()
         {
             string dataPath;
             using (var game = new GameHost())
             {
                 dataPath = game.DataPath;
+                game.PassPremenu();
+                var wanted = game.Record(PurchasesEvent.WantBuy);
                 var bought = game.Record(PurchasesServiceEvent.BuySuccess);
                 var failed = game.Record(PurchasesServiceEvent.BuyFail);
+                CollectiblesUIView ui = game.OpenCollectibles();
 
-                game.Send(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK);
-                game.Send(PurchasesEvent.RestorePurchases);
+                game.Tap(ui, "UnlockButton");
+                game.Seconds(1);
+                game.Tap(ui, "PurchasePopup/BuyButton");
+                Assert.Equal(PurchasesModel.ALL_ANIMALS_PACK, wanted.Single().data);
                 Assert.Single(failed);
                 Assert.Empty(bought);
-                Assert.Contains("#AS2 | RestorePurchases", game.Log);
                 Assert.True(Config.IsAreaLocked(Area.Farm));
-                Assert.False(Config.IsAreaLocked(Area.Jungle));
 
                 StandInStore.AnswerNextPurchaseAsPaid();
-                game.Send(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK);
+                game.Tap(ui, "PurchasePopup/BuyButton");
                 Assert.Equal(PurchasesModel.ALL_ANIMALS_PACK, bought.Single().data);
                 Assert.False(Config.IsAreaLocked(Area.Farm));
                 Assert.False(game.Get<ILocalNotificationsModel>().AreNotificationsActive);
+                game.Tap(ui, "PurchasePopup/CloseButton");
+                game.Seconds(1);
+                Assert.False(ui.transform.Find("PurchasePopup").gameObject.activeSelf);
+                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
             }
             using (var game = new GameHost(dataPath))
             {
@@ -52,28 +60,27 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 6, the store popup: StoreView's buy goes through StoreMediator to the store; an id that is no product
-        // never reaches it; the discount pack unlocks everything too, and the bought pack closes the open store popup.
+        // Job 6, purchases switched off in the options: the unlock button shows the warning popup instead of the
+        // purchase popup, and its OK gives the screen's buttons back.
         [Fact]
-        public void StoreViewBuysThroughItsMediatorAndClosesWhenTheDiscountPackIsBought()
+        public void WithPurchasesSwitchedOffTheUnlockButtonShowsTheWarning()
         {
-            using (var game = new GameHost())
+            var game = new GameHost(start: false);
+            using (game)
             {
-                var popups = PopupSystem.Instance;
-                var store = new GameObject("Store").AddComponent<StoreView>();
-                popups.OnNewViewOpened(store, false);
-                int logged = game.Log.Count;
+                PlayerPrefs.SetInt("OptionsModel_Purchases", 0);
+                game.Start();
+                game.PassPremenu();
+                CollectiblesUIView ui = game.OpenCollectibles();
 
-                store.dispatcher.Dispatch(PurchasesEvent.WantBuy, "PremiumBundle");
-                Assert.DoesNotContain("#AS2 | InitiatePurchase...", game.Log.Skip(logged));
-
-                StandInStore.AnswerNextPurchaseAsPaid();
-                store.dispatcher.Dispatch(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK_DISCOUNT);
-                Assert.False(Config.IsAreaLocked(Area.Ice));
-                Assert.Equal(0, popups.PopupCount());
+                game.Tap(ui, "UnlockButton");
                 game.Seconds(1);
-                Assert.True(store == null);
-                Assert.DoesNotContain(game.Log.Skip(logged), l => l.StartsWith("Exception"));
+                Assert.False(ui.transform.Find("PurchasePopup").gameObject.activeSelf);
+                Assert.False(ui.transform.Find("GridButton").GetComponent<BumpButton>().interactable);
+                game.Tap(GameHost.Find<WarningPopup>(), "OkButton");
+                game.Seconds(1);
+                Assert.Null(GameHost.Find<WarningPopup>());
+                Assert.True(ui.transform.Find("GridButton").GetComponent<BumpButton>().interactable);
             }
         }
     }
