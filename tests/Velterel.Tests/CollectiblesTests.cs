@@ -14,7 +14,7 @@ namespace Velterel.Tests
         {
             using (var game = new GameHost())
             {
-                game.PassPremenu();
+                game.ToMainMenu();
                 game.Get<ICollectiblesModel>().Unlock(Area.Jungle, 0); // the lion's piece, won in a challenge (job 15)
 
                 CollectiblesUIView ui = game.OpenCollectibles();

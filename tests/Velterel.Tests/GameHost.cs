@@ -209,6 +209,18 @@ namespace Velterel.Tests
 
         // Issue 17: options, collectibles, rate-us and the store.
 
+        // From the start of a first run to the main menu: the pre-menu passed, the adult tutorial (if shown) skipped, and
+        // the menu's first glimpse at its neighbour areas over.
+        public void ToMainMenu()
+        {
+            PassPremenu();
+            if (Find<Tutorial>() != null)
+            {
+                Tap(Find<Tutorial>(), "Skip");
+            }
+            Seconds(5);
+        }
+
         // The main menu's collectibles button: the collectibles screen of the menu's area, once the between screen is gone.
         public CollectiblesUIView OpenCollectibles()
         {

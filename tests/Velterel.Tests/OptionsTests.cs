@@ -25,7 +25,7 @@ namespace Velterel.Tests
             using (var game = new GameHost())
             {
                 dataPath = game.DataPath;
-                game.PassPremenu();
+                game.ToMainMenu();
                 game.Send(MainViewEvent.MinutePassed); // a minute played (job 18)
                 game.Send(ChallengeEvent.AnimalViewed, new ChallengeAnimalView(Area.Jungle, 0)); // the lion watched (job 8)
 
@@ -84,7 +84,7 @@ namespace Velterel.Tests
             using (var game = new GameHost())
             {
                 dataPath = game.DataPath;
-                game.PassPremenu();
+                game.ToMainMenu();
                 game.Send(MainViewEvent.MinutePassed); // a minute played (job 18)
                 game.Tap(GameHost.Find<MainMenuUIView>(), "Buttons/Options");
                 game.Seconds(1);

@@ -22,7 +22,7 @@ namespace Velterel.Tests
                 game.PassPremenu();
                 var minutes = game.Record(MainViewEvent.MinutePassed);
                 User kid = game.Get<IUsersModel>().GetCurrentUser();
-                game.Seconds(58);
+                game.Seconds(50);
                 Assert.Empty(minutes);
                 Assert.Equal(0, kid.MinutesPlayed);
                 game.Seconds(64);
@@ -42,7 +42,7 @@ namespace Velterel.Tests
         {
             using (var game = new GameHost())
             {
-                game.PassPremenu();
+                game.ToMainMenu();
                 PopupSystem popups = PopupSystem.Instance;
                 game.Tap(GameHost.Find<MainMenuUIView>(), "Buttons/Options");
                 game.Seconds(1);

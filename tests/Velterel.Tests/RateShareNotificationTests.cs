@@ -23,7 +23,7 @@ namespace Velterel.Tests
         {
             using (var game = Launch(2, () => PlayerPrefs.SetInt("abc_toyland_install_day", Today - 1)))
             {
-                game.PassPremenu();
+                game.ToMainMenu();
                 var gift = game.Record(ScreensEvent.MustOpenChallengeCollectibleScreen);
                 Assert.True(CloseShowsRateUs(game));
                 game.Tap(GameHost.Find<RateUsView>(), "RateButton");
@@ -49,13 +49,13 @@ namespace Velterel.Tests
         {
             using (var game = new GameHost())
             {
-                game.PassPremenu();
+                game.ToMainMenu();
                 Assert.False(CloseShowsRateUs(game));
                 Assert.True(Application.IsQuitRequested);
             }
             using (var game = Launch(2, () => PlayerPrefs.SetInt("abc_toyland_install_day", Today - 1)))
             {
-                game.PassPremenu();
+                game.ToMainMenu();
                 Assert.True(CloseShowsRateUs(game));
                 Assert.False(Application.IsQuitRequested);
                 game.Tap(GameHost.Find<RateUsView>(), "LaterButton");
@@ -66,7 +66,7 @@ namespace Velterel.Tests
             }
             using (var game = Launch(2, () => { PlayerPrefs.SetInt("abc_toyland_install_day", Today - 1); PlayerPrefs.SetInt("app_was_rated", 1); }))
             {
-                game.PassPremenu();
+                game.ToMainMenu();
                 Assert.False(CloseShowsRateUs(game));
                 Assert.True(Application.IsQuitRequested);
             }
@@ -79,7 +79,7 @@ namespace Velterel.Tests
         {
             using (var game = new GameHost())
             {
-                game.PassPremenu();
+                game.ToMainMenu();
                 game.Get<ICollectiblesModel>().Unlock(Area.Jungle, 0); // the lion's piece, won in a challenge (job 15)
                 CollectiblesUIView ui = game.OpenCollectibles();
                 game.Touch(GameHost.Find<CollectiblesView>().GetComponentsInChildren<CollectionAnimalView>()[0].transform);
@@ -131,7 +131,7 @@ namespace Velterel.Tests
         {
             using (var game = Launch(7, () => { }))
             {
-                game.PassPremenu();
+                game.ToMainMenu();
                 game.Tap(GameHost.Find<CrossAppOfferView>(), "DownloadButton");
                 game.Seconds(1);
                 game.PassParentalGate();
@@ -143,14 +143,14 @@ namespace Velterel.Tests
             {
                 using (var game = Launch(1, OfferToday))
                 {
-                    game.PassPremenu();
+                    game.ToMainMenu();
                     Assert.NotNull(GameHost.Find<OfferNotificationView>());
                     Assert.True(Config.IS_OFFER_DAY);
                 }
                 Config.IS_OFFER_DAY = false;
                 using (var game = Launch(1, () => { OfferToday(); PlayerPrefs.SetString("PurchasesModel_BoughtPacksID", PurchasesModel.ALL_ANIMALS_PACK); }))
                 {
-                    game.PassPremenu();
+                    game.ToMainMenu();
                     Assert.Null(GameHost.Find<OfferNotificationView>());
                     Assert.False(Config.IS_OFFER_DAY);
                 }

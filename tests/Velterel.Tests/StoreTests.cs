@@ -23,7 +23,7 @@ namespace Velterel.Tests
             using (var game = new GameHost())
             {
                 dataPath = game.DataPath;
-                game.PassPremenu();
+                game.ToMainMenu();
                 var wanted = game.Record(PurchasesEvent.WantBuy);
                 var bought = game.Record(PurchasesServiceEvent.BuySuccess);
                 var failed = game.Record(PurchasesServiceEvent.BuyFail);
@@ -70,7 +70,7 @@ namespace Velterel.Tests
             {
                 PlayerPrefs.SetInt("OptionsModel_Purchases", 0);
                 game.Start();
-                game.PassPremenu();
+                game.ToMainMenu();
                 CollectiblesUIView ui = game.OpenCollectibles();
 
                 game.Tap(ui, "UnlockButton");
