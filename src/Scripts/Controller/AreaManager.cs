@@ -70,7 +70,7 @@ public class AreaManager : BaseView
             _allResourcesLoaded = false;
             _signHided = true;
             
-            if (isInFair)
+            if (isInFair || activeAnimalIndex == -1)
             {
                 activeAnimalIndex = 0;
             }

@@ -124,6 +124,7 @@ namespace Velterel.View {
             } else {
                 ProfilerUtils.Log("OnAnimationComplete.GotoAndPlay - IDLE");
                 PlaySpecificIdleAnimation();
+                _canPlayAnim = true;
             }
             OnAnimationPlayed();
         }
