@@ -182,5 +182,67 @@ namespace Velterel.Tests
                 Last = Value;
             }
         }
+
+        // Issue 16: the main menu and the areas, reached as a user reaches them.
+
+        // From the main menu as it opens: skips the adult tutorial of a first launch and runs frames until the menu
+        // takes taps (its first showing glimpses at both neighbours first).
+        public MainMenuManager MenuReady()
+        {
+            var tutorial = UnityEngine.Object.FindObjectOfType<Velterel.View.Components.Tutorial>();
+            if (tutorial != null)
+            {
+                tutorial.transform.Find("Skip").GetComponent<Velterel.View.Components.BumpButton>().OnPointerClick(null);
+            }
+            var ui = UnityEngine.Object.FindObjectOfType<Velterel.View.MainMenuUIView>();
+            var menu = UnityEngine.Object.FindObjectOfType<MainMenuManager>();
+            Func<bool> ready = () => (bool)GetField(ui, "_isUIEnabled") && (bool)GetField(menu, "canClickOnLocation")
+                && !(bool)GetField(menu, "_scrollingInProgress") && menu.GetComponent<Velterel.View.Components.MainMenuScroller>().IsEnabled();
+            for (int i = 0; i < 400 && !ready(); i++)
+            {
+                Frames();
+            }
+            return menu;
+        }
+
+        // From the main menu showing Jungle: taps the area and runs frames until AreaManager has opened it, its
+        // buttons shown.
+        public AreaManager EnterJungle()
+        {
+            Touch(MenuReady().transform);
+            Seconds(3f);
+            return UnityEngine.Object.FindObjectOfType<AreaManager>();
+        }
+
+        // In an area: touches its first animal until the area's buttons take presses (a first launch's guided tour
+        // asks for its three actions), presses the fair button and runs frames until the fair is there. Its game
+        // buttons are its children Offline, Trivia, Music, Match and Memo: touch them with Touch.
+        public Velterel.View.BaseFairMenuView ToFair()
+        {
+            var manager = UnityEngine.Object.FindObjectOfType<AreaManager>();
+            var ui = UnityEngine.Object.FindObjectOfType<Velterel.View.BaseAreaMenuUIView>();
+            for (int i = 0; i < 3 && !ui.IsEnabled(); i++)
+            {
+                Touch(manager.GetComponentsInChildren<Velterel.View.BaseAnimalItem>()[0].transform);
+                Seconds(0.5f);
+            }
+            ui.transform.Find("Buttons/Fair").GetComponent<UnityEngine.UI.Button>().Press();
+            Seconds(1f);
+            return manager.GetComponentsInChildren<Velterel.View.BaseFairMenuView>()[0];
+        }
+
+        // A finger put down over target, moved dx pixels along the screen in eight steps, and lifted.
+        public void Swipe(Transform target, float dx)
+        {
+            Camera camera = Camera.main;
+            Vector3 offset = (target.position - camera.transform.position) * (Screen.height / (2f * camera.orthographicSize));
+            var start = new Vector2(Screen.width * 0.5f + offset.x, Screen.height * 0.5f + offset.y);
+            for (int i = 0; i <= 9; i++)
+            {
+                TouchPhase phase = i == 0 ? TouchPhase.Began : i == 9 ? TouchPhase.Ended : TouchPhase.Moved;
+                Input.SetTouches(new UnityEngine.Touch { position = start + new Vector2(dx * Math.Min(i, 8) / 8f, 0f), phase = phase });
+                Frames();
+            }
+        }
     }
 }

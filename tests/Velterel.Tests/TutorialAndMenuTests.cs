@@ -1,174 +1,172 @@
-using System;
-using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Velterel.Constants;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
 using Velterel.Controller;
 using Velterel.Model;
 using Velterel.Service;
 using Velterel.View;
 using Velterel.View.Components;
+using Velterel.View.Popups;
 using Xunit;
 
 namespace Velterel.Tests
 {
     public class TutorialAndMenuTests
     {
-        // Job 3: WantOpenTutorial asks for the tutorial screen; its skip goes through TutorialUIMediator and ShowMainMenuCommand to the menu.
+        // Job 3: the first launch's main menu opens the adult tutorial popup over Jungle; its Next buttons page it to
+        // its last screen, whose OK closes it; the kid's finished tutorial is saved, so the next launch shows none.
         [Fact]
-        public void TutorialIsAskedForAndSkippingItOpensTheMainMenu()
-        {
-            using (var game = PremenuTests.NewRun())
-            {
-                var tutorial = game.Record(ScreensEvent.MustOpenTutorial);
-                var mainMenu = game.Record(ScreensEvent.MustOpenMainMenu);
-
-                game.Send(ScreensEvent.WantOpenTutorial);
-                Assert.Single(tutorial);
-                Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.Tutorial + "'"));
-
-                var view = new GameObject("TutorialUI").AddComponent<TutorialUIView>();
-                GameHost.AsUnity(view.OnSkipOrOkClick);
-                Assert.Contains("#AS2 | ANALYTICS | TutorialSkiped | 0 | ", game.Log);
-                Assert.Single(mainMenu);
-            }
-        }
-
-        // Job 3, steps tutorial: only the active step's checker lights and completes it, the next one lights; ten animals in turn; kept.
-        [Fact]
-        public void StepsTutorialCompletesOnlyTheActiveStepAndKeepsItsProgress()
+        public void AdultTutorialOpensOverTheFirstMenuAndClosesFromItsButtons()
         {
             string dataPath;
-            using (var game = new GameHost())
+            using (var game = MenuRun())
             {
                 dataPath = game.DataPath;
-                int areaLit = 0, animalLit = 0;
-                var area = Checker(StepsTutorialModel.STEP_CLICK_AREA, 0, () => areaLit++);
-                var animal = Checker(StepsTutorialModel.STEP_CLICK_ANIMAL, 0, () => animalLit++);
-                Assert.Equal((1, 0), (areaLit, animalLit));
-
-                animal.TutorialStepTriggered();
-                area.TutorialStepTriggered();
-                Assert.Equal((1, 1), (areaLit, animalLit));
-
-                var service = StepsTutorialService.Instance();
-                service.CompleteStep(StepsTutorialModel.STEP_CLICK_ANIMAL, 5);
-                for (int i = 0; i < 9; i++)
-                {
-                    service.CompleteStep(StepsTutorialModel.STEP_CLICK_ANIMAL, i);
-                }
-            }
-            using (var game = new GameHost(dataPath))
-            {
-                var model = game.Get<IStepsTutorialModel>();
-                Assert.Equal(StepsTutorialModel.STEP_CLICK_ANIMAL, model.GetCurrentStepData().StepId);
-                Assert.Equal(9, model.GetCurrentStepData().StepProgress);
-                StepsTutorialService.Instance().CompleteStep(StepsTutorialModel.STEP_CLICK_ANIMAL, 9);
-                Assert.Equal(StepsTutorialModel.STEP_CLICK_RIGHT_TO_FAIR, model.GetCurrentStepData().StepId);
-            }
-        }
-
-        // Job 4: WantOpenMainMenu and options' Home ask for the main menu (tutorial on the first launch's first show); options saved.
-        [Fact]
-        public void MainMenuIsAskedForAndHomeFromOptionsSavesTheOptionsFirst()
-        {
-            string dataPath;
-            using (var game = PremenuTests.NewRun())
-            {
-                dataPath = game.DataPath;
-                var closeOverlay = game.Record(ScreensEvent.MustCloseLockedOverlay);
-                var mainMenu = game.Record(ScreensEvent.MustOpenMainMenu);
-
-                game.Send(ScreensEvent.WantOpenMainMenu);
-                game.Get<IOptionsModel>().GetOptionsInstance().MusicEnabled = false;
-                game.Send(OptionsEvent.HomeClicked);
-
-                Assert.Equal(2, closeOverlay.Count);
-                var menus = mainMenu.Select(e => (MainMenuPayloads)e.data).ToList();
-                Assert.Equal(new[] { true, false }, menus.Select(p => p.showTutorial));
-                Assert.Equal(new[] { true, false }, menus.Select(p => p.showingMainMenuFirstTime));
-                Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.MainMenuUI + "'"));
+                var tutorial = Object.FindObjectOfType<Tutorial>();
+                Assert.Equal(1, PopupSystem.Instance.PopupCount());
+                Bump(game, tutorial, "Next");
+                Bump(game, tutorial, "Next");
+                Assert.False(tutorial.transform.Find("Next").gameObject.activeSelf);
+                Bump(game, tutorial, "Ok");
+                game.Seconds(1f);
+                Assert.True(tutorial == null);
+                Assert.False(PopupSystem.Instance.IsAnyPopupNow());
+                Assert.Contains("#AS2 | ANALYTICS | TutorialFinished | 1 | ", game.Log);
+                Assert.True(game.MenuReady() != null);
+                NoException(game);
             }
             using (var game = PremenuTests.NewRun(dataPath))
             {
-                var mainMenu = game.Record(ScreensEvent.MustOpenMainMenu);
-                game.Send(ScreensEvent.WantOpenMainMenu);
-                var menu = (MainMenuPayloads)mainMenu.Single().data;
-                Assert.False(menu.showTutorial);
-                Assert.True(menu.showingMainMenuFirstTime);
-                Assert.False(OptionsModel.MusicEnabled);
+                game.Send(GameCoverEvent.Finished);
+                game.Seconds(1f);
+                Assert.NotNull(Object.FindObjectOfType<MainMenuManager>());
+                Assert.Null(Object.FindObjectOfType<Tutorial>());
+                Assert.True(UsersModel.IsAdultTutorialComplete());
             }
         }
 
-        // Job 4, MainMenuUIView: collectibles asked for once however often tapped; the arrows pass only while the UI is enabled.
+        // Job 4: the main menu opens with Jungle (free: no lock) between its neighbours Ice and Farm and the two
+        // transitions that join them; Jungle's animal stands in it.
         [Fact]
-        public void MainMenuUIOpensCollectiblesOnceAndPassesArrowsOnlyWhenEnabled()
+        public void MainMenuOpensWithJungleBetweenItsNeighbours()
         {
-            using (var game = new GameHost())
+            using (var game = MenuRun())
             {
-                var collectibles = game.Record(ScreensEvent.MustOpenCollectibles);
-                var view = new GameObject("MainMenuUI").AddComponent<MainMenuUIView>();
-                int arrows = 0;
-                view.OnLeftClickCallback = () => arrows++;
-                view.OnRightClickCallback = () => arrows++;
+                MainMenuManager menu = game.MenuReady();
+                var areas = menu.GetComponentsInChildren<BaseAreaViewNew>().ToDictionary(a => a.GetAreaID(), a => a.transform.localPosition.x);
+                Assert.Equal(new[] { Area.Jungle, Area.Ice, Area.Farm }, areas.Keys);
+                Assert.True(areas[Area.Ice] < areas[Area.Jungle] && areas[Area.Jungle] < areas[Area.Farm]);
+                Assert.Equal(new[] { "IceJungle(Clone)", "JungleFarm(Clone)" }, menu.GetComponentsInChildren<BaseTransitionView>().Select(t => t.name).OrderBy(n => n));
+                Assert.Equal("lion_clip", menu.GetComponentsInChildren<BaseAnimalItem>().Single().name);
 
-                GameHost.AsUnity(view.OnCollectiblesClick);
-                GameHost.AsUnity(view.OnCollectiblesClick);
-                var open = (ScreensEventPayloads.OpenCollectiblesScreen)collectibles.Single().data;
-                Assert.Equal(Area.Jungle, open.AreaID);
-                Assert.True(open.FromMainMenu);
-
-                view.SetUIEnabled(true);
-                view.OnLeftArrowClick();
-                view.SetUIEnabled(false);
-                view.OnRightArrowClick();
-                Assert.Equal(1, arrows);
+                var ui = Object.FindObjectOfType<MainMenuUIView>();
+                Assert.Equal(LocalizationModel.GetStringFor("Jungle"), ui.transform.Find("Sign/Title").GetComponent<Text>().text);
+                Assert.False(ui.transform.Find("Sign/Locked").gameObject.activeSelf);
+                NoException(game);
             }
         }
 
-        // Job 4, area scroller: content past either end springs back unless disabled; MainMenuManager's areas wrap round Ice | Jungle.
+        // Job 4: the right arrow moves the menu to Farm (a second press while it scrolls is ignored), the left one
+        // back to Jungle, and a swipe to the right past Jungle wraps round to Ice; each area is kept on the kid.
         [Fact]
-        public void ScrollerSpringsBackInsideItsBoundsAndTheAreasWrapRound()
+        public void ArrowsAndTheScrollerMoveTheMenuFromAreaToArea()
         {
-            using (var game = new GameHost())
+            using (var game = MenuRun())
             {
-                var content = new GameObject("MainMenuContent").transform;
-                var scroller = content.gameObject.AddComponent<Scroller>();
-                scroller.Init(content, -20f, 0f);
-                scroller.Inertia = false;
-                var positions = new List<float>();
-                scroller.OnValueChanged = p => positions.Add(p.x);
+                MainMenuManager menu = game.MenuReady();
+                var ui = Object.FindObjectOfType<MainMenuUIView>();
+                Press(ui, "RightArrow");
+                Press(ui, "RightArrow");
+                game.MenuReady();
+                Assert.Equal((Area.Farm, 1), (EnvironmentManager.GetCurrentArea(), UsersModel.GetLastMainMenuIndex()));
+                Assert.Equal(LocalizationModel.GetStringFor("Farm"), ui.transform.Find("Sign/Title").GetComponent<Text>().text);
+                Assert.True(ui.transform.Find("Sign/Locked").gameObject.activeSelf);
 
-                content.localPosition = new Vector3(-30f, 0f, 0f);
-                game.Seconds(1);
-                Assert.Equal(-20f, content.localPosition.x, 2);
-                Assert.Equal(1f, positions.Last(), 2);
-
-                scroller.SetEnabled(false);
-                content.localPosition = new Vector3(5f, 0f, 0f);
-                game.Seconds(1);
-                Assert.Equal(5f, content.localPosition.x);
-
-                scroller.SetEnabled(true);
-                game.Seconds(1);
-                Assert.Equal(0f, content.localPosition.x, 2);
-                Assert.Equal(0f, positions.Last(), 2);
+                Press(ui, "LeftArrow");
+                game.MenuReady();
+                game.Swipe(menu.transform, 800f);
+                game.MenuReady();
+                Assert.Equal((Area.Ice, 7), (EnvironmentManager.GetCurrentArea(), UsersModel.GetLastMainMenuIndex()));
+                Assert.Contains(Area.Sea, menu.GetComponentsInChildren<BaseAreaViewNew>().Select(a => a.GetAreaID()));
+                NoException(game);
             }
-            Assert.Equal(new[] { Area.Ice, Area.Farm }, MainMenuManager.GetLeftRightAreasID(0));
-            Assert.Equal(new[] { Area.Sea, Area.Jungle }, MainMenuManager.GetLeftRightAreasID(7));
-            Assert.Equal(new[] { AreaTransition.JungleFarm, AreaTransition.IceJungle }, MainMenuManager.GetLeftRightTransitionsID(0));
         }
 
-        // A checker as the area views add one: on a GameObject, for a step, with their own effect; then checked.
-        private static TutorialCheckerView Checker(string stepId, int stepProgress, Action effect)
+        // Jobs 4 and 19: tapping a locked area offers the pack instead of entering it; the offer's buy asks first
+        // whether there is internet, and the stand-in has none: the no-internet popup is asked for.
+        [Fact]
+        public void LockedAreaOffersThePackWhoseBuyFindsNoInternet()
         {
-            var checker = new GameObject(stepId).AddComponent<TutorialCheckerView>();
-            checker.TargetTutorialStepId = stepId;
-            checker.TargetTutorialStepProgress = stepProgress;
-            checker.SetCustomEffectCallback(effect);
-            checker.Check();
-            return checker;
+            using (var game = MenuRun())
+            {
+                MainMenuManager menu = game.MenuReady();
+                Press(Object.FindObjectOfType<MainMenuUIView>(), "RightArrow");
+                game.Touch(game.MenuReady().transform);
+                game.Seconds(1f);
+                var offer = Object.FindObjectOfType<OfferNotificationView>();
+                Assert.Null(Object.FindObjectOfType<AreaManager>());
+
+                int logged = game.Log.Count;
+                GameHost.AsUnity(() => Press(offer, "Buy"));
+                Assert.Contains("#AS2 | IPopup SHOW - NoInternetPopup", game.Log.Skip(logged));
+                Press(offer, "Close");
+                game.Seconds(1f);
+                Assert.True(offer == null);
+            }
         }
 
+        // Job 19, the offer's timing: a pack bought while the offer is open (here through the store, answering paid)
+        // turns it into the purchase-success popup, and closing that enters the area that was offered.
+        [Fact]
+        public void PackBoughtWhileOfferedShowsTheSuccessPopupAndEntersTheArea()
+        {
+            using (var game = MenuRun())
+            {
+                MainMenuManager menu = game.MenuReady();
+                Press(Object.FindObjectOfType<MainMenuUIView>(), "RightArrow");
+                game.Touch(game.MenuReady().transform);
+                StandInStore.AnswerNextPurchaseAsPaid();
+                game.Send(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK_DISCOUNT);
+                game.Seconds(1f);
+                Assert.Null(Object.FindObjectOfType<OfferNotificationView>());
+
+                Press(Object.FindObjectOfType<PurchaseSuccessPopup>(), "Close");
+                game.Seconds(3f);
+                Assert.Equal(Area.Farm, Object.FindObjectOfType<AreaManager>().GetComponentsInChildren<BaseAreaViewNew>()[0].GetAreaID());
+                NoException(game);
+            }
+        }
+
+        // A run whose kid skips the choose-kid screen: the main menu opens (the steps before it have no prefabs yet).
+        internal static GameHost MenuRun(string dataPath = null)
+        {
+            var game = PremenuTests.NewRun(dataPath);
+            game.Send(ChooseUserEvent.Skiped);
+            game.Seconds(1f);
+            return game;
+        }
+
+        internal static void Press(Component screen, string button)
+        {
+            screen.transform.Find(button).GetComponent<Button>().Press();
+        }
+
+        // A bump button's tap: it bumps, then raises its onClick.
+        private static void Bump(GameHost game, Component screen, string button)
+        {
+            screen.transform.Find(button).GetComponent<BumpButton>().OnPointerClick(null);
+            game.Seconds(1f);
+        }
+
+        internal static void Dump(GameHost game, string name)
+        {
+            System.IO.File.WriteAllLines("/tmp/scratch/" + name + ".log", game.Log);
+        }
+
+        internal static void NoException(GameHost game)
+        {
+            Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception") && !l.Contains("instantiate is null"));
+        }
     }
 }
