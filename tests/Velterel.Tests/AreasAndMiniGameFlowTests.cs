@@ -5,6 +5,7 @@ using System.Reflection;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.UI;
 using Velterel.Constants;
 using Velterel.Controller;
 using Velterel.Model;
@@ -18,99 +19,109 @@ namespace Velterel.Tests
 {
     public class AreasAndMiniGameFlowTests
     {
-        // Job 8: the main menu scrolls to the forest and enters it (the host is asked for the area through its between
-        // screen); in the area an animal is touched to its end and saved, and home asks for the main menu; read back.
+        // Job 8, and job 3's steps in the area: entering Jungle from the menu opens it through AreaManager, its
+        // buttons held until the first launch's guided step is done: touching the first animal plays its three
+        // actions, which completes the step and saves the animal as seen. The left arrow at the first animal changes
+        // to the area before (Ice), and home asks for the main menu.
         [Fact]
-        public void EnteringAnAreaAndTouchingAnAnimalIsSavedOnTheKid()
+        public void EnteringJungleTouchingItsAnimalChangingAreaAndGoingHome()
         {
             string dataPath;
-            using (var game = StartWithKid())
+            using (var game = TutorialAndMenuTests.MenuRun())
             {
                 dataPath = game.DataPath;
-                var opened = game.Record(ScreensEvent.MustOpenArea);
-                var saved = game.Record(AreaMenuEvents.SaveUserData);
+                AreaManager manager = game.EnterJungle();
+                var ui = UnityEngine.Object.FindObjectOfType<BaseAreaMenuUIView>();
+                Assert.Equal(Area.Jungle, manager.GetComponentsInChildren<BaseAreaViewNew>()[0].GetAreaID());
+                Assert.False(ui.IsEnabled());
+
+                for (int action = 1; action <= 3; action++)
+                {
+                    game.Touch(manager.GetComponentsInChildren<BaseAnimalItem>()[0].GetComponent<Collider2D>());
+                    game.Seconds(0.5f);
+                }
+                Assert.Equal(2, game.Log.Count(l => l == "#AS2 | OnAnimationComplete.GotoAndPlay - IDLE"));
+                Assert.Equal(new[] { 0 }, User.GuidedExpMuseumProgress);
+                Assert.True(ui.IsEnabled());
+
+                ui.transform.Find("Buttons/Left").GetComponent<BumpButton>().OnPointerClick(null);
+                game.Seconds(3f);
+                Assert.Equal(Area.Ice, EnvironmentManager.GetCurrentArea());
+                Assert.Equal(LocalizationModel.GetStringFor("Ice"), ui.transform.Find("Sign/Title").GetComponent<Text>().text);
+
                 var menu = game.Record(ScreensEvent.MustOpenMainMenu);
-
-                game.Send(AreaMenuEvents.AreaChanged, new ChangeArea(Area.Forest));
-                game.Send(ScreensEvent.WantOpenArea, new OpenArea(Area.Forest, null, null));
-                Assert.Equal(Area.Forest, EnvironmentManager.GetCurrentArea());
-                Assert.Equal(Area.Forest, ((OpenArea)opened.Single().data).AreaID);
-                Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.Common.BetweenScreen + "'"));
-
-                var areaUI = new GameObject("AreaUI").AddComponent<BaseAreaMenuUIView>();
-                ViewSend(areaUI, ChallengeEvent.AnimalViewed, new ChallengesPayloads.ChallengeAnimalView(Area.Forest, 3));
-                ViewSend(areaUI, AreaMenuEvents.SaveUserData);
-                GameHost.AsUnity(areaUI.ReturnToMainMenu);
-                Assert.Single(saved);
+                GameHost.AsUnity(() => TutorialAndMenuTests.Press(ui, "Home/Button"));
                 Assert.False(((MainMenuPayloads)menu.Single().data).showingMainMenuFirstTime);
+                TutorialAndMenuTests.NoException(game);
             }
             using (var game = new GameHost(dataPath))
             {
-                Assert.Equal(1, game.Get<IUsersModel>().GetCurrentUser().AnimalsViewed["ForestDeer"]);
+                Assert.Equal(1, game.Get<IUsersModel>().GetCurrentUser().AnimalsViewed["JungleLion"]);
             }
         }
 
-        // Job 8: each of the eight area views has its mediator bound, which hands the view's requests to the context.
+        // Job 9: at Jungle's fair a game button asks for its mini-game for the area, at the kid's level; a second
+        // button touched while it opens is ignored. The locks stand on the games that the pack unlocks, not on the
+        // band and the offline activity.
         [Fact]
-        public void EveryAreaViewHandsItsRequestsToTheContext()
+        public void FairGameButtonAsksForItsMiniGame()
         {
-            using (var game = StartWithKid())
+            using (var game = TutorialAndMenuTests.MenuRun())
             {
-                var opened = game.Record(ScreensEvent.MustOpenArea);
-                Type[] areaViews =
-                {
-                    typeof(JungleAreaView), typeof(FarmAreaView), typeof(HomeAreaView), typeof(InsectsAreaView),
-                    typeof(ForestAreaView), typeof(BirdsAreaView), typeof(IceAreaView), typeof(SeaAreaView)
-                };
-                foreach (Type type in areaViews)
-                {
-                    var view = (EventView)new GameObject(type.Name).AddComponent(type);
-                    ViewSend(view, ScreensEvent.WantOpenArea, new OpenArea(Area.Jungle, null, null));
-                }
-                Assert.Equal(areaViews.Length, opened.Count);
-            }
-        }
+                game.EnterJungle();
+                BaseFairMenuView fair = game.ToFair();
+                Func<string, bool> locked = game1 => fair.transform.Find("Lock" + game1).gameObject.activeSelf;
+                Assert.True(locked("MatchIt") && locked("Memotest") && locked("Trivia"));
+                Assert.False(locked("Musical") || locked("Offline"));
 
-        // Job 9: a mini-game picked at the fair is asked of the host for the area, at the kid's level (a two-year-old
-        // plays the memo test at level 1).
-        [Fact]
-        public void PickingAMiniGameAtTheFairAsksForItAtTheKidsLevel()
-        {
-            using (var game = StartWithKid())
-            {
                 var opened = game.Record(ScreensEvent.MustOpenMiniGame);
-                var fair = new GameObject("Fair").AddComponent<BaseFairMenuView>();
-                ViewSend(fair, FairMenuEvent.MiniGameSelected, new OpenMiniGame(MiniGame.Memotest, Area.Farm));
-
+                game.Touch(fair.transform.Find("Memo"));
+                game.Touch(fair.transform.Find("Trivia"));
                 var payload = (OpenMiniGame)opened.Single().data;
-                Assert.Equal(MiniGame.Memotest, payload.MiniGame);
-                Assert.Equal(Area.Farm, payload.Location);
-                Assert.Equal(1f, payload.Difficulty);
-                Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.Common.BetweenScreen + "'"));
+                Assert.Equal((MiniGame.Memotest, Area.Jungle, 1f), (payload.MiniGame, payload.Location, payload.Difficulty));
             }
         }
 
-        // Job 9: the fair's lock overlays: the musical band and the offline activity are always open, the other games
-        // stay locked until the animals pack is bought (the stand-in store answers paid only on the test's own call).
+        // Job 8's locks and the offer's timing: in a locked area (Ice, before Jungle) the animal does not play, and
+        // the right arrow and the fair button offer the pack instead of moving on; with the pack bought, they move
+        // on, and the area's fair shows no locks.
         [Fact]
-        public void FairKeepsThePaidGamesLockedUntilThePackIsBought()
+        public void LockedAreaOffersThePackFromItsButtonsUntilItIsBought()
         {
-            using (var game = StartWithKid())
+            using (var game = TutorialAndMenuTests.MenuRun())
             {
-                var fair = new GameObject("Fair").AddComponent<BaseFairMenuView>();
-                List<Transform> overlays = Enumerable.Range(0, 8).Select(i => new GameObject("Lock" + i).transform).ToList();
-                GameHost.SetField(fair, "_minigamesLockedOverlays", overlays);
-                GameHost.SetField(fair, "_animalsToHide", new List<GameObject>());
-                Func<MiniGame, bool> locked = miniGame => overlays[(int)miniGame].gameObject.activeSelf;
+                AreaManager manager = game.EnterJungle();
+                var ui = UnityEngine.Object.FindObjectOfType<BaseAreaMenuUIView>();
+                for (int action = 1; action <= 3; action++)
+                {
+                    game.Touch(manager.GetComponentsInChildren<BaseAnimalItem>()[0].GetComponent<Collider2D>());
+                }
+                var left = ui.transform.Find("Buttons/Left").GetComponent<BumpButton>();
+                var right = ui.transform.Find("Buttons/Right").GetComponent<BumpButton>();
+                left.OnPointerClick(null);
+                game.Seconds(3f);
+                Assert.Equal(Area.Ice, EnvironmentManager.GetCurrentArea());
 
-                fair.UpdateLocks();
-                Assert.True(locked(MiniGame.MatchIt) && locked(MiniGame.Memotest) && locked(MiniGame.Trivia));
-                Assert.False(locked(MiniGame.Musical) || locked(MiniGame.Offline));
+                game.Touch(manager.GetComponentsInChildren<BaseAnimalItem>()[0].GetComponent<Collider2D>());
+                Assert.Contains("#AS2 | Area locked. RETURN", game.Log);
+                foreach (Action press in new Action[] { () => right.OnPointerClick(null), () => TutorialAndMenuTests.Press(ui, "Buttons/Fair") })
+                {
+                    press();
+                    game.Seconds(1f);
+                    Assert.Equal(1, PopupSystem.Instance.PopupCount());
+                    TutorialAndMenuTests.Press(UnityEngine.Object.FindObjectOfType<Velterel.View.Popups.OfferNotificationView>(), "Close");
+                    game.Seconds(1f);
+                }
+                Assert.Equal(Area.Ice, EnvironmentManager.GetCurrentArea());
 
                 StandInStore.AnswerNextPurchaseAsPaid();
                 game.Send(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK);
-                fair.UpdateLocks();
-                Assert.False(locked(MiniGame.MatchIt) || locked(MiniGame.Memotest) || locked(MiniGame.Trivia));
+                TutorialAndMenuTests.Press(ui, "Buttons/Fair");
+                game.Seconds(1f);
+                BaseFairMenuView fair = manager.GetComponentsInChildren<BaseFairMenuView>()[0];
+                Assert.True(EnvironmentManager.GetIsInFair());
+                Assert.DoesNotContain(fair.GetComponentsInChildren<Transform>(), t => t.name.StartsWith("Lock"));
+                TutorialAndMenuTests.NoException(game);
             }
         }
 

@@ -74,7 +74,6 @@ namespace Velterel.Tests
                 var payload = (OpenCollectiblesScreen)Assert.Single(screen).data;
                 Assert.Equal(EnvironmentManager.GetCurrentArea(), payload.AreaID);
                 Assert.False(payload.FromMainMenu);
-                Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.CollectiblesUI + "'"));
             }
         }
 

@@ -223,7 +223,7 @@ namespace Velterel.Tests
             var ui = UnityEngine.Object.FindObjectOfType<Velterel.View.BaseAreaMenuUIView>();
             for (int i = 0; i < 3 && !ui.IsEnabled(); i++)
             {
-                Touch(manager.GetComponentsInChildren<Velterel.View.BaseAnimalItem>()[0].transform);
+                Touch(manager.GetComponentsInChildren<Velterel.View.BaseAnimalItem>()[0].GetComponent<Collider2D>());
                 Seconds(0.5f);
             }
             ui.transform.Find("Buttons/Fair").GetComponent<UnityEngine.UI.Button>().Press();
@@ -231,18 +231,33 @@ namespace Velterel.Tests
             return manager.GetComponentsInChildren<Velterel.View.BaseFairMenuView>()[0];
         }
 
+        // A finger put down on the middle of a collider (an area animal's lies off its transform), lifted next frame.
+        public void Touch(Collider2D collider)
+        {
+            Vector2 point = ScreenPoint(collider.bounds.center);
+            Input.SetTouches(new UnityEngine.Touch { position = point, phase = TouchPhase.Began });
+            Frames();
+            Input.SetTouches(new UnityEngine.Touch { position = point, phase = TouchPhase.Ended });
+            Frames();
+        }
+
         // A finger put down over target, moved dx pixels along the screen in eight steps, and lifted.
         public void Swipe(Transform target, float dx)
         {
-            Camera camera = Camera.main;
-            Vector3 offset = (target.position - camera.transform.position) * (Screen.height / (2f * camera.orthographicSize));
-            var start = new Vector2(Screen.width * 0.5f + offset.x, Screen.height * 0.5f + offset.y);
+            Vector2 start = ScreenPoint(target.position);
             for (int i = 0; i <= 9; i++)
             {
                 TouchPhase phase = i == 0 ? TouchPhase.Began : i == 9 ? TouchPhase.Ended : TouchPhase.Moved;
                 Input.SetTouches(new UnityEngine.Touch { position = start + new Vector2(dx * Math.Min(i, 8) / 8f, 0f), phase = phase });
                 Frames();
             }
+        }
+
+        private static Vector2 ScreenPoint(Vector3 world)
+        {
+            Camera camera = Camera.main;
+            Vector3 offset = (world - camera.transform.position) * (Screen.height / (2f * camera.orthographicSize));
+            return new Vector2(Screen.width * 0.5f + offset.x, Screen.height * 0.5f + offset.y);
         }
     }
 }

@@ -1,11 +1,8 @@
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
-using UnityEngine.UI;
 using Velterel.Controller;
 using Velterel.Model;
 using Velterel.View;
-using Velterel.View.OptionsSubviews;
+using Velterel.View.Popups;
 using Xunit;
 
 namespace Velterel.Tests
@@ -36,40 +33,28 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 20: the back key in the frame loop. With the parental gate still opening, AndroidBackButtonController
-        // closes it (the top popup) unpassed; with the options as MainView's screen, MainView hands the key to it,
-        // which goes Home: options saved, main menu asked for.
+        // Job 20: the back key in the frame loop. Over the main menu's offer popup it closes that popup (the top
+        // one) and no more; with no popup left, the main menu takes it as the wish to leave the game.
         [Fact]
-        public void BackKeyClosesTheTopPopupAndTakesTheScreenBack()
+        public void BackKeyClosesTheTopPopupThenLeavesTheMainMenu()
         {
-            using (var game = new GameHost())
+            using (var game = TutorialAndMenuTests.MenuRun())
             {
-                PopupSystem popups = PopupSystem.Instance;
-                bool? passed = null;
-                var gate = OptionsTests.OpenParentalGate(game, result => passed = result);
-                Assert.Equal(1, popups.PopupCount());
-                Input.PressKey(KeyCode.Escape);
-                game.Seconds(1);
-                Assert.False(passed);
-                Assert.False(gate);
-                Assert.Equal(0, popups.PopupCount());
-                Assert.False(popups.IsBlockerCreated());
+                game.MenuReady();
+                TutorialAndMenuTests.Press(Object.FindObjectOfType<MainMenuUIView>(), "RightArrow");
+                game.Touch(game.MenuReady().transform);
+                Assert.Equal(1, PopupSystem.Instance.PopupCount());
+                var leave = game.Record(ScreensEvent.WantCloseGame);
 
-                var menu = game.Record(ScreensEvent.MustOpenMainMenu);
-                var opened = game.Record(ScreensEvent.MustOpenOptions);
-                game.Send(ScreensEvent.WantOpenOptions);
-                Toggle music;
-                StatsSubview stats;
-                OptionsView options = OptionsTests.OpenOptionsScreen(opened.Single().data, out music, out stats);
-                // MainView holds it as its UI screen, as ChangeScreen does once the prefab (not here) is made.
-                GameHost.SetField(MainView.Instance(), "_currentViewUI", options);
-                music.isOn = false;
-                int logged = game.Log.Count;
                 Input.PressKey(KeyCode.Escape);
-                game.Frames(1);
-                Assert.Single(menu);
-                Assert.Equal(0, PlayerPrefs.GetInt("music", 1));
-                Assert.DoesNotContain(game.Log.Skip(logged), l => l.StartsWith("Exception") && !l.Contains("instantiate is null"));
+                game.Seconds(1f);
+                Assert.Null(Object.FindObjectOfType<OfferNotificationView>());
+                Assert.Equal(0, PopupSystem.Instance.PopupCount());
+                Assert.Empty(leave);
+
+                Input.PressKey(KeyCode.Escape);
+                game.Seconds(1f);
+                Assert.Single(leave);
             }
         }
     }

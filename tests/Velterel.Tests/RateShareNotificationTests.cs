@@ -145,28 +145,6 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 19, the offer popup: OfferNotificationView's buy goes through OfferNotificationMediator to the store, and
-        // the bought pack comes back through it to the view, which asks for the purchase-success popup.
-        [Fact]
-        public void OfferPopupBuysTheDiscountPackAndAsksForTheSuccessPopup()
-        {
-            using (var game = new GameHost())
-            {
-                var offer = new GameObject("Offer").AddComponent<OfferNotificationView>();
-                StandInStore.AnswerNextPurchaseAsPaid();
-                try
-                {
-                    offer.dispatcher.Dispatch(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK_DISCOUNT);
-                }
-                catch (ArgumentException e) when (e.Message.Contains("instantiate is null"))
-                {
-                    // The success popup is a prefab that is not here.
-                }
-                Assert.True(PurchasesModel.WasPackBought());
-                Assert.Contains(game.Log, l => l.Contains("no asset at '" + UIPrefabPathes.Popups.GetFor(PopupType.PurchaseSuccessPopup) + "'"));
-            }
-        }
-
         private static void OfferToday()
         {
             PlayerPrefs.SetInt("offer_notifications", 1);

@@ -2,6 +2,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
+using Velterel.Constants;
 using Velterel.Controller;
 using Velterel.Model;
 using Velterel.Service;
@@ -39,6 +40,7 @@ namespace Velterel.Tests
             using (var game = PremenuTests.NewRun(dataPath))
             {
                 game.Send(GameCoverEvent.Finished);
+                game.Send(ConfirmLanguageEvent.Confirmed, LocalizationLanguage.English_US);
                 game.Seconds(1f);
                 Assert.NotNull(Object.FindObjectOfType<MainMenuManager>());
                 Assert.Null(Object.FindObjectOfType<Tutorial>());
@@ -138,9 +140,13 @@ namespace Velterel.Tests
             }
         }
 
-        // A run whose kid skips the choose-kid screen: the main menu opens (the steps before it have no prefabs yet).
+        // A fresh process whose kid skips the choose-kid screen: the main menu opens (the steps before it have no
+        // prefabs yet). The guided tours' progress and the menu's first glimpse last for a process.
         internal static GameHost MenuRun(string dataPath = null)
         {
+            User.GuidedExpMuseumProgress.Clear();
+            User.GuidedExpFairProgress.Clear();
+            Config.FarmAndIceWasShowedByMoving = false;
             var game = PremenuTests.NewRun(dataPath);
             game.Send(ChooseUserEvent.Skiped);
             game.Seconds(1f);
