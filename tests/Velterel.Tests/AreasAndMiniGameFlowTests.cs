@@ -44,14 +44,17 @@ namespace Velterel.Tests
                 Assert.Equal(new[] { 0 }, User.GuidedExpMuseumProgress);
                 Assert.True(ui.IsEnabled());
 
-                ui.transform.Find("Buttons/Left").GetComponent<BumpButton>().OnPointerClick(null);
+                game.Tap(ui, "Buttons/Left");
                 game.Seconds(3f);
                 Assert.Equal(Area.Ice, EnvironmentManager.GetCurrentArea());
                 Assert.Equal(LocalizationModel.GetStringFor("Ice"), ui.transform.Find("Sign/Title").GetComponent<Text>().text);
 
                 var menu = game.Record(ScreensEvent.MustOpenMainMenu);
-                GameHost.AsUnity(() => TutorialAndMenuTests.Press(ui, "Home/Button"));
+                game.Tap(ui, "Home/Button");
+                game.Seconds(3f);
                 Assert.False(((MainMenuPayloads)menu.Single().data).showingMainMenuFirstTime);
+                Assert.Null(UnityEngine.Object.FindObjectOfType<AreaManager>());
+                Assert.Equal(Area.Ice, game.MenuReady().GetComponentsInChildren<BaseAreaViewNew>()[0].GetAreaID());
                 TutorialAndMenuTests.NoException(game);
             }
             using (var game = new GameHost(dataPath))
@@ -96,27 +99,25 @@ namespace Velterel.Tests
                 {
                     game.Touch(manager.GetComponentsInChildren<BaseAnimalItem>()[0].GetComponent<Collider2D>());
                 }
-                var left = ui.transform.Find("Buttons/Left").GetComponent<BumpButton>();
-                var right = ui.transform.Find("Buttons/Right").GetComponent<BumpButton>();
-                left.OnPointerClick(null);
+                game.Tap(ui, "Buttons/Left");
                 game.Seconds(3f);
                 Assert.Equal(Area.Ice, EnvironmentManager.GetCurrentArea());
 
                 game.Touch(manager.GetComponentsInChildren<BaseAnimalItem>()[0].GetComponent<Collider2D>());
                 Assert.Contains("#AS2 | Area locked. RETURN", game.Log);
-                foreach (Action press in new Action[] { () => right.OnPointerClick(null), () => TutorialAndMenuTests.Press(ui, "Buttons/Fair") })
+                foreach (string button in new[] { "Buttons/Right", "Buttons/Fair" })
                 {
-                    press();
+                    game.Tap(ui, button);
                     game.Seconds(1f);
                     Assert.Equal(1, PopupSystem.Instance.PopupCount());
-                    TutorialAndMenuTests.Press(UnityEngine.Object.FindObjectOfType<Velterel.View.Popups.OfferNotificationView>(), "Close");
+                    game.Tap(UnityEngine.Object.FindObjectOfType<Velterel.View.Popups.OfferNotificationView>(), "Close");
                     game.Seconds(1f);
                 }
                 Assert.Equal(Area.Ice, EnvironmentManager.GetCurrentArea());
 
                 StandInStore.AnswerNextPurchaseAsPaid();
                 game.Send(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK);
-                TutorialAndMenuTests.Press(ui, "Buttons/Fair");
+                game.Tap(ui, "Buttons/Fair");
                 game.Seconds(1f);
                 BaseFairMenuView fair = manager.GetComponentsInChildren<BaseFairMenuView>()[0];
                 Assert.True(EnvironmentManager.GetIsInFair());

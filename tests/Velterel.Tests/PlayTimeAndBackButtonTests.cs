@@ -41,7 +41,7 @@ namespace Velterel.Tests
             using (var game = TutorialAndMenuTests.MenuRun())
             {
                 game.MenuReady();
-                TutorialAndMenuTests.Press(Object.FindObjectOfType<MainMenuUIView>(), "RightArrow");
+                game.Tap(Object.FindObjectOfType<MainMenuUIView>(), "RightArrow");
                 game.Touch(game.MenuReady().transform);
                 Assert.Equal(1, PopupSystem.Instance.PopupCount());
                 var leave = game.Record(ScreensEvent.WantCloseGame);

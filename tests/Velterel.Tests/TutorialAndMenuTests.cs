@@ -26,10 +26,13 @@ namespace Velterel.Tests
                 dataPath = game.DataPath;
                 var tutorial = Object.FindObjectOfType<Tutorial>();
                 Assert.Equal(1, PopupSystem.Instance.PopupCount());
-                Bump(game, tutorial, "Next");
-                Bump(game, tutorial, "Next");
+                game.Tap(tutorial, "Next");
+                game.Seconds(1f);
+                game.Tap(tutorial, "Next");
+                game.Seconds(1f);
                 Assert.False(tutorial.transform.Find("Next").gameObject.activeSelf);
-                Bump(game, tutorial, "Ok");
+                game.Tap(tutorial, "Ok");
+                game.Seconds(1f);
                 game.Seconds(1f);
                 Assert.True(tutorial == null);
                 Assert.False(PopupSystem.Instance.IsAnyPopupNow());
@@ -39,9 +42,9 @@ namespace Velterel.Tests
             }
             using (var game = PremenuTests.NewRun(dataPath))
             {
-                game.Send(GameCoverEvent.Finished);
-                game.Send(ConfirmLanguageEvent.Confirmed, LocalizationLanguage.English_US);
                 game.Seconds(1f);
+                game.Tap(GameHost.Find<LoadingBackground>());
+                game.Seconds(2f);
                 Assert.NotNull(Object.FindObjectOfType<MainMenuManager>());
                 Assert.Null(Object.FindObjectOfType<Tutorial>());
                 Assert.True(UsersModel.IsAdultTutorialComplete());
@@ -78,14 +81,14 @@ namespace Velterel.Tests
             {
                 MainMenuManager menu = game.MenuReady();
                 var ui = Object.FindObjectOfType<MainMenuUIView>();
-                Press(ui, "RightArrow");
-                Press(ui, "RightArrow");
+                game.Tap(ui, "RightArrow");
+                game.Tap(ui, "RightArrow");
                 game.MenuReady();
                 Assert.Equal((Area.Farm, 1), (EnvironmentManager.GetCurrentArea(), UsersModel.GetLastMainMenuIndex()));
                 Assert.Equal(LocalizationModel.GetStringFor("Farm"), ui.transform.Find("Sign/Title").GetComponent<Text>().text);
                 Assert.True(ui.transform.Find("Sign/Locked").gameObject.activeSelf);
 
-                Press(ui, "LeftArrow");
+                game.Tap(ui, "LeftArrow");
                 game.MenuReady();
                 game.Swipe(menu.transform, 800f);
                 game.MenuReady();
@@ -103,18 +106,20 @@ namespace Velterel.Tests
             using (var game = MenuRun())
             {
                 MainMenuManager menu = game.MenuReady();
-                Press(Object.FindObjectOfType<MainMenuUIView>(), "RightArrow");
+                game.Tap(Object.FindObjectOfType<MainMenuUIView>(), "RightArrow");
                 game.Touch(game.MenuReady().transform);
                 game.Seconds(1f);
                 var offer = Object.FindObjectOfType<OfferNotificationView>();
                 Assert.Null(Object.FindObjectOfType<AreaManager>());
 
-                int logged = game.Log.Count;
-                GameHost.AsUnity(() => Press(offer, "Buy"));
-                Assert.Contains("#AS2 | IPopup SHOW - NoInternetPopup", game.Log.Skip(logged));
-                Press(offer, "Close");
+                game.Tap(offer, "Buy");
+                game.Tap(GameHost.Find<NoInternetPopupView>(), "ButtonClose");
+                game.Tap(offer, "Close");
                 game.Seconds(1f);
                 Assert.True(offer == null);
+                Assert.False(PopupSystem.Instance.IsAnyPopupNow());
+                Assert.Contains("#AS2 | IPopup SHOW - NoInternetPopup", game.Log);
+                NoException(game);
             }
         }
 
@@ -126,43 +131,30 @@ namespace Velterel.Tests
             using (var game = MenuRun())
             {
                 MainMenuManager menu = game.MenuReady();
-                Press(Object.FindObjectOfType<MainMenuUIView>(), "RightArrow");
+                game.Tap(Object.FindObjectOfType<MainMenuUIView>(), "RightArrow");
                 game.Touch(game.MenuReady().transform);
                 StandInStore.AnswerNextPurchaseAsPaid();
                 game.Send(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK_DISCOUNT);
                 game.Seconds(1f);
                 Assert.Null(Object.FindObjectOfType<OfferNotificationView>());
 
-                Press(Object.FindObjectOfType<PurchaseSuccessPopup>(), "Close");
+                game.Tap(Object.FindObjectOfType<PurchaseSuccessPopup>(), "Close");
                 game.Seconds(3f);
                 Assert.Equal(Area.Farm, Object.FindObjectOfType<AreaManager>().GetComponentsInChildren<BaseAreaViewNew>()[0].GetAreaID());
                 NoException(game);
             }
         }
 
-        // A fresh process whose kid skips the choose-kid screen: the main menu opens (the steps before it have no
-        // prefabs yet). The guided tours' progress and the menu's first glimpse last for a process.
+        // A fresh process, from the start through the pre-menu to the main menu. The guided tours' progress and the
+        // menu's first glimpse at its neighbours last for a process.
         internal static GameHost MenuRun(string dataPath = null)
         {
             User.GuidedExpMuseumProgress.Clear();
             User.GuidedExpFairProgress.Clear();
             Config.FarmAndIceWasShowedByMoving = false;
             var game = PremenuTests.NewRun(dataPath);
-            game.Send(ChooseUserEvent.Skiped);
-            game.Seconds(1f);
+            game.PassPremenu();
             return game;
-        }
-
-        internal static void Press(Component screen, string button)
-        {
-            screen.transform.Find(button).GetComponent<Button>().Press();
-        }
-
-        // A bump button's tap: it bumps, then raises its onClick.
-        private static void Bump(GameHost game, Component screen, string button)
-        {
-            screen.transform.Find(button).GetComponent<BumpButton>().OnPointerClick(null);
-            game.Seconds(1f);
         }
 
         internal static void Dump(GameHost game, string name)
@@ -172,7 +164,7 @@ namespace Velterel.Tests
 
         internal static void NoException(GameHost game)
         {
-            Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception") && !l.Contains("instantiate is null"));
+            Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
         }
     }
 }
