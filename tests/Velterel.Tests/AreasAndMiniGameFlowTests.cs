@@ -12,6 +12,7 @@ using Velterel.Model;
 using Velterel.Service;
 using Velterel.View;
 using Velterel.View.Components;
+using Velterel.View.Popups;
 using Xunit;
 using static Velterel.Controller.ScreensEventPayloads;
 
@@ -85,6 +86,26 @@ namespace Velterel.Tests
             }
         }
 
+        // Job 9: the fair's offline activity asks for the parental gate first; once passed, its intro popup shows,
+        // and its continue button asks for the offline game of the area.
+        [Fact]
+        public void OfflineGamePassesTheParentalGateAndItsIntroFirst()
+        {
+            using (var game = TutorialAndMenuTests.MenuRun())
+            {
+                game.EnterJungle();
+                BaseFairMenuView fair = game.ToFair();
+                var opened = game.Record(ScreensEvent.MustOpenMiniGame);
+                game.Touch(fair.transform.Find("Offline"));
+                Assert.Null(GameHost.Find<IntroOfflinePopupView>());
+                game.PassParentalGate();
+
+                game.Tap(GameHost.Find<IntroOfflinePopupView>(), "Continue");
+                var payload = (OpenMiniGame)opened.Single().data;
+                Assert.Equal((MiniGame.Offline, Area.Jungle), (payload.MiniGame, payload.Location));
+            }
+        }
+
         // Job 8's locks and the offer's timing: in a locked area (Ice, before Jungle) the animal does not play, and
         // the right arrow and the fair button offer the pack instead of moving on; with the pack bought, they move
         // on, and the area's fair shows no locks.
@@ -110,7 +131,7 @@ namespace Velterel.Tests
                     game.Tap(ui, button);
                     game.Seconds(1f);
                     Assert.Equal(1, PopupSystem.Instance.PopupCount());
-                    game.Tap(UnityEngine.Object.FindObjectOfType<Velterel.View.Popups.OfferNotificationView>(), "Close");
+                    game.Tap(GameHost.Find<OfferNotificationView>(), "Close");
                     game.Seconds(1f);
                 }
                 Assert.Equal(Area.Ice, EnvironmentManager.GetCurrentArea());
