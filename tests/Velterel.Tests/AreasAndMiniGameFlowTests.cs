@@ -32,7 +32,7 @@ namespace Velterel.Tests
             {
                 dataPath = game.DataPath;
                 AreaManager manager = game.EnterJungle();
-                var ui = UnityEngine.Object.FindObjectOfType<BaseAreaMenuUIView>();
+                var ui = GameHost.Find<BaseAreaMenuUIView>();
                 Assert.Equal(Area.Jungle, manager.GetComponentsInChildren<BaseAreaViewNew>()[0].GetAreaID());
                 Assert.False(ui.IsEnabled());
 
@@ -54,7 +54,7 @@ namespace Velterel.Tests
                 game.Tap(ui, "Home/Button");
                 game.Seconds(3f);
                 Assert.False(((MainMenuPayloads)menu.Single().data).showingMainMenuFirstTime);
-                Assert.Null(UnityEngine.Object.FindObjectOfType<AreaManager>());
+                Assert.Null(GameHost.Find<AreaManager>());
                 Assert.Equal(Area.Ice, game.MenuReady().GetComponentsInChildren<BaseAreaViewNew>()[0].GetAreaID());
                 TutorialAndMenuTests.NoException(game);
             }
@@ -74,7 +74,7 @@ namespace Velterel.Tests
             {
                 game.EnterJungle();
                 BaseFairMenuView fair = game.ToFair();
-                Func<string, bool> locked = game1 => fair.transform.Find("Lock" + game1).gameObject.activeSelf;
+                Func<string, bool> locked = name => fair.transform.Find("Lock" + name).gameObject.activeSelf;
                 Assert.True(locked("MatchIt") && locked("Memotest") && locked("Trivia"));
                 Assert.False(locked("Musical") || locked("Offline"));
 
@@ -115,7 +115,7 @@ namespace Velterel.Tests
             using (var game = TutorialAndMenuTests.MenuRun())
             {
                 AreaManager manager = game.EnterJungle();
-                var ui = UnityEngine.Object.FindObjectOfType<BaseAreaMenuUIView>();
+                var ui = GameHost.Find<BaseAreaMenuUIView>();
                 for (int action = 1; action <= 3; action++)
                 {
                     game.Touch(manager.GetComponentsInChildren<BaseAnimalItem>()[0].GetComponent<Collider2D>());

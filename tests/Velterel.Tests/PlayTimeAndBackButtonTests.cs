@@ -41,14 +41,14 @@ namespace Velterel.Tests
             using (var game = TutorialAndMenuTests.MenuRun())
             {
                 game.MenuReady();
-                game.Tap(Object.FindObjectOfType<MainMenuUIView>(), "RightArrow");
+                game.Tap(GameHost.Find<MainMenuUIView>(), "RightArrow");
                 game.Touch(game.MenuReady().transform);
                 Assert.Equal(1, PopupSystem.Instance.PopupCount());
                 var leave = game.Record(ScreensEvent.WantCloseGame);
 
                 Input.PressKey(KeyCode.Escape);
                 game.Seconds(1f);
-                Assert.Null(Object.FindObjectOfType<OfferNotificationView>());
+                Assert.Null(GameHost.Find<OfferNotificationView>());
                 Assert.Equal(0, PopupSystem.Instance.PopupCount());
                 Assert.Empty(leave);
 

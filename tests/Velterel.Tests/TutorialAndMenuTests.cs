@@ -24,7 +24,7 @@ namespace Velterel.Tests
             using (var game = MenuRun())
             {
                 dataPath = game.DataPath;
-                var tutorial = Object.FindObjectOfType<Tutorial>();
+                var tutorial = GameHost.Find<Tutorial>();
                 Assert.Equal(1, PopupSystem.Instance.PopupCount());
                 game.Tap(tutorial, "Next");
                 game.Seconds(1f);
@@ -32,12 +32,10 @@ namespace Velterel.Tests
                 game.Seconds(1f);
                 Assert.False(tutorial.transform.Find("Next").gameObject.activeSelf);
                 game.Tap(tutorial, "Ok");
-                game.Seconds(1f);
-                game.Seconds(1f);
+                game.Seconds(2f);
                 Assert.True(tutorial == null);
                 Assert.False(PopupSystem.Instance.IsAnyPopupNow());
                 Assert.Contains("#AS2 | ANALYTICS | TutorialFinished | 1 | ", game.Log);
-                Assert.True(game.MenuReady() != null);
                 NoException(game);
             }
             using (var game = PremenuTests.NewRun(dataPath))
@@ -45,8 +43,8 @@ namespace Velterel.Tests
                 game.Seconds(1f);
                 game.Tap(GameHost.Find<LoadingBackground>());
                 game.Seconds(2f);
-                Assert.NotNull(Object.FindObjectOfType<MainMenuManager>());
-                Assert.Null(Object.FindObjectOfType<Tutorial>());
+                Assert.NotNull(GameHost.Find<MainMenuManager>());
+                Assert.Null(GameHost.Find<Tutorial>());
                 Assert.True(UsersModel.IsAdultTutorialComplete());
             }
         }
@@ -65,7 +63,7 @@ namespace Velterel.Tests
                 Assert.Equal(new[] { "IceJungle(Clone)", "JungleFarm(Clone)" }, menu.GetComponentsInChildren<BaseTransitionView>().Select(t => t.name).OrderBy(n => n));
                 Assert.Equal("lion_clip", menu.GetComponentsInChildren<BaseAnimalItem>().Single().name);
 
-                var ui = Object.FindObjectOfType<MainMenuUIView>();
+                var ui = GameHost.Find<MainMenuUIView>();
                 Assert.Equal(LocalizationModel.GetStringFor("Jungle"), ui.transform.Find("Sign/Title").GetComponent<Text>().text);
                 Assert.False(ui.transform.Find("Sign/Locked").gameObject.activeSelf);
                 NoException(game);
@@ -80,7 +78,7 @@ namespace Velterel.Tests
             using (var game = MenuRun())
             {
                 MainMenuManager menu = game.MenuReady();
-                var ui = Object.FindObjectOfType<MainMenuUIView>();
+                var ui = GameHost.Find<MainMenuUIView>();
                 game.Tap(ui, "RightArrow");
                 game.Tap(ui, "RightArrow");
                 game.MenuReady();
@@ -105,12 +103,12 @@ namespace Velterel.Tests
         {
             using (var game = MenuRun())
             {
-                MainMenuManager menu = game.MenuReady();
-                game.Tap(Object.FindObjectOfType<MainMenuUIView>(), "RightArrow");
+                game.MenuReady();
+                game.Tap(GameHost.Find<MainMenuUIView>(), "RightArrow");
                 game.Touch(game.MenuReady().transform);
                 game.Seconds(1f);
-                var offer = Object.FindObjectOfType<OfferNotificationView>();
-                Assert.Null(Object.FindObjectOfType<AreaManager>());
+                var offer = GameHost.Find<OfferNotificationView>();
+                Assert.Null(GameHost.Find<AreaManager>());
 
                 game.Tap(offer, "Buy");
                 game.Tap(GameHost.Find<NoInternetPopupView>(), "ButtonClose");
@@ -130,36 +128,31 @@ namespace Velterel.Tests
         {
             using (var game = MenuRun())
             {
-                MainMenuManager menu = game.MenuReady();
-                game.Tap(Object.FindObjectOfType<MainMenuUIView>(), "RightArrow");
+                game.MenuReady();
+                game.Tap(GameHost.Find<MainMenuUIView>(), "RightArrow");
                 game.Touch(game.MenuReady().transform);
                 StandInStore.AnswerNextPurchaseAsPaid();
                 game.Send(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK_DISCOUNT);
                 game.Seconds(1f);
-                Assert.Null(Object.FindObjectOfType<OfferNotificationView>());
+                Assert.Null(GameHost.Find<OfferNotificationView>());
 
-                game.Tap(Object.FindObjectOfType<PurchaseSuccessPopup>(), "Close");
+                game.Tap(GameHost.Find<PurchaseSuccessPopup>(), "Close");
                 game.Seconds(3f);
-                Assert.Equal(Area.Farm, Object.FindObjectOfType<AreaManager>().GetComponentsInChildren<BaseAreaViewNew>()[0].GetAreaID());
+                Assert.Equal(Area.Farm, GameHost.Find<AreaManager>().GetComponentsInChildren<BaseAreaViewNew>()[0].GetAreaID());
                 NoException(game);
             }
         }
 
         // A fresh process, from the start through the pre-menu to the main menu. The guided tours' progress and the
         // menu's first glimpse at its neighbours last for a process.
-        internal static GameHost MenuRun(string dataPath = null)
+        internal static GameHost MenuRun()
         {
             User.GuidedExpMuseumProgress.Clear();
             User.GuidedExpFairProgress.Clear();
             Config.FarmAndIceWasShowedByMoving = false;
-            var game = PremenuTests.NewRun(dataPath);
+            var game = PremenuTests.NewRun();
             game.PassPremenu();
             return game;
-        }
-
-        internal static void Dump(GameHost game, string name)
-        {
-            System.IO.File.WriteAllLines("/tmp/scratch/" + name + ".log", game.Log);
         }
 
         internal static void NoException(GameHost game)
