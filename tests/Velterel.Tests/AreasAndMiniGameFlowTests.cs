@@ -78,6 +78,7 @@ namespace Velterel.Tests
                 Assert.True(locked("MatchIt") && locked("Memotest") && locked("Trivia"));
                 Assert.False(locked("Musical") || locked("Offline"));
 
+                TutorialAndMenuTests.NoException(game);
                 var opened = game.Record(ScreensEvent.MustOpenMiniGame);
                 game.Touch(fair.transform.Find("Memo"));
                 game.Touch(fair.transform.Find("Trivia"));
@@ -99,6 +100,7 @@ namespace Velterel.Tests
                 game.Touch(fair.transform.Find("Offline"));
                 Assert.Null(GameHost.Find<IntroOfflinePopupView>());
                 game.PassParentalGate();
+                TutorialAndMenuTests.NoException(game);
 
                 game.Tap(GameHost.Find<IntroOfflinePopupView>(), "Continue");
                 var payload = (OpenMiniGame)opened.Single().data;
