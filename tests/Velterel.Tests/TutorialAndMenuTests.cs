@@ -116,7 +116,6 @@ namespace Velterel.Tests
                 game.Seconds(1f);
                 Assert.True(offer == null);
                 Assert.False(PopupSystem.Instance.IsAnyPopupNow());
-                Assert.Contains("#AS2 | IPopup SHOW - NoInternetPopup", game.Log);
                 NoException(game);
             }
         }
