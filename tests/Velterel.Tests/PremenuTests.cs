@@ -69,7 +69,7 @@ namespace Velterel.Tests
 
                 Assert.Equal("Ana", game.Get<IUsersModel>().GetCurrentUser().Name);
                 Assert.True(((MainMenuPayloads)mainMenu.Single().data).showTutorial);
-                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception") || l.Contains("no asset at 'Prefabs/UI/P"));
+                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception") || l.Contains("no asset at 'Prefabs/"));
             }
             using (var game = NewRun(dataPath))
             {

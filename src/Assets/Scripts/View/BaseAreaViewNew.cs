@@ -489,6 +489,8 @@ public abstract class BaseAreaViewNew : MonoBehaviour
 
         bool tutorialWasActive = IsAreaTutorialActive();
         GuidedTutorial.CheckIncreaseGuidedExperience(_activeAnimalIndex, animationIndex);
+        // the next touch plays the next action once this one is over (the last one leaves the animal still)
+        _areaAnimals.MakeAnimalClickable(_activeAnimalIndex, true);
 
         if (animationIndex == BaseAnimalItem.TotalAnimalActionsCount - 1)
         {

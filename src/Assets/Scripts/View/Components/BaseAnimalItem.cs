@@ -124,7 +124,6 @@ namespace Velterel.View {
             } else {
                 ProfilerUtils.Log("OnAnimationComplete.GotoAndPlay - IDLE");
                 PlaySpecificIdleAnimation();
-                _canPlayAnim = true;
             }
             OnAnimationPlayed();
         }
