@@ -12,9 +12,9 @@ namespace Velterel.Tests
         [Fact]
         public void CollectiblesShowUnlockedAndLockedAnimalsTheHelpAndAPreviewAndGoHome()
         {
-            using (var game = new GameHost())
+            using (var game = TutorialAndMenuTests.MenuRun())
             {
-                game.ToMainMenu();
+                game.MenuReady();
                 game.Get<ICollectiblesModel>().Unlock(Area.Jungle, 0); // the lion's piece, won in a challenge (job 15)
 
                 CollectiblesUIView ui = game.OpenCollectibles();

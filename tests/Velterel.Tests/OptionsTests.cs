@@ -22,10 +22,10 @@ namespace Velterel.Tests
         public void OptionsBehindTheGateSwitchSoundShowAndResetStatsAndHomeSavesThemForTheNextRun()
         {
             string dataPath;
-            using (var game = new GameHost())
+            using (var game = TutorialAndMenuTests.MenuRun())
             {
                 dataPath = game.DataPath;
-                game.ToMainMenu();
+                game.MenuReady();
                 game.Send(MainViewEvent.MinutePassed); // a minute played (job 18)
                 game.Send(ChallengeEvent.AnimalViewed, new ChallengeAnimalView(Area.Jungle, 0)); // the lion watched (job 8)
 
@@ -81,10 +81,10 @@ namespace Velterel.Tests
         public void LanguageAndKidChosenFromTheOptionsAreSavedAndTheOptionsComeBack()
         {
             string dataPath;
-            using (var game = new GameHost())
+            using (var game = TutorialAndMenuTests.MenuRun())
             {
                 dataPath = game.DataPath;
-                game.ToMainMenu();
+                game.MenuReady();
                 game.Send(MainViewEvent.MinutePassed); // a minute played (job 18)
                 game.Tap(GameHost.Find<MainMenuUIView>(), "Buttons/Options");
                 game.Seconds(1);

@@ -1,9 +1,8 @@
-using System.Linq;
 using UnityEngine;
 using Velterel.Controller;
 using Velterel.Model;
 using Velterel.View;
-using Velterel.View.Components;
+using Velterel.View.Popups;
 using Xunit;
 
 namespace Velterel.Tests
@@ -35,34 +34,28 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 20: the back key in the frame loop. With the parental gate open, AndroidBackButtonController closes it
-        // (the top popup) unpassed; with the options as MainView's screen, MainView hands the key to it, which goes Home.
+        // Job 20: the back key in the frame loop. Over the main menu's offer popup it closes that popup (the top
+        // one) and no more; with no popup left, the main menu takes it as the wish to leave the game.
         [Fact]
-        public void BackKeyClosesTheTopPopupAndTakesTheScreenBack()
+        public void BackKeyClosesTheTopPopupThenLeavesTheMainMenu()
         {
-            using (var game = new GameHost())
+            using (var game = TutorialAndMenuTests.MenuRun())
             {
-                game.ToMainMenu();
-                PopupSystem popups = PopupSystem.Instance;
-                game.Tap(GameHost.Find<MainMenuUIView>(), "Buttons/Options");
-                game.Seconds(1);
-                Assert.Equal(1, popups.PopupCount());
-                Input.PressKey(KeyCode.Escape);
-                game.Seconds(1);
-                Assert.Null(GameHost.Find<ParentalGate>());
-                Assert.Null(GameHost.Find<OptionsView>());
-                Assert.Equal(0, popups.PopupCount());
-                Assert.False(popups.IsBlockerCreated());
+                game.MenuReady();
+                game.Tap(GameHost.Find<MainMenuUIView>(), "RightArrow");
+                game.Touch(game.MenuReady().transform);
+                Assert.Equal(1, PopupSystem.Instance.PopupCount());
+                var leave = game.Record(ScreensEvent.WantCloseGame);
 
-                game.Tap(GameHost.Find<MainMenuUIView>(), "Buttons/Options");
-                game.Seconds(1);
-                game.PassParentalGate();
-                Assert.NotNull(GameHost.Find<OptionsView>());
                 Input.PressKey(KeyCode.Escape);
-                game.Seconds(2);
-                Assert.Null(GameHost.Find<OptionsView>());
-                Assert.NotNull(GameHost.Find<MainMenuUIView>());
-                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+                game.Seconds(1f);
+                Assert.Null(GameHost.Find<OfferNotificationView>());
+                Assert.Equal(0, PopupSystem.Instance.PopupCount());
+                Assert.Empty(leave);
+
+                Input.PressKey(KeyCode.Escape);
+                game.Seconds(1f);
+                Assert.Single(leave);
             }
         }
     }

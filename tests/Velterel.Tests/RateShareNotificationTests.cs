@@ -23,7 +23,8 @@ namespace Velterel.Tests
         {
             using (var game = Launch(2, () => PlayerPrefs.SetInt("abc_toyland_install_day", Today - 1)))
             {
-                game.ToMainMenu();
+                game.PassPremenu();
+                game.MenuReady();
                 var gift = game.Record(ScreensEvent.MustOpenChallengeCollectibleScreen);
                 Assert.True(CloseShowsRateUs(game));
                 game.Tap(GameHost.Find<RateUsView>(), "RateButton");
@@ -47,15 +48,16 @@ namespace Velterel.Tests
         [Fact]
         public void RateUsShowsOnceADayAfterTheInstallDayAndNeverOnceRated()
         {
-            using (var game = new GameHost())
+            using (var game = TutorialAndMenuTests.MenuRun())
             {
-                game.ToMainMenu();
+                game.MenuReady();
                 Assert.False(CloseShowsRateUs(game));
                 Assert.True(Application.IsQuitRequested);
             }
             using (var game = Launch(2, () => PlayerPrefs.SetInt("abc_toyland_install_day", Today - 1)))
             {
-                game.ToMainMenu();
+                game.PassPremenu();
+                game.MenuReady();
                 Assert.True(CloseShowsRateUs(game));
                 Assert.False(Application.IsQuitRequested);
                 game.Tap(GameHost.Find<RateUsView>(), "LaterButton");
@@ -66,7 +68,8 @@ namespace Velterel.Tests
             }
             using (var game = Launch(2, () => { PlayerPrefs.SetInt("abc_toyland_install_day", Today - 1); PlayerPrefs.SetInt("app_was_rated", 1); }))
             {
-                game.ToMainMenu();
+                game.PassPremenu();
+                game.MenuReady();
                 Assert.False(CloseShowsRateUs(game));
                 Assert.True(Application.IsQuitRequested);
             }
@@ -77,9 +80,9 @@ namespace Velterel.Tests
         [Fact]
         public void ShareFromACollectiblePreviewPassesTheGateAndSharesItsScreenshot()
         {
-            using (var game = new GameHost())
+            using (var game = TutorialAndMenuTests.MenuRun())
             {
-                game.ToMainMenu();
+                game.MenuReady();
                 game.Get<ICollectiblesModel>().Unlock(Area.Jungle, 0); // the lion's piece, won in a challenge (job 15)
                 CollectiblesUIView ui = game.OpenCollectibles();
                 game.Touch(GameHost.Find<CollectiblesView>().GetComponentsInChildren<CollectionAnimalView>()[0].transform);
@@ -131,7 +134,7 @@ namespace Velterel.Tests
         {
             using (var game = Launch(7, () => { }))
             {
-                game.ToMainMenu();
+                game.PassPremenu();
                 game.Tap(GameHost.Find<CrossAppOfferView>(), "DownloadButton");
                 game.Seconds(1);
                 game.PassParentalGate();
@@ -143,14 +146,14 @@ namespace Velterel.Tests
             {
                 using (var game = Launch(1, OfferToday))
                 {
-                    game.ToMainMenu();
+                    game.PassPremenu();
                     Assert.NotNull(GameHost.Find<OfferNotificationView>());
                     Assert.True(Config.IS_OFFER_DAY);
                 }
                 Config.IS_OFFER_DAY = false;
                 using (var game = Launch(1, () => { OfferToday(); PlayerPrefs.SetString("PurchasesModel_BoughtPacksID", PurchasesModel.ALL_ANIMALS_PACK); }))
                 {
-                    game.ToMainMenu();
+                    game.PassPremenu();
                     Assert.Null(GameHost.Find<OfferNotificationView>());
                     Assert.False(Config.IS_OFFER_DAY);
                 }

@@ -20,10 +20,10 @@ namespace Velterel.Tests
         public void CollectiblesBuyButtonUnlocksThePackOnlyWhenTheStoreAnswersPaidAndItStaysBought()
         {
             string dataPath;
-            using (var game = new GameHost())
+            using (var game = TutorialAndMenuTests.MenuRun())
             {
                 dataPath = game.DataPath;
-                game.ToMainMenu();
+                game.MenuReady();
                 var wanted = game.Record(PurchasesEvent.WantBuy);
                 var bought = game.Record(PurchasesServiceEvent.BuySuccess);
                 var failed = game.Record(PurchasesServiceEvent.BuyFail);
@@ -70,7 +70,8 @@ namespace Velterel.Tests
             {
                 PlayerPrefs.SetInt("OptionsModel_Purchases", 0);
                 game.Start();
-                game.ToMainMenu();
+                game.PassPremenu();
+                game.MenuReady();
                 CollectiblesUIView ui = game.OpenCollectibles();
 
                 game.Tap(ui, "UnlockButton");
