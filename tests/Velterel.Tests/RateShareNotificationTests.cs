@@ -23,7 +23,6 @@ namespace Velterel.Tests
         {
             using (var game = Launch(2, () => PlayerPrefs.SetInt("abc_toyland_install_day", Today - 1)))
             {
-                game.PassPremenu();
                 game.MenuReady();
                 var gift = game.Record(ScreensEvent.MustOpenChallengeCollectibleScreen);
                 Assert.True(CloseShowsRateUs(game));
@@ -56,7 +55,6 @@ namespace Velterel.Tests
             }
             using (var game = Launch(2, () => PlayerPrefs.SetInt("abc_toyland_install_day", Today - 1)))
             {
-                game.PassPremenu();
                 game.MenuReady();
                 Assert.True(CloseShowsRateUs(game));
                 Assert.False(Application.IsQuitRequested);
@@ -68,7 +66,6 @@ namespace Velterel.Tests
             }
             using (var game = Launch(2, () => { PlayerPrefs.SetInt("abc_toyland_install_day", Today - 1); PlayerPrefs.SetInt("app_was_rated", 1); }))
             {
-                game.PassPremenu();
                 game.MenuReady();
                 Assert.False(CloseShowsRateUs(game));
                 Assert.True(Application.IsQuitRequested);
@@ -134,7 +131,6 @@ namespace Velterel.Tests
         {
             using (var game = Launch(7, () => { }))
             {
-                game.PassPremenu();
                 game.Tap(GameHost.Find<CrossAppOfferView>(), "DownloadButton");
                 game.Seconds(1);
                 game.PassParentalGate();
@@ -146,14 +142,12 @@ namespace Velterel.Tests
             {
                 using (var game = Launch(1, OfferToday))
                 {
-                    game.PassPremenu();
                     Assert.NotNull(GameHost.Find<OfferNotificationView>());
                     Assert.True(Config.IS_OFFER_DAY);
                 }
                 Config.IS_OFFER_DAY = false;
                 using (var game = Launch(1, () => { OfferToday(); PlayerPrefs.SetString("PurchasesModel_BoughtPacksID", PurchasesModel.ALL_ANIMALS_PACK); }))
                 {
-                    game.PassPremenu();
                     Assert.Null(GameHost.Find<OfferNotificationView>());
                     Assert.False(Config.IS_OFFER_DAY);
                 }
@@ -170,13 +164,14 @@ namespace Velterel.Tests
             PlayerPrefs.SetInt("first_offer_fire_day", Today);
         }
 
-        // A launch after `launches` earlier ones, whose PlayerPrefs hold what seed sets.
+        // A launch after `launches` earlier ones, whose PlayerPrefs hold what seed sets, through the pre-menu.
         private static GameHost Launch(int launches, Action seed)
         {
             var game = new GameHost(start: false);
             PlayerPrefs.SetInt("app_entered_times", launches);
             seed();
             game.Start();
+            game.PassPremenu();
             return game;
         }
 
