@@ -11,7 +11,7 @@ namespace UnityEngine.UI
 
         public bool IsInteractable() { return interactable; }
 
-        public Image image { get; }
+        public Image image { get; set; }
     }
 
     public class Button : Selectable, IPointerClickHandler
