@@ -167,50 +167,6 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 14: a mini-game started, finished and quit: the commands record it on the kid (a quit after the finish
-        // is not counted), the finished game's view asks for its outro, the outro returns to the area at the fair and
-        // a quit asks for the main menu; the kid's progress is read back after a reload.
-        [Fact]
-        public void StartedFinishedAndQuitMiniGamesAreRecordedOnTheKid()
-        {
-            string dataPath;
-            using (var game = StartWithKid())
-            {
-                dataPath = game.DataPath;
-                var outros = game.Record(MiniGameEvent.MustShowOutro);
-                var opened = game.Record(ScreensEvent.MustOpenArea);
-                var menu = game.Record(ScreensEvent.MustOpenMainMenu);
-
-                game.Send(MiniGameEvent.Started, "3");
-                var musical = new GameObject("Musical").AddComponent<MusicalView>();
-                GameHost.SetField(musical, "_scenesAnchor", new GameObject("Scenes"));
-                var ui = new GameObject("UI").AddComponent<BaseMiniGameUIView>();
-                GameHost.AsUnity(() => musical.StartWith(ui, new OpenMiniGame(MiniGame.Musical, Area.Farm, 1)));
-                ViewSend(musical, MiniGameEvent.Finished, new MiniGamePayloads.FinishMinigameParams(MiniGame.Musical, Area.Farm));
-                Assert.Equal(MiniGame.Musical, ((MiniGameEventPayloads.MustShowOutro)outros.Single().data).MiniGame);
-                Assert.Contains(game.Log, l => l.Contains("no asset at '" + GamePrefabPathes.MiniGames.Outro + "'"));
-
-                var outro = new GameObject("Outro").AddComponent<OutroView>();
-                GameHost.AsUnity(() => ((IClosable)outro).Close());
-                Assert.True(((OpenArea)opened.Single().data).IsReturningFromFair);
-
-                int errors = game.Log.Count(l => l.Contains("NullReferenceException"));
-                game.Send(MiniGameEvent.BackClicked, new MiniGameEventPayloads.HomeClicked(MiniGame.MatchIt, false));
-                game.Send(MiniGameEvent.GoToFairMenu, new MiniGameEventPayloads.HomeClicked(MiniGame.Memotest, true));
-                Assert.Equal(2, menu.Count(e => e.data is MainMenuPayloads));
-                Assert.Equal(errors, game.Log.Count(l => l.Contains("NullReferenceException")));
-            }
-            using (var game = new GameHost(dataPath))
-            {
-                User kid = game.Get<IUsersModel>().GetCurrentUser();
-                Assert.Equal(1, kid.PlayedTimesByNumber["3"]);
-                Assert.Equal(1, kid.FinishedTimesByMiniGame[MiniGame.Musical][Area.Farm]);
-                Assert.Equal(1, kid.CurrentProgress);
-                Assert.Equal(1, kid.QuittingTimesByMiniGame[MiniGame.MatchIt][Area.Jungle]);
-                Assert.Equal(0, kid.QuittingTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
-            }
-        }
-
         // A started game whose kid skipped the choose-kid screen: the default kid is the current user.
         private static GameHost StartWithKid()
         {

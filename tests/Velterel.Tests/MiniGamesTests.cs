@@ -1,84 +1,80 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
+using TMPro;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using Velterel.Controller;
 using Velterel.Model;
 using Velterel.View;
+using Velterel.View.Components;
 using Xunit;
 
 namespace Velterel.Tests
 {
     public class MiniGamesTests
     {
-        // Job 10: MatchIt starts for the kid's level, a wrong chip goes, the right one collapses its row, each move
-        // asks the view to refresh, and the round that the view then resets is saved on the kid as played and won.
+        // Job 10: a wrong piece drops out of its row, the right ones collapse the rows, the win animation ends the
+        // round and the next one is dealt; the fifth ends in the outro. The rounds are saved on the kid.
         [Fact]
-        public void MatchItDropsAWrongChipCollapsesARowOnTheRightOneAndSavesTheRoundOnTheKid()
+        public void MatchItDropsAWrongPieceCollapsesTheRowsOnTheRightOnesAndEndsInTheOutro()
         {
             string dataPath;
-            using (var game = StartedWithAKid())
+            using (var game = AtTheFair())
             {
                 dataPath = game.DataPath;
-                var refreshes = game.Record(MiniGameEvent.Refresh);
-                Open(game, MiniGameEvent.MatchItStarted, MiniGame.MatchIt);
-                Assert.Equal(2, MinigameMatchItModel.GetRowsCount());
-                Assert.Equal(4, MinigameMatchItModel.GetPiecesCountFor(0));
-
-                int valid = MinigameMatchItModel.GetValidPairIndex();
-                int wrong = Enumerable.Range(0, 4).Select(i => MinigameMatchItModel.GetPieceIndexAt(0, i)).First(p => p != valid);
-                game.Send(MatchItEvent.PieceSelected, new MiniGamePayloads.MatchItSelectedPiece(wrong, 0));
-                Assert.Equal(3, MinigameMatchItModel.GetPiecesCountFor(0));
-                Assert.Single(refreshes);
-
-                game.Send(MatchItEvent.PieceSelected, new MiniGamePayloads.MatchItSelectedPiece(valid, 0));
-                game.Send(MatchItEvent.PieceSelected, new MiniGamePayloads.MatchItSelectedPiece(valid, 1));
-                Assert.Equal(1, MinigameMatchItModel.GetPiecesCountFor(0));
-                Assert.Equal(valid, MinigameMatchItModel.GetPieceIndexAt(1, 0));
-
-                game.Send(MatchItEvent.Reset);
-                Assert.Equal(4, refreshes.Count);
-                Assert.Equal(4, MinigameMatchItModel.GetPiecesCountFor(0));
+                int from = game.Log.Count;
+                Open(game, MiniGame.MatchIt);
+                Touch(game, Piece(0, false), 3f);
+                Assert.Equal(3, Pieces(0).Count);
+                Touch(game, Piece(0, true), 3f);
+                Assert.Single(Pieces(0));
+                Assert.Equal(2, Pieces(1).Count);
+                Touch(game, Piece(1, true), 6f);
+                Assert.Equal(4, Pieces(0).Count);
+                for (int round = 1; round < 5; round++)
+                {
+                    Touch(game, Piece(0, true), 3f);
+                    Touch(game, Piece(1, true), 6f);
+                }
+                Assert.NotNull(Object.FindObjectOfType<OutroView>());
+                NoException(game, from);
             }
             using (var game = new GameHost(dataPath))
             {
+                // The model counts the rounds that the view resets; the fifth finishes the game instead.
                 User kid = game.Get<IUsersModel>().GetCurrentUser();
-                Assert.Equal(1, kid.PlayedTimesByMiniGame[MiniGame.MatchIt][Area.Jungle]);
-                Assert.Equal(1, kid.WonTimesByMiniGame[MiniGame.MatchIt][Area.Jungle]);
+                Assert.Equal(4, kid.PlayedTimesByMiniGame[MiniGame.MatchIt][Area.Jungle]);
+                Assert.Equal(4, kid.WonTimesByMiniGame[MiniGame.MatchIt][Area.Jungle]);
             }
         }
 
-        // Job 11: MemoTest deals the kid's level, a wrong pair turns back, right pairs leave the board, and the
-        // cleared board is saved on the kid as a played and won game.
+        // Job 11: a wrong pair turns back, right pairs leave the board, and the cleared board finishes the game.
         [Fact]
-        public void MemoTestTurnsBackAWrongPairTakesARightOneAndSavesTheFinishedGameOnTheKid()
+        public void MemoTestTurnsBackAWrongPairTakesTheRightOnesAndFinishesOnTheClearedBoard()
         {
             string dataPath;
-            using (var game = StartedWithAKid())
+            using (var game = AtTheFair())
             {
                 dataPath = game.DataPath;
-                Open(game, MiniGameEvent.MemoTestStarted, MiniGame.Memotest);
-                var cards = MinigameMemoTestModel.GetPiecesList().Select(Card).ToList();
+                int from = game.Log.Count;
+                Open(game, MiniGame.Memotest);
+                List<MemoTestItem> cards = Cards();
                 Assert.Equal(4, cards.Count);
                 MemoTestItem first = cards[0];
                 MemoTestItem other = cards.First(c => c.AnimalName != first.AnimalName);
-                MemoTestItem pair = cards.Last(c => c.AnimalName == first.AnimalName);
-
-                Turn(game, first);
-                Turn(game, other);
+                Touch(game, first, 0.5f);
+                Touch(game, other, 0.5f);
                 Assert.False(first.CanBeClicked());
                 game.Seconds(2f);
-                Assert.True(first.CanBeClicked());
-                Assert.True(other.CanBeClicked());
+                Assert.True(first.CanBeClicked() && other.CanBeClicked());
 
-                Turn(game, first);
-                Turn(game, pair);
+                Touch(game, first, 0.5f);
+                Touch(game, cards.Last(c => c.AnimalName == first.AnimalName), 0.5f);
                 Assert.Equal(2, MinigameMemoTestModel.GetPiecesList().Count);
-                foreach (MemoTestItem card in cards.Where(c => c.AnimalName != first.AnimalName))
-                {
-                    Turn(game, card);
-                }
-                Assert.Empty(MinigameMemoTestModel.GetPiecesList());
+                Assert.Null(Object.FindObjectOfType<OutroView>());
+                ClearBoard(game);
+                Assert.NotNull(Object.FindObjectOfType<OutroView>());
+                NoException(game, from);
             }
             using (var game = new GameHost(dataPath))
             {
@@ -88,34 +84,28 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 12: a wrong animal fails its round, the right one ends it; after five rounds the game tells its view
-        // it is over, and the kid keeps five played rounds, four of them won.
+        // Job 12: a wrong animal fails the round and is greyed out (a second touch on it is not taken), the right
+        // one ends the round; the fifth round ends in the outro.
         [Fact]
-        public void TriviaFailsARoundOnAWrongAnimalFinishesAfterFiveAndSavesThemOnTheKid()
+        public void TriviaMarksAWrongAnimalEndsTheRoundOnTheRightOneAndFinishesAfterFive()
         {
             string dataPath;
-            var answers = new List<bool>();
-            int finished = 0;
-            using (var game = StartedWithAKid())
+            using (var game = AtTheFair())
             {
                 dataPath = game.DataPath;
-                MinigameTriviaModel.OnAnimalClicked += (right, animal) => answers.Add(right);
-                MinigameTriviaModel.OnGameFinished += delay => finished++;
-                Open(game, MiniGameEvent.TriviaStarted, MiniGame.Trivia);
-                Assert.Equal(2, MinigameTriviaModel.GetAnimals().Count);
-                for (int round = 0; round < 5; round++)
-                {
-                    string right = MinigameTriviaModel.GetCorrectAnimal();
-                    if (round == 0)
-                    {
-                        game.Send(TriviaEvent.AnimalClicked, MinigameTriviaModel.GetAnimals().First(a => a != right));
-                    }
-                    game.Send(TriviaEvent.AnimalClicked, right);
-                    game.Send(TriviaEvent.AfterAnimalSelection);
-                }
+                int from = game.Log.Count;
+                var picks = game.Record(TriviaEvent.AnimalClicked);
+                Open(game, MiniGame.Trivia);
+                Assert.Equal(2, Animals().Count);
+                ArmatureContainer wrong = Animals().First(a => a.GetBoneAnimationName() != RightAnimal());
+                Touch(game, wrong, 0.5f);
+                Touch(game, wrong, 0.5f);
+                Assert.Single(picks);
+                PlayTriviaRounds(game, 5);
+                Assert.Equal(6, picks.Count);
+                Assert.NotNull(Object.FindObjectOfType<OutroView>());
+                NoException(game, from);
             }
-            Assert.Equal(new[] { false, true, true, true, true, true }, answers);
-            Assert.Equal(1, finished);
             using (var game = new GameHost(dataPath))
             {
                 User kid = game.Get<IUsersModel>().GetCurrentUser();
@@ -125,15 +115,52 @@ namespace Velterel.Tests
             }
         }
 
+        // Job 14: the finished game's outro: its replay restarts the game, its fair button returns to the area's
+        // fair; a game quit with the back button returns to the area. The finished games are read back.
+        [Fact]
+        public void OutroReplaysOrReturnsToTheFairAndTheBackButtonQuitsToTheArea()
+        {
+            string dataPath;
+            using (var game = AtTheFair())
+            {
+                dataPath = game.DataPath;
+                int from = game.Log.Count;
+                var areas = game.Record(ScreensEvent.MustOpenArea);
+                Open(game, MiniGame.Memotest);
+                MemoTestView played = Object.FindObjectOfType<MemoTestView>();
+                ClearBoard(game);
+                OutroButton(game, "Replay");
+                Assert.True(played == null);
+                Assert.NotNull(Object.FindObjectOfType<MemoTestView>());
+                Assert.Equal(4, Cards().Count);
+
+                ClearBoard(game);
+                OutroButton(game, "Fair");
+                Assert.True(((ScreensEventPayloads.OpenArea)areas.Single().data).IsReturningFromFair);
+
+                Open(game, MiniGame.Trivia);
+                Object.FindObjectOfType<BaseMiniGameUIView>().GetComponentsInChildren<UnityEngine.UI.Button>().Single().Press();
+                game.Seconds(1f);
+                Assert.Equal(2, areas.Count);
+                NoException(game, from);
+            }
+            using (var game = new GameHost(dataPath))
+            {
+                User kid = game.Get<IUsersModel>().GetCurrentUser();
+                Assert.Equal(2, kid.FinishedTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
+                Assert.Equal(2, kid.CurrentProgress);
+            }
+        }
+
         // Jobs 10-12, the levels: a lost game counts as played only; enough played and won games raise the level,
         // start the counts again and deal the next level's pieces.
         [Fact]
         public void MatchItLosesOnTooManyWrongChipsAndLevelsUpAfterTenGamesWithSevenWon()
         {
-            using (var game = StartedWithAKid())
+            using (var game = AtTheFair())
             {
                 User kid = game.Get<IUsersModel>().GetCurrentUser();
-                Open(game, MiniGameEvent.MatchItStarted, MiniGame.MatchIt);
+                game.Send(MiniGameEvent.MatchItStarted, new MiniGamePayloads.MiniGameParams(1, 0, 0, Area.Jungle));
                 int valid = MinigameMatchItModel.GetValidPairIndex();
                 foreach (int wrong in Enumerable.Range(0, 4).Where(p => p != valid).Take(2))
                 {
@@ -154,101 +181,141 @@ namespace Velterel.Tests
             }
         }
 
+        // The memo test: the first game lost on too many moves, four won after it through the outro's replay; the
+        // level rises and the replay deals six cards, announced by the round popup.
         [Fact]
         public void MemoTestLosesOnTooManyMovesAndLevelsUpAfterFiveGamesWithFourWon()
         {
-            using (var game = StartedWithAKid())
+            using (var game = AtTheFair())
             {
                 User kid = game.Get<IUsersModel>().GetCurrentUser();
+                Open(game, MiniGame.Memotest);
                 for (int played = 0; played < 5; played++)
                 {
-                    Open(game, MiniGameEvent.MemoTestStarted, MiniGame.Memotest);
-                    var cards = MinigameMemoTestModel.GetPiecesList().Select(Card).ToList();
+                    List<MemoTestItem> cards = Cards();
                     for (int miss = 0; played == 0 && miss < 3; miss++)
                     {
                         // three wrong pairs before the two right ones: five moves, one more than level 1 allows
-                        Turn(game, cards.First(c => c.AnimalName == cards[0].AnimalName));
-                        Turn(game, cards.First(c => c.AnimalName != cards[0].AnimalName));
-                        game.Seconds(2f);
+                        Touch(game, cards.First(c => c.AnimalName == cards[0].AnimalName), 0.5f);
+                        Touch(game, cards.First(c => c.AnimalName != cards[0].AnimalName), 2f);
                     }
-                    foreach (MemoTestItem card in cards.OrderBy(c => c.AnimalName))
-                    {
-                        Turn(game, card);
-                    }
+                    ClearBoard(game);
                     if (played == 0)
                     {
                         Assert.Equal(1, kid.PlayedTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
                         Assert.Equal(0, kid.WonTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
                     }
+                    OutroButton(game, "Replay", played < 4 ? 3f : 1.2f);
                 }
                 Assert.Equal(2, kid.DifficultyByMiniGame[MiniGame.Memotest][Area.Jungle]);
-                Assert.Equal(1, kid.NewDifficultyLevelMsg[MiniGame.Memotest][Area.Jungle]);
                 Assert.Equal(0, kid.PlayedTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
-                Open(game, MiniGameEvent.MemoTestStarted, MiniGame.Memotest);
-                Assert.Equal(6, MinigameMemoTestModel.GetPiecesList().Count);
+                Assert.Equal(6, Cards().Count);
+                Assert.Equal("3", Object.FindObjectOfType<RoundPopupView>().GetComponent<TextMeshPro>().text);
             }
         }
 
+        // Trivia: ten rounds raise the level (the counts start again before the round that raised it is counted);
+        // the next game shows three animals after the round popup announces them.
         [Fact]
-        public void TriviaLevelsUpAfterTenRoundsWithSevenWonAndShowsTheNewAnimalsOnce()
+        public void TriviaLevelsUpAfterTenRoundsAndAnnouncesTheNewAnimals()
         {
-            using (var game = StartedWithAKid())
+            using (var game = AtTheFair())
             {
                 User kid = game.Get<IUsersModel>().GetCurrentUser();
-                for (int round = 0; round < 10; round++)
-                {
-                    if (round % 5 == 0)
-                    {
-                        Open(game, MiniGameEvent.TriviaStarted, MiniGame.Trivia);
-                    }
-                    game.Send(TriviaEvent.AnimalClicked, MinigameTriviaModel.GetCorrectAnimal());
-                    game.Send(TriviaEvent.AfterAnimalSelection);
-                }
+                Open(game, MiniGame.Trivia);
+                PlayTriviaRounds(game, 5);
+                OutroButton(game, "Replay");
+                PlayTriviaRounds(game, 5);
                 Assert.Equal(2, kid.DifficultyByMiniGame[MiniGame.Trivia][Area.Jungle]);
-                // The level-up resets the counts before the round that raised it is counted.
                 Assert.Equal(1, kid.PlayedTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
                 Assert.Equal(1, kid.WonTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
 
-                Open(game, MiniGameEvent.TriviaStarted, MiniGame.Trivia);
-                Assert.Equal(3, MinigameTriviaModel.GetAnimals().Count);
-                Assert.Equal(3, MinigameTriviaModel.GetNewAnimalsCount());
-                Assert.Equal(0, kid.NewDifficultyLevelMsg[MiniGame.Trivia][Area.Jungle]);
-                game.Send(TriviaEvent.NewDifficultyLevelShown);
+                OutroButton(game, "Replay", 1.2f);
+                Assert.Equal("3", Object.FindObjectOfType<RoundPopupView>().GetComponent<TextMeshPro>().text);
+                game.Seconds(3f);
+                Assert.Equal(3, Animals().Count);
                 Assert.Equal(0, MinigameTriviaModel.GetNewAnimalsCount());
+                PlayTriviaRounds(game, 1);
             }
         }
 
-        private static GameHost StartedWithAKid()
+        // The kid at the Jungle fair, with the animals pack bought (the paid games are locked without it).
+        private static GameHost AtTheFair()
         {
             var game = new GameHost();
             game.Send(ChooseUserEvent.Skiped);
+            StandInStore.AnswerNextPurchaseAsPaid();
+            game.Send(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK);
             return game;
         }
 
-        // What ShowMiniGameCommand dispatches after its screen request: the kid's level and counts in the Jungle.
-        private static void Open(GameHost game, MiniGameEvent started, MiniGame miniGame)
+        // What the fair's game button sends; the host opens the game through its between screen.
+        private static void Open(GameHost game, MiniGame miniGame)
         {
-            User kid = game.Get<IUsersModel>().GetCurrentUser();
-            game.Send(started, new MiniGamePayloads.MiniGameParams(kid.DifficultyByMiniGame[miniGame][Area.Jungle],
-                kid.PlayedTimesByMiniGame[miniGame][Area.Jungle], kid.WonTimesByMiniGame[miniGame][Area.Jungle], Area.Jungle));
+            game.Send(ScreensEvent.WantOpenMiniGame, new ScreensEventPayloads.OpenMiniGame(miniGame, Area.Jungle));
+            game.Seconds(3f);
         }
 
-        private static void Turn(GameHost game, MemoTestItem card)
+        private static void Touch(GameHost game, Component target, float wait)
         {
-            game.Send(MemoTestEvent.PieceClicked, card);
-            game.Seconds(0.3f);
+            game.Touch(target.transform);
+            game.Seconds(wait);
         }
 
-        // A memo card as its prefab holds it (a closed face and an animal face), dealt one of the model's animals.
-        private static MemoTestItem Card(string animal)
+        private static void NoException(GameHost game, int from)
         {
-            var card = new GameObject(animal).AddComponent<MemoTestItem>();
-            foreach (string face in new[] { "_closedItem", "_animalObject" })
+            Assert.DoesNotContain(game.Log.Skip(from), l => l.StartsWith("Exception"));
+        }
+
+        // The outro's replay or fair button, touched.
+        private static void OutroButton(GameHost game, string button, float wait = 3f)
+        {
+            Touch(game, Object.FindObjectOfType<OutroView>().transform.Find("Buttons/" + button), wait);
+        }
+
+        private static List<MatchItPieceView> Pieces(int row)
+        {
+            Transform rowParent = Object.FindObjectOfType<MatchItPiecesContainer>().GetParentFor(row);
+            return Object.FindObjectsOfType<MatchItPieceView>().Where(p => p.transform.parent == rowParent).ToList();
+        }
+
+        private static MatchItPieceView Piece(int row, bool right)
+        {
+            return Pieces(row).First(p => (p.GetPieceIndex() == MinigameMatchItModel.GetValidPairIndex()) == right);
+        }
+
+        private static List<MemoTestItem> Cards()
+        {
+            return Object.FindObjectsOfType<MemoTestItem>().ToList();
+        }
+
+        // The cards still closed, touched pair by pair.
+        private static void ClearBoard(GameHost game)
+        {
+            foreach (MemoTestItem card in Cards().Where(c => c.CanBeClicked()).OrderBy(c => c.AnimalName))
             {
-                GameHost.SetField(card, face, new GameObject(face));
+                Touch(game, card, 0.5f);
             }
-            card.Init(animal, "OpenedItemBcg_1", Area.Jungle.ToString(), null, Vector2.zero);
-            return card;
+            game.Seconds(1f);
+        }
+
+        private static string RightAnimal()
+        {
+            return Area.Jungle + MinigameTriviaModel.GetCorrectAnimal();
+        }
+
+        private static List<ArmatureContainer> Animals()
+        {
+            var names = MinigameTriviaModel.GetAnimals().Select(a => Area.Jungle + a).ToList();
+            return Object.FindObjectsOfType<ArmatureContainer>().Where(a => names.Contains(a.GetBoneAnimationName())).ToList();
+        }
+
+        private static void PlayTriviaRounds(GameHost game, int rounds)
+        {
+            for (int round = 0; round < rounds; round++)
+            {
+                Touch(game, Animals().First(a => a.GetBoneAnimationName() == RightAnimal()), 4f);
+            }
         }
     }
 }
