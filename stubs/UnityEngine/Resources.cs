@@ -91,7 +91,6 @@ namespace UnityEngine
     static class PrefabLoader
     {
         static readonly Dictionary<string, Type> s_Types = new Dictionary<string, Type>();
-        static bool s_AllLoaded;
 
         internal static GameObject Load(string file)
         {
@@ -149,20 +148,6 @@ namespace UnityEngine
                     if (t != null && (t.FullName == name || t.Name == name) && typeof(Component).IsAssignableFrom(t)) found = t;
                 }
                 if (found != null) break;
-            }
-            if (found == null && !s_AllLoaded)
-            {
-                // Unity has every script assembly loaded; here a referenced one (TMPro) may not be loaded yet.
-                s_AllLoaded = true;
-                foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
-                {
-                    foreach (var reference in asm.GetReferencedAssemblies())
-                    {
-                        try { Assembly.Load(reference); }
-                        catch (IOException) { }
-                    }
-                }
-                return ResolveType(name);
             }
             if (found == null) throw new ArgumentException("Prefab: no component type '" + name + "'");
             return s_Types[name] = found;

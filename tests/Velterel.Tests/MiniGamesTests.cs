@@ -243,7 +243,7 @@ namespace Velterel.Tests
         private static GameHost AtTheFair()
         {
             var game = new GameHost();
-            game.Send(ChooseUserEvent.Skiped);
+            game.PassPremenu();
             StandInStore.AnswerNextPurchaseAsPaid();
             game.Send(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK);
             return game;
