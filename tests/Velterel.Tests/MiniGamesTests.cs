@@ -39,13 +39,10 @@ namespace Velterel.Tests
                 Assert.NotNull(Object.FindObjectOfType<OutroView>());
                 NoException(game, from);
             }
-            using (var game = new GameHost(dataPath))
-            {
-                // The model counts the rounds that the view resets; the fifth finishes the game instead.
-                User kid = game.Get<IUsersModel>().GetCurrentUser();
-                Assert.Equal(4, kid.PlayedTimesByMiniGame[MiniGame.MatchIt][Area.Jungle]);
-                Assert.Equal(4, kid.WonTimesByMiniGame[MiniGame.MatchIt][Area.Jungle]);
-            }
+            // The model counts the rounds that the view resets; the fifth finishes the game instead.
+            User kid = KidReadBack(dataPath);
+            Assert.Equal(4, kid.PlayedTimesByMiniGame[MiniGame.MatchIt][Area.Jungle]);
+            Assert.Equal(4, kid.WonTimesByMiniGame[MiniGame.MatchIt][Area.Jungle]);
         }
 
         // Job 11: a wrong pair turns back, right pairs leave the board, and the cleared board finishes the game.
@@ -76,12 +73,9 @@ namespace Velterel.Tests
                 Assert.NotNull(Object.FindObjectOfType<OutroView>());
                 NoException(game, from);
             }
-            using (var game = new GameHost(dataPath))
-            {
-                User kid = game.Get<IUsersModel>().GetCurrentUser();
-                Assert.Equal(1, kid.PlayedTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
-                Assert.Equal(1, kid.WonTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
-            }
+            User kid = KidReadBack(dataPath);
+            Assert.Equal(1, kid.PlayedTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
+            Assert.Equal(1, kid.WonTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
         }
 
         // Job 12: a wrong animal fails the round and is greyed out (a second touch on it is not taken), the right
@@ -106,13 +100,10 @@ namespace Velterel.Tests
                 Assert.NotNull(Object.FindObjectOfType<OutroView>());
                 NoException(game, from);
             }
-            using (var game = new GameHost(dataPath))
-            {
-                User kid = game.Get<IUsersModel>().GetCurrentUser();
-                Assert.Equal(5, kid.PlayedTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
-                // As first written, the kid's won count grows with each matched round, failed or not.
-                Assert.Equal(5, kid.WonTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
-            }
+            User kid = KidReadBack(dataPath);
+            Assert.Equal(5, kid.PlayedTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
+            // As first written, the kid's won count grows with each matched round, failed or not.
+            Assert.Equal(5, kid.WonTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
         }
 
         // Job 14: the finished game's outro: its replay restarts the game, its fair button returns to the area's
@@ -144,12 +135,9 @@ namespace Velterel.Tests
                 Assert.Equal(2, areas.Count);
                 NoException(game, from);
             }
-            using (var game = new GameHost(dataPath))
-            {
-                User kid = game.Get<IUsersModel>().GetCurrentUser();
-                Assert.Equal(2, kid.FinishedTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
-                Assert.Equal(2, kid.CurrentProgress);
-            }
+            User kid = KidReadBack(dataPath);
+            Assert.Equal(2, kid.FinishedTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
+            Assert.Equal(2, kid.CurrentProgress);
         }
 
         // Jobs 10-12, the levels: a lost game counts as played only; enough played and won games raise the level,
@@ -215,12 +203,14 @@ namespace Velterel.Tests
         }
 
         // Trivia: ten rounds raise the level (the counts start again before the round that raised it is counted);
-        // the next game shows three animals after the round popup announces them.
+        // the next game shows three animals after the round popup announces them; the level is read back.
         [Fact]
         public void TriviaLevelsUpAfterTenRoundsAndAnnouncesTheNewAnimals()
         {
+            string dataPath;
             using (var game = AtTheFair())
             {
+                dataPath = game.DataPath;
                 User kid = game.Get<IUsersModel>().GetCurrentUser();
                 Open(game, MiniGame.Trivia);
                 PlayTriviaRounds(game, 5);
@@ -236,6 +226,16 @@ namespace Velterel.Tests
                 Assert.Equal(3, Animals().Count);
                 Assert.Equal(0, MinigameTriviaModel.GetNewAnimalsCount());
                 PlayTriviaRounds(game, 1);
+            }
+            Assert.Equal(2, KidReadBack(dataPath).DifficultyByMiniGame[MiniGame.Trivia][Area.Jungle]);
+        }
+
+        // The kid as a second run reads it back.
+        private static User KidReadBack(string dataPath)
+        {
+            using (var game = new GameHost(dataPath))
+            {
+                return game.Get<IUsersModel>().GetCurrentUser();
             }
         }
 
