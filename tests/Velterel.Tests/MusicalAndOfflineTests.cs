@@ -14,30 +14,29 @@ namespace Velterel.Tests
 {
     public class MusicalAndOfflineTests
     {
-        // Job 13: the Jungle fair's band: a touch on an animal starts its tune on the animal's own channel, the next
-        // touch stops it.
+        // Job 13: the band from Jungle's fair: a touch on an animal starts its tune on the animal's own channel, the
+        // next touch stops it.
         [Fact]
         public void TouchingABandAnimalStartsItsTuneAndTouchingItAgainStopsIt()
         {
             using (var game = TouchAtTheJungleFair("Music"))
             {
                 game.Seconds(1f);
-                Transform monkey = Object.FindObjectOfType<MusicalMinigame>().transform.Find("Monkey");
+                Transform monkey = GameHost.Find<MusicalMinigame>().transform.Find("Monkey");
                 var sounds = (AudioObjectController)GameHost.GetField(game.Get<ISoundService>(), "soundsController");
-                AudioSource monkeyChannel = sounds.sfxSources[2];
                 var volumes = new List<float>();
                 for (int touch = 0; touch < 3; touch++)
                 {
                     game.Touch(monkey);
-                    volumes.Add(monkeyChannel.volume);
+                    volumes.Add(sounds.sfxSources[2].volume);
                 }
                 Assert.Equal(new[] { 1f, 0f, 1f }, volumes);
-                Assert.DoesNotContain(game.Log, l => l.Contains("Exception"));
+                NoException(game);
             }
         }
 
-        // Job 13: the Jungle's offline activity opens after its intro, plays its voice-overs to the end and takes the
-        // kid back to the area at its fair.
+        // Job 13: Jungle's offline activity opens after the parental gate and its intro, plays its voice-overs to the
+        // end and takes the kid back to the area.
         [Fact]
         public void TheOfflineActivityPlaysToItsEndAndReturnsToTheArea()
         {
@@ -45,33 +44,62 @@ namespace Velterel.Tests
             {
                 game.PassParentalGate();
                 game.Tap(GameHost.Find<IntroOfflinePopupView>(), "Continue");
-                var opened = game.Record(ScreensEvent.MustOpenArea);
+                var areas = game.Record(ScreensEvent.MustOpenArea);
                 game.Seconds(0.4f);
-                Assert.NotNull(Object.FindObjectOfType<OfflineJungleView>());
-                Assert.Empty(opened);
+                Assert.NotNull(GameHost.Find<OfflineJungleView>());
+                Assert.Empty(areas);
 
                 game.Seconds(1f);
-                Assert.Null(Object.FindObjectOfType<OfflineView>());
-                Assert.Equal(Area.Jungle, ((OpenArea)opened.Single().data).AreaID);
-                Assert.DoesNotContain(game.Log, l => l.Contains("Exception"));
+                Assert.Null(GameHost.Find<OfflineView>());
+                Assert.Equal(Area.Jungle, ((OpenArea)areas.Single().data).AreaID);
+                Assert.NotNull(GameHost.Find<AreaManager>());
+                NoException(game);
             }
         }
 
-        // Job 13 (quit): the back button leaves the band, whose animals are all put away, for the area at its fair.
+        // Job 13 (quit): the back button puts the band away, its touched and untouched animals alike, and returns to
+        // the area at its fair.
         [Fact]
         public void TheBackButtonLeavesTheBandForTheArea()
         {
             using (var game = TouchAtTheJungleFair("Music"))
             {
                 game.Seconds(1f);
-                var opened = game.Record(ScreensEvent.MustOpenArea);
-                game.Touch(Object.FindObjectOfType<MusicalMinigame>().transform.Find("Lion"));
+                var areas = game.Record(ScreensEvent.MustOpenArea);
+                game.Touch(GameHost.Find<MusicalMinigame>().transform.Find("Lion"));
 
-                Object.FindObjectOfType<BaseMiniGameUIView>().transform.Find("HomeButton").GetComponent<Button>().Press();
+                PressBack();
                 game.Seconds(1f);
-                Assert.Null(Object.FindObjectOfType<MusicalMinigame>());
-                Assert.True(((OpenArea)opened.Single().data).IsReturningFromFair);
-                Assert.DoesNotContain(game.Log, l => l.Contains("Exception"));
+                Assert.Null(GameHost.Find<MusicalMinigame>());
+                Assert.True(((OpenArea)areas.Single().data).IsReturningFromFair);
+                Assert.NotNull(GameHost.Find<AreaManager>());
+                NoException(game);
+            }
+        }
+
+        // The band's tutorial: the kid's first band shows a hint on its middle animal and is saved as seen; the next
+        // band opens without it.
+        [Fact]
+        public void OnlyTheKidsFirstBandShowsItsTutorial()
+        {
+            string dataPath;
+            using (var game = TouchAtTheJungleFair("Music"))
+            {
+                dataPath = game.DataPath;
+                game.Seconds(1f);
+                Assert.NotNull(GameHost.Find<SimpleTutorialUtil.HintBehaviour>());
+
+                PressBack();
+                game.Seconds(2f);
+                game.Touch(GameHost.Find<AreaManager>().GetComponentsInChildren<BaseFairMenuView>()[0].transform.Find("Music"));
+                game.Seconds(1f);
+                Assert.NotNull(GameHost.Find<MusicalMinigame>());
+                Assert.Null(GameHost.Find<SimpleTutorialUtil.HintBehaviour>());
+                NoException(game);
+            }
+            using (var game = new GameHost(dataPath))
+            {
+                Assert.True(game.Get<IUsersModel>().GetCurrentUser().IsFirstMusical);
             }
         }
 
@@ -82,6 +110,17 @@ namespace Velterel.Tests
             game.EnterJungle();
             game.Touch(game.ToFair().transform.Find(button));
             return game;
+        }
+
+        // No exception logged, nor one that killed a tween (the between screen opens and closes the games in one).
+        private static void NoException(GameHost game)
+        {
+            Assert.DoesNotContain(game.Log, l => l.Contains("Exception"));
+        }
+
+        private static void PressBack()
+        {
+            GameHost.Find<BaseMiniGameUIView>().transform.Find("HomeButton").GetComponent<Button>().Press();
         }
     }
 }
