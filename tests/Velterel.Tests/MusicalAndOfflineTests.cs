@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Velterel.Controller;
 using Velterel.Model;
@@ -91,7 +92,7 @@ namespace Velterel.Tests
 
                 PressBack();
                 game.Seconds(2f);
-                game.Touch(GameHost.Find<AreaManager>().GetComponentsInChildren<BaseFairMenuView>()[0].transform.Find("Music"));
+                game.Touch(AreasFair().transform.Find("Music"));
                 game.Seconds(1f);
                 Assert.NotNull(GameHost.Find<MusicalMinigame>());
                 Assert.Null(GameHost.Find<SimpleTutorialUtil.HintBehaviour>());
@@ -100,6 +101,40 @@ namespace Velterel.Tests
             using (var game = new GameHost(dataPath))
             {
                 Assert.True(game.Get<IUsersModel>().GetCurrentUser().IsFirstMusical);
+            }
+        }
+
+        // Other areas, once the animals pack is bought: Ice's fair opens Ice's own band and activity, which ends back
+        // in Ice.
+        [Fact]
+        public void ABoughtAreasFairOpensItsOwnBandAndActivity()
+        {
+            using (var game = TutorialAndMenuTests.MenuRun())
+            {
+                StandInStore.AnswerNextPurchaseAsPaid();
+                game.Send(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK);
+                AreaManager jungle = game.EnterJungle();
+                for (int action = 1; action <= 3; action++)
+                {
+                    game.Touch(jungle.GetComponentsInChildren<BaseAnimalItem>()[0].GetComponent<Collider2D>());
+                }
+                game.Tap(GameHost.Find<BaseAreaMenuUIView>(), "Buttons/Left");
+                game.Seconds(3f);
+                BaseFairMenuView fair = game.ToFair();
+                game.Touch(fair.transform.Find("Music"));
+                game.Seconds(1f);
+                Assert.Equal("IceScene(Clone)", GameHost.Find<MusicalMinigame>().name);
+                PressBack();
+                game.Seconds(2f);
+
+                game.Touch(AreasFair().transform.Find("Offline"));
+                game.PassParentalGate();
+                var areas = game.Record(ScreensEvent.MustOpenArea);
+                game.Tap(GameHost.Find<IntroOfflinePopupView>(), "Continue");
+                game.Seconds(1.5f);
+                Assert.Equal(Area.Ice, ((OpenArea)areas.Single().data).AreaID);
+                Assert.NotNull(GameHost.Find<AreaManager>());
+                NoException(game);
             }
         }
 
@@ -116,6 +151,12 @@ namespace Velterel.Tests
         private static void NoException(GameHost game)
         {
             Assert.DoesNotContain(game.Log, l => l.Contains("Exception"));
+        }
+
+        // The fair of the area that a game returned to.
+        private static BaseFairMenuView AreasFair()
+        {
+            return GameHost.Find<AreaManager>().GetComponentsInChildren<BaseFairMenuView>()[0];
         }
 
         private static void PressBack()
