@@ -22,7 +22,6 @@ namespace Velterel.Tests
             using (var game = AtTheFair())
             {
                 dataPath = game.DataPath;
-                int from = game.Log.Count;
                 Open(game, MiniGame.MatchIt);
                 Touch(game, Piece(0, false), 3f);
                 Assert.Equal(3, Pieces(0).Count);
@@ -36,8 +35,8 @@ namespace Velterel.Tests
                     Touch(game, Piece(0, true), 3f);
                     Touch(game, Piece(1, true), 6f);
                 }
-                Assert.NotNull(Object.FindObjectOfType<OutroView>());
-                NoException(game, from);
+                Assert.NotNull(GameHost.Find<OutroView>());
+                TutorialAndMenuTests.NoException(game);
             }
             // The model counts the rounds that the view resets; the fifth finishes the game instead.
             User kid = KidReadBack(dataPath);
@@ -53,7 +52,6 @@ namespace Velterel.Tests
             using (var game = AtTheFair())
             {
                 dataPath = game.DataPath;
-                int from = game.Log.Count;
                 Open(game, MiniGame.Memotest);
                 List<MemoTestItem> cards = Cards();
                 Assert.Equal(4, cards.Count);
@@ -68,10 +66,10 @@ namespace Velterel.Tests
                 Touch(game, first, 0.5f);
                 Touch(game, cards.Last(c => c.AnimalName == first.AnimalName), 0.5f);
                 Assert.Equal(2, MinigameMemoTestModel.GetPiecesList().Count);
-                Assert.Null(Object.FindObjectOfType<OutroView>());
+                Assert.Null(GameHost.Find<OutroView>());
                 ClearBoard(game);
-                Assert.NotNull(Object.FindObjectOfType<OutroView>());
-                NoException(game, from);
+                Assert.NotNull(GameHost.Find<OutroView>());
+                TutorialAndMenuTests.NoException(game);
             }
             User kid = KidReadBack(dataPath);
             Assert.Equal(1, kid.PlayedTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
@@ -87,7 +85,6 @@ namespace Velterel.Tests
             using (var game = AtTheFair())
             {
                 dataPath = game.DataPath;
-                int from = game.Log.Count;
                 var picks = game.Record(TriviaEvent.AnimalClicked);
                 Open(game, MiniGame.Trivia);
                 Assert.Equal(2, Animals().Count);
@@ -97,8 +94,8 @@ namespace Velterel.Tests
                 Assert.Single(picks);
                 PlayTriviaRounds(game, 5);
                 Assert.Equal(6, picks.Count);
-                Assert.NotNull(Object.FindObjectOfType<OutroView>());
-                NoException(game, from);
+                Assert.NotNull(GameHost.Find<OutroView>());
+                TutorialAndMenuTests.NoException(game);
             }
             User kid = KidReadBack(dataPath);
             Assert.Equal(5, kid.PlayedTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
@@ -115,25 +112,24 @@ namespace Velterel.Tests
             using (var game = AtTheFair())
             {
                 dataPath = game.DataPath;
-                int from = game.Log.Count;
-                var areas = game.Record(ScreensEvent.MustOpenArea);
                 Open(game, MiniGame.Memotest);
-                MemoTestView played = Object.FindObjectOfType<MemoTestView>();
+                MemoTestView played = GameHost.Find<MemoTestView>();
                 ClearBoard(game);
                 OutroButton(game, "Replay");
                 Assert.True(played == null);
-                Assert.NotNull(Object.FindObjectOfType<MemoTestView>());
                 Assert.Equal(4, Cards().Count);
 
                 ClearBoard(game);
                 OutroButton(game, "Fair");
-                Assert.True(((ScreensEventPayloads.OpenArea)areas.Single().data).IsReturningFromFair);
+                Assert.Null(GameHost.Find<MemoTestView>());
+                Assert.True(EnvironmentManager.GetIsInFair() && Fair() != null);
 
                 Open(game, MiniGame.Trivia);
-                Object.FindObjectOfType<BaseMiniGameUIView>().GetComponentsInChildren<UnityEngine.UI.Button>().Single().Press();
-                game.Seconds(1f);
-                Assert.Equal(2, areas.Count);
-                NoException(game, from);
+                game.Tap(GameHost.Find<BaseMiniGameUIView>(), "HomeButton");
+                game.Seconds(3f);
+                Assert.Null(GameHost.Find<TriviaView>());
+                Assert.Equal(Area.Jungle, GameHost.Find<AreaManager>().GetComponentsInChildren<BaseAreaViewNew>()[0].GetAreaID());
+                TutorialAndMenuTests.NoException(game);
             }
             User kid = KidReadBack(dataPath);
             Assert.Equal(2, kid.FinishedTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
@@ -198,7 +194,7 @@ namespace Velterel.Tests
                 Assert.Equal(2, kid.DifficultyByMiniGame[MiniGame.Memotest][Area.Jungle]);
                 Assert.Equal(0, kid.PlayedTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
                 Assert.Equal(6, Cards().Count);
-                Assert.Equal("3", Object.FindObjectOfType<RoundPopupView>().GetComponent<TextMeshPro>().text);
+                Assert.Equal("3", GameHost.Find<RoundPopupView>().GetComponent<TextMeshPro>().text);
             }
         }
 
@@ -221,7 +217,7 @@ namespace Velterel.Tests
                 Assert.Equal(1, kid.WonTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
 
                 OutroButton(game, "Replay", 1.2f);
-                Assert.Equal("3", Object.FindObjectOfType<RoundPopupView>().GetComponent<TextMeshPro>().text);
+                Assert.Equal("3", GameHost.Find<RoundPopupView>().GetComponent<TextMeshPro>().text);
                 game.Seconds(3f);
                 Assert.Equal(3, Animals().Count);
                 Assert.Equal(0, MinigameTriviaModel.GetNewAnimalsCount());
@@ -239,21 +235,29 @@ namespace Velterel.Tests
             }
         }
 
-        // The kid at the Jungle fair, with the animals pack bought (the paid games are locked without it).
+        // From the start into the Jungle area, with the animals pack bought (the paid games are locked without it).
         private static GameHost AtTheFair()
         {
-            var game = new GameHost();
-            game.PassPremenu();
+            GameHost game = TutorialAndMenuTests.MenuRun();
             StandInStore.AnswerNextPurchaseAsPaid();
             game.Send(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK);
+            game.EnterJungle();
             return game;
         }
 
-        // What the fair's game button sends; the host opens the game through its between screen.
+        // The fair's game button, touched (at the fair, or after walking to it); the host opens the game through its
+        // between screen.
         private static void Open(GameHost game, MiniGame miniGame)
         {
-            game.Send(ScreensEvent.WantOpenMiniGame, new ScreensEventPayloads.OpenMiniGame(miniGame, Area.Jungle));
-            game.Seconds(3f);
+            var buttons = new Dictionary<MiniGame, string> { { MiniGame.MatchIt, "Match" }, { MiniGame.Memotest, "Memo" }, { MiniGame.Trivia, "Trivia" } };
+            BaseFairMenuView fair = EnvironmentManager.GetIsInFair() ? Fair() : game.ToFair();
+            Touch(game, fair.transform.Find(buttons[miniGame]), 3f);
+        }
+
+        // The fair of the area shown.
+        private static BaseFairMenuView Fair()
+        {
+            return GameHost.Find<AreaManager>().GetComponentsInChildren<BaseFairMenuView>()[0];
         }
 
         private static void Touch(GameHost game, Component target, float wait)
@@ -262,20 +266,15 @@ namespace Velterel.Tests
             game.Seconds(wait);
         }
 
-        private static void NoException(GameHost game, int from)
-        {
-            Assert.DoesNotContain(game.Log.Skip(from), l => l.StartsWith("Exception"));
-        }
-
         // The outro's replay or fair button, touched.
         private static void OutroButton(GameHost game, string button, float wait = 3f)
         {
-            Touch(game, Object.FindObjectOfType<OutroView>().transform.Find("Buttons/" + button), wait);
+            Touch(game, GameHost.Find<OutroView>().transform.Find("Buttons/" + button), wait);
         }
 
         private static List<MatchItPieceView> Pieces(int row)
         {
-            Transform rowParent = Object.FindObjectOfType<MatchItPiecesContainer>().GetParentFor(row);
+            Transform rowParent = GameHost.Find<MatchItPiecesContainer>().GetParentFor(row);
             return Object.FindObjectsOfType<MatchItPieceView>().Where(p => p.transform.parent == rowParent).ToList();
         }
 
