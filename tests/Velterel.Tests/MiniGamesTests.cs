@@ -136,6 +136,24 @@ namespace Velterel.Tests
             Assert.Equal(2, kid.CurrentProgress);
         }
 
+        // Job 9: without the pack the paid games are locked: a touch on the game shows the locked popup, whose fair
+        // button takes the kid back to the area's fair.
+        [Fact]
+        public void ALockedGameShowsTheLockedPopupWhoseFairButtonReturnsToTheFair()
+        {
+            using (var game = TutorialAndMenuTests.MenuRun())
+            {
+                game.EnterJungle();
+                Open(game, MiniGame.MatchIt);
+                Touch(game, GameHost.Find<MatchItView>().transform.Find("LockedHandler"), 1f);
+                game.Tap(GameHost.Find<Velterel.View.Popups.MinigameLockedPopupView>(), "Fair");
+                game.Seconds(3f);
+                Assert.Null(GameHost.Find<MatchItView>());
+                Assert.True(EnvironmentManager.GetIsInFair() && Fair() != null);
+                TutorialAndMenuTests.NoException(game);
+            }
+        }
+
         // Jobs 10-12, the levels: a lost game counts as played only; enough played and won games raise the level,
         // start the counts again and deal the next level's pieces.
         [Fact]
