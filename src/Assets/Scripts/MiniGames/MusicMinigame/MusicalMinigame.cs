@@ -52,7 +52,6 @@ public class MusicalMinigame : MonoBehaviour
 			this.touchDispatcher = this._animals[i].AddComponent<TouchDispatcher>();
 			this.touchDispatcher.OnTouchUp = this.OnAnimalClick;
 			this.touchDispatcher.SetData(this._animals[i]);
-			this.PlayAnimalAnimation(this._animals[i], "idle");
 
 			this._playingMusic.Add(animalName, false);
 			this._musicChannel.Add(animalName, i + 1);

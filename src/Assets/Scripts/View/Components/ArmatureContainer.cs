@@ -29,6 +29,15 @@ namespace Velterel.View.Components
             return _boneAnimationName;
         }
 
+        // The chosen animation is in the scene from the start; callers play it, stop it or read its Animation.
+        private void Awake()
+        {
+            if (!string.IsNullOrEmpty(_boneAnimationName))
+            {
+                CreateSelectedArmature();
+            }
+        }
+
         public bool WasAnimalCreated()
         {
             return Armature != null;
