@@ -182,5 +182,29 @@ namespace Velterel.Tests
                 Last = Value;
             }
         }
+
+        // Issue 19: a finger put down on from, moved in steps to where to is, and lifted there, as a drag is read
+        // through Input (the screen point of a world point as Touch takes it).
+        public void Drag(Transform from, Transform to, int steps = 4)
+        {
+            Vector2 start = ScreenPoint(from.position), end = ScreenPoint(to.position);
+            Input.SetTouches(new UnityEngine.Touch { position = start, phase = TouchPhase.Began });
+            Frames();
+            for (int i = 1; i <= steps; i++)
+            {
+                Input.SetTouches(new UnityEngine.Touch { position = Vector2.Lerp(start, end, (float)i / steps), phase = TouchPhase.Moved });
+                Frames();
+            }
+            Input.SetTouches(new UnityEngine.Touch { position = end, phase = TouchPhase.Ended });
+            Frames();
+        }
+
+        private static Vector2 ScreenPoint(Vector3 world)
+        {
+            Camera camera = Camera.main;
+            float pixelsPerUnit = Screen.height / (2f * camera.orthographicSize);
+            Vector3 offset = world - camera.transform.position;
+            return new Vector2(Screen.width * 0.5f + offset.x * pixelsPerUnit, Screen.height * 0.5f + offset.y * pixelsPerUnit);
+        }
     }
 }

@@ -127,7 +127,7 @@ namespace Velterel.Model
 					string[] iconNames = Config.GetAreaAnimals(area.ToString());
 					for (int j = 0; j < iconNames.Length; ++j)
 					{
-						if (availableAnimals.IndexOf(j) == -1)
+						if (availableAnimals.IndexOf(j) == -1 && _viewedAnimals.IndexOf(j) == -1)
 						{
 							availableAnimals.Add(j);
 							missing--;
@@ -170,7 +170,7 @@ namespace Velterel.Model
 				int remainingAnimalCount = RESULT_LIST_COUNT - _viewedAnimals.Count;
 
 				availableAnimals = GetAvailableAnimalsFor(area);
-				for (int i = 0; i < remainingAnimalCount; ++i)
+				for (int i = 0; i < remainingAnimalCount && availableAnimals.Count > 0; ++i)
 				{
 					correctIndex = UnityEngine.Random.Range(0, availableAnimals.Count);
 					animals.Add(availableAnimals[correctIndex]);
