@@ -154,7 +154,7 @@ namespace Velterel.Tests
         private static GameHost StartInJungle()
         {
             var game = new GameHost();
-            game.Send(ChooseUserEvent.Skiped);
+            game.PassPremenu();
             game.Send(ChallengeEvent.AnimalViewed, new ChallengeAnimalView(Area.Ice, 0));
             return game;
         }
