@@ -15,10 +15,11 @@ namespace Velterel.Tests
 {
     public class ChallengesTests
     {
-        // Job 15: three Jungle animals viewed open the challenge intro with Emma and Scott, whose play button starts the
-        // first challenge, a name trivia: a wrong picture is marked and ends nothing, the right one wins. The piece
-        // screen plays the snapshot; its photo button shows the Lion's photo, whose touch goes back to the area with the
-        // piece saved. Three more animals open a puzzle, won by dropping each piece on its slot. The next run has the piece.
+        // Job 15: from the start, three Jungle animals watched through their actions open the challenge intro with Emma
+        // and Scott, whose play button starts the first challenge, a name trivia: a wrong picture is marked and ends
+        // nothing, the right one wins. The piece screen plays the snapshot; its photo button shows the Lion's photo, whose
+        // touch goes back to the area with the piece saved. Three more animals open a puzzle, won by dropping each piece
+        // on its slot. The next run has the piece (read off the saved model: the collectibles screen is not here yet).
         [Fact]
         public void ViewedAnimalsOpenATriviaThenAPuzzleAndTheWonPieceIsKeptForTheNextRun()
         {
@@ -28,8 +29,9 @@ namespace Velterel.Tests
                 dataPath = game.DataPath;
                 var opened = game.Record(ScreensEvent.MustOpenChallenge);
                 var closed = game.Record(ScreensEvent.MustCloseChallenge);
+                game.EnterJungle();
 
-                ViewAnimals(game, Area.Jungle, 0, 1, 4);
+                ViewAreaAnimals(game, 3);
                 var info = (StartChallengeInfo)Assert.Single(opened).data;
                 Assert.Equal(Challenge.NameTrivia, info.ChallengeData.ChallengeType);
                 PlayIntro(game);
@@ -50,9 +52,9 @@ namespace Velterel.Tests
                 Assert.NotNull(piece.Find("AnimalPreview/anim_photo_lion"));
                 game.Touch(piece.Find("AnimalPreview"));
                 Assert.Single(closed);
-                game.Seconds(2);
+                game.Seconds(3);
 
-                ViewAnimals(game, Area.Jungle, 6, 7, 8);
+                ViewAreaAnimals(game, 3);
                 Assert.Equal(Challenge.Puzzle, ((StartChallengeInfo)opened[1].data).ChallengeData.ChallengeType);
                 PlayIntro(game);
                 var items = Object.FindObjectsOfType<PuzzleItem>();
@@ -109,12 +111,14 @@ namespace Velterel.Tests
                 game.Send(ScreensEvent.WantCloseChallenge, true);
                 Assert.Single(pieces);
                 Assert.Equal(3, user.GetCurrentChallenge(Area.Home));
+                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
             }
         }
 
         // Job 15's rules, the end of the table: the last challenge gives the last piece; after it, viewed animals open
         // the last cycle's sound trivia again and again, whose wins give neither progress nor a piece. With the pack
-        // bought, Ice's last cycle, whose sound exclusions leave one free animal, opens too.
+        // bought, Ice's last cycle, whose sound exclusions leave one free animal, opens too: its trivia of six pictures
+        // adds the missing ones itself (and asks for the new level's RoundPopup, another issue's prefab).
         [Fact]
         public void AfterTheLastChallengeTheLastCycleRepeatsWithoutProgressOrPieces()
         {
@@ -146,17 +150,41 @@ namespace Velterel.Tests
                 user.Challenges[Area.Ice] = 28;
                 Assert.Equal(new[] { false, false, true }, ViewAnimals(game, Area.Ice, 4, 5, 6));
                 Assert.Equal(new[] { 4, 5, 6, 9 }, ((StartChallengeInfo)opened[3].data).Animals);
+                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+                PlayIntro(game);
+                Assert.Equal(6, Object.FindObjectOfType<TriviaChallengeView>().GetComponentsInChildren<TouchDispatcher>().Length);
             }
         }
 
-        // The default player in the Jungle. The challenges model keeps the last area's viewed animals for the whole
-        // process (static): one view elsewhere first starts the Jungle afresh.
+        // From the start through the pre-menu (the default player). The challenges model keeps the last area's viewed
+        // animals for the whole test process (static): one view elsewhere first clears what earlier tests left.
         private static GameHost StartInJungle()
         {
             var game = new GameHost();
             game.PassPremenu();
             game.Send(ChallengeEvent.AnimalViewed, new ChallengeAnimalView(Area.Ice, 0));
             return game;
+        }
+
+        // In the area: touches the shown animal through its three actions (the last one has it viewed), and for the
+        // next ones first goes on with the area's right button.
+        private static void ViewAreaAnimals(GameHost game, int count)
+        {
+            for (int n = 0; n < count; n++)
+            {
+                if (n > 0)
+                {
+                    game.Tap(GameHost.Find<BaseAreaMenuUIView>(), "Buttons/Right");
+                    game.Seconds(2);
+                }
+                var animal = GameHost.Find<BaseAreaAnimals>().GetAnimalForHint(EnvironmentManager.GetLastAnimalIndex());
+                for (int action = 0; action < 3; action++)
+                {
+                    game.Touch(animal.GetComponent<Collider2D>());
+                    game.Seconds(0.5f);
+                }
+            }
+            game.Seconds(1);
         }
 
         // What an area view sends when an animal has been watched; the answers say whether each view opened a challenge.
