@@ -24,7 +24,7 @@ namespace Velterel.Tests
         public void ViewedAnimalsOpenATriviaThenAPuzzleAndTheWonPieceIsKeptForTheNextRun()
         {
             string dataPath;
-            using (var game = StartInJungle())
+            using (var game = StartRun())
             {
                 dataPath = game.DataPath;
                 var opened = game.Record(ScreensEvent.MustOpenChallenge);
@@ -80,7 +80,7 @@ namespace Velterel.Tests
         [Fact]
         public void EachWinMovesTheAreaToItsNextChallengeAndOnlyMarkedOnesGiveAPiece()
         {
-            using (var game = StartInJungle())
+            using (var game = StartRun())
             {
                 var opened = game.Record(ScreensEvent.MustOpenChallenge);
                 var pieces = game.Record(ScreensEvent.MustOpenChallengeCollectibleScreen);
@@ -122,7 +122,7 @@ namespace Velterel.Tests
         [Fact]
         public void AfterTheLastChallengeTheLastCycleRepeatsWithoutProgressOrPieces()
         {
-            using (var game = StartInJungle())
+            using (var game = StartRun())
             {
                 var opened = game.Record(ScreensEvent.MustOpenChallenge);
                 var pieces = game.Record(ScreensEvent.MustOpenChallengeCollectibleScreen);
@@ -158,7 +158,7 @@ namespace Velterel.Tests
 
         // From the start through the pre-menu (the default player). The challenges model keeps the last area's viewed
         // animals for the whole test process (static): one view elsewhere first clears what earlier tests left.
-        private static GameHost StartInJungle()
+        private static GameHost StartRun()
         {
             var game = new GameHost();
             game.PassPremenu();
