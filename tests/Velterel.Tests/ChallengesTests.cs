@@ -118,7 +118,7 @@ namespace Velterel.Tests
         // Job 15's rules, the end of the table: the last challenge gives the last piece; after it, viewed animals open
         // the last cycle's sound trivia again and again, whose wins give neither progress nor a piece. With the pack
         // bought, Ice's last cycle, whose sound exclusions leave one free animal, opens too: its trivia of six pictures
-        // adds the missing ones itself (and asks for the new level's RoundPopup, another issue's prefab).
+        // adds the missing ones itself, under the popup of the new level.
         [Fact]
         public void AfterTheLastChallengeTheLastCycleRepeatsWithoutProgressOrPieces()
         {
@@ -150,9 +150,10 @@ namespace Velterel.Tests
                 user.Challenges[Area.Ice] = 28;
                 Assert.Equal(new[] { false, false, true }, ViewAnimals(game, Area.Ice, 4, 5, 6));
                 Assert.Equal(new[] { 4, 5, 6, 9 }, ((StartChallengeInfo)opened[3].data).Animals);
-                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
                 PlayIntro(game);
                 Assert.Equal(6, Object.FindObjectOfType<TriviaChallengeView>().GetComponentsInChildren<TouchDispatcher>().Length);
+                Assert.NotNull(Object.FindObjectOfType<RoundPopupView>());
+                Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
             }
         }
 
