@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using UnityEngine.UI;
 using Velterel.Constants;
 using Velterel.Controller;
 using Velterel.Model;
@@ -24,12 +25,11 @@ namespace Velterel.Tests
         public void ViewedAnimalsOpenATriviaThenAPuzzleAndTheWonPieceIsKeptForTheNextRun()
         {
             string dataPath;
-            using (var game = StartRun())
+            using (var game = StartInJungle())
             {
                 dataPath = game.DataPath;
                 var opened = game.Record(ScreensEvent.MustOpenChallenge);
                 var closed = game.Record(ScreensEvent.MustCloseChallenge);
-                game.EnterJungle();
 
                 ViewAreaAnimals(game, 3);
                 var info = (StartChallengeInfo)Assert.Single(opened).data;
@@ -74,13 +74,14 @@ namespace Velterel.Tests
         }
 
         // Job 15's rules, which challenge comes next: a repeated animal does not count; three different ones open the
-        // area's current challenge of the table with the viewed animals first and the right one among them; each win
-        // moves that area on and only marked wins give a piece. With the pack bought (no more pieces), Home's sound
-        // trivia, whose sound exclusions leave two free animals, fills its six animals without repeating a viewed one.
+        // area's current challenge of the table with the viewed animals first and the right one among them. A challenge
+        // left with its back button is the next one again; each win moves that area on and only marked wins give a
+        // piece. With the pack bought (no more pieces), Home's sound trivia, whose sound exclusions leave two free
+        // animals, fills its six animals without repeating a viewed one.
         [Fact]
         public void EachWinMovesTheAreaToItsNextChallengeAndOnlyMarkedOnesGiveAPiece()
         {
-            using (var game = StartRun())
+            using (var game = StartInJungle())
             {
                 var opened = game.Record(ScreensEvent.MustOpenChallenge);
                 var pieces = game.Record(ScreensEvent.MustOpenChallengeCollectibleScreen);
@@ -91,12 +92,18 @@ namespace Velterel.Tests
                 Assert.Equal(new[] { 0, 1, 4 }, info.Animals.GetRange(0, 3));
                 Assert.Equal(6, info.Animals.Distinct().Count());
                 Assert.Contains(info.CorrectAnimal, new[] { 0, 1, 4 });
+                game.Seconds(2);
+                GameHost.Find<BaseChallengeUIView>().transform.Find("BackButton").GetComponent<Button>().Press();
+                game.Seconds(3);
+                Assert.Null(GameHost.Find<ChallengeBaseView>());
+                Assert.NotNull(GameHost.Find<AreaManager>());
+                ViewAnimals(game, Area.Jungle, 0, 1, 4);
                 game.Send(ScreensEvent.WantCloseChallenge, true);
                 Assert.Equal(0, ((OpenChallengeCollectible)Assert.Single(pieces).data).Collectible);
                 ViewAnimals(game, Area.Jungle, 6, 7, 8);
                 game.Send(ScreensEvent.WantCloseChallenge, true);
                 ViewAnimals(game, Area.Jungle, 0, 1, 4);
-                Assert.Equal(new[] { Challenge.NameTrivia, Challenge.Puzzle, Challenge.SoundTrivia }, Types(opened));
+                Assert.Equal(new[] { Challenge.NameTrivia, Challenge.NameTrivia, Challenge.Puzzle, Challenge.SoundTrivia }, Types(opened));
                 Assert.Single(pieces);
                 Assert.Equal(2, user.GetCurrentChallenge(Area.Jungle));
                 Assert.Equal(0, user.GetCurrentChallenge(Area.Home));
@@ -105,7 +112,7 @@ namespace Velterel.Tests
                 game.Send(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK);
                 user.Challenges[Area.Home] = 2;
                 ViewAnimals(game, Area.Home, 0, 2, 5);
-                var sound = (StartChallengeInfo)opened[3].data;
+                var sound = (StartChallengeInfo)opened[4].data;
                 Assert.Equal(Challenge.SoundTrivia, sound.ChallengeData.ChallengeType);
                 Assert.Equal(6, sound.Animals.Distinct().Count());
                 game.Send(ScreensEvent.WantCloseChallenge, true);
@@ -122,7 +129,7 @@ namespace Velterel.Tests
         [Fact]
         public void AfterTheLastChallengeTheLastCycleRepeatsWithoutProgressOrPieces()
         {
-            using (var game = StartRun())
+            using (var game = StartInJungle())
             {
                 var opened = game.Record(ScreensEvent.MustOpenChallenge);
                 var pieces = game.Record(ScreensEvent.MustOpenChallengeCollectibleScreen);
@@ -157,13 +164,14 @@ namespace Velterel.Tests
             }
         }
 
-        // From the start through the pre-menu (the default player). The challenges model keeps the last area's viewed
-        // animals for the whole test process (static): one view elsewhere first clears what earlier tests left.
-        private static GameHost StartRun()
+        // From the start through the pre-menu (the default player) into the Jungle. The challenges model keeps the last
+        // area's viewed animals for the whole test process (static): one view elsewhere first clears what earlier tests left.
+        private static GameHost StartInJungle()
         {
             var game = new GameHost();
             game.PassPremenu();
             game.Send(ChallengeEvent.AnimalViewed, new ChallengeAnimalView(Area.Ice, 0));
+            game.EnterJungle();
             return game;
         }
 
