@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine (Unity's engine API): Application, Screen, SystemInfo and Handheld; the device parts are host-settable values, nothing is opened or shown. Written for this project from its callers.
+// Stand-in for UnityEngine (Unity's engine API): Application, Screen, SystemInfo and Handheld; the device parts are fixed values (the host sets only persistentDataPath), nothing is opened or shown. Written for this project from its callers.
 using System;
 using System.IO;
 
@@ -25,8 +25,8 @@ namespace UnityEngine
             set { s_PersistentDataPath = value; PlayerPrefs.Reset(); }
         }
 
-        // Host-settable (stand-in-only setter): the device's language.
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        // The device's language.
+        public static SystemLanguage systemLanguage { get; } = SystemLanguage.English;
 
         // Stand-in-only: true once the game called Quit.
         public static bool IsQuitRequested { get; internal set; }
@@ -50,10 +50,10 @@ namespace UnityEngine
 
     public static class Screen
     {
-        // Host-settable (stand-in-only setters).
-        public static int width { get; set; } = 1920;
-        public static int height { get; set; } = 1080;
-        public static float dpi { get; set; } = 326f;
+        // The device's screen.
+        public static int width { get; } = 1920;
+        public static int height { get; } = 1080;
+        public static float dpi { get; } = 326f;
     }
 
     public static class SystemInfo

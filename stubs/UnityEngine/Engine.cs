@@ -78,15 +78,6 @@ namespace UnityEngine
             Application.IsQuitRequested = false;
         }
 
-        // Sends OnApplicationPause(paused) to the live behaviours, as the device does when the app goes to the background and back.
-        public static void ApplicationPause(bool paused)
-        {
-            foreach (var mb in s_Behaviours.ToArray())
-            {
-                if (mb.IsLive) Send(mb, "OnApplicationPause", paused);
-            }
-        }
-
         static void RunStarts()
         {
             while (true)

@@ -29,14 +29,8 @@ namespace UnityEngine
     {
         static readonly string[] s_TextExtensions = { ".txt", ".json", ".bytes", ".csv", ".xml" };
         static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
-        static string s_RootFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
-
-        // Stand-in-only: the folder that plays the part of the game's Resources folders.
-        public static string RootFolder
-        {
-            get { return s_RootFolder; }
-            set { s_RootFolder = value; s_Cache.Clear(); }
-        }
+        // The folder that plays the part of the game's Resources folders.
+        static readonly string s_RootFolder = Path.Combine(AppContext.BaseDirectory, "Resources");
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
