@@ -15,12 +15,13 @@ namespace Velterel.Tests
         public void EachMinuteOfPlayIsCountedOnTheCurrentKidAndSaved()
         {
             string dataPath;
-            using (var game = OptionsTests.StartWithDefaultPlayer())
+            using (var game = new GameHost())
             {
                 dataPath = game.DataPath;
+                game.PassPremenu();
                 var minutes = game.Record(MainViewEvent.MinutePassed);
                 User kid = game.Get<IUsersModel>().GetCurrentUser();
-                game.Seconds(58);
+                game.Seconds(50);
                 Assert.Empty(minutes);
                 Assert.Equal(0, kid.MinutesPlayed);
                 game.Seconds(64);
