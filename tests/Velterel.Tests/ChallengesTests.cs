@@ -164,13 +164,11 @@ namespace Velterel.Tests
             }
         }
 
-        // From the start through the pre-menu (the default player) into the Jungle. The challenges model keeps the last
-        // area's viewed animals for the whole test process (static): one view elsewhere first clears what earlier tests left.
+        // From the start through the pre-menu (the default player) into the Jungle.
         private static GameHost StartInJungle()
         {
             var game = new GameHost();
             game.PassPremenu();
-            game.Send(ChallengeEvent.AnimalViewed, new ChallengeAnimalView(Area.Ice, 0));
             game.EnterJungle();
             return game;
         }

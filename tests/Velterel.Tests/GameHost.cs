@@ -10,6 +10,7 @@ using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Velterel.Controller;
 using Velterel.Model;
 using Velterel.View;
 using Velterel.View.Components;
@@ -26,10 +27,11 @@ namespace Velterel.Tests
         public readonly string DataPath;
         public AppContextView ContextView { get; private set; }
 
-        // A fresh data folder, or the one of an earlier run (to read its PlayerPrefs back).
+        // A new process of the game, on a fresh data folder or the one of an earlier run (to read its PlayerPrefs back).
         public GameHost(string dataPath = null, bool start = true)
         {
             Engine.Reset();
+            FreshProcessStatics();
             DataPath = dataPath ?? Path.Combine(Path.GetTempPath(), "velterel-tests", Guid.NewGuid().ToString("N"));
             Application.persistentDataPath = DataPath;
             UnityEngine.Random.InitState(7);
@@ -38,6 +40,16 @@ namespace Velterel.Tests
             {
                 Start();
             }
+        }
+
+        // The game's static state as a new process has it (the tests share one process).
+        private static void FreshProcessStatics()
+        {
+            typeof(ShowMainMenuCommand).GetField("_isShowingMenuFirstTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+            typeof(ChallengesModel).GetField("_viewedAnimals", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            User.GuidedExpMuseumProgress.Clear();
+            User.GuidedExpFairProgress.Clear();
+            Velterel.Constants.Config.FarmAndIceWasShowedByMoving = false;
         }
 
         public MVCSContext Context
@@ -69,17 +81,24 @@ namespace Velterel.Tests
             Frames((int)Math.Ceiling(seconds / FrameTime));
         }
 
-        // A finger put down on the point of the screen that shows target (for the main camera, which is orthographic),
-        // and lifted in the next frame: what the game's touch handling reads through Input.
+        // A finger put down on the point of the screen that shows target, and lifted in the next frame: what the
+        // game's touch handling reads through Input.
         public void Touch(Transform target)
         {
-            Camera camera = Camera.main;
-            float pixelsPerUnit = Screen.height / (2f * camera.orthographicSize);
-            Vector3 offset = target.position - camera.transform.position;
-            var position = new Vector2(Screen.width * 0.5f + offset.x * pixelsPerUnit, Screen.height * 0.5f + offset.y * pixelsPerUnit);
-            Input.SetTouches(new UnityEngine.Touch { position = position, phase = TouchPhase.Began });
+            TouchAt(ScreenPoint(target.position));
+        }
+
+        // A finger put down on the middle of a collider (an area animal's lies off its transform), lifted next frame.
+        public void Touch(Collider2D collider)
+        {
+            TouchAt(ScreenPoint(collider.bounds.center));
+        }
+
+        private void TouchAt(Vector2 point)
+        {
+            Input.SetTouches(new UnityEngine.Touch { position = point, phase = TouchPhase.Began });
             Frames();
-            Input.SetTouches(new UnityEngine.Touch { position = position, phase = TouchPhase.Ended });
+            Input.SetTouches(new UnityEngine.Touch { position = point, phase = TouchPhase.Ended });
             Frames();
         }
 
@@ -103,12 +122,7 @@ namespace Velterel.Tests
             }
         }
 
-        // A serialized field (of the object's class or a base class), set or read as the scene or a prefab holds it.
-        public static void SetField(object target, string name, object value)
-        {
-            FieldOf(target, name).SetValue(target, value);
-        }
-
+        // A private field (of the object's class or a base class), read as the game holds it.
         public static object GetField(object target, string name)
         {
             return FieldOf(target, name).GetValue(target);
@@ -162,7 +176,7 @@ namespace Velterel.Tests
             Log.Add(type == LogType.Log ? condition : type + ": " + condition);
         }
 
-        // Issue 15: the pre-menu and the parental gate as a user passes them.
+        // The pre-menu and the parental gate as a user passes them.
 
         // The opened screen, popup or part of type T, found in the scene as Unity finds it.
         public static T Find<T>() where T : UnityEngine.Object
@@ -207,14 +221,95 @@ namespace Velterel.Tests
             Seconds(1);
         }
 
-        // Issue 17: options, collectibles, rate-us and the store.
-
         // The main menu's collectibles button: the collectibles screen of the menu's area, once the between screen is gone.
         public CollectiblesUIView OpenCollectibles()
         {
             Tap(Find<MainMenuUIView>(), "Buttons/Collectibles");
             Seconds(2);
             return Find<CollectiblesUIView>();
+        }
+
+        // The main menu and the areas, reached as a user reaches them.
+
+        // From the main menu as it opens: skips the adult tutorial of a first launch and runs frames until the menu
+        // takes taps (its first showing glimpses at both neighbours first).
+        public MainMenuManager MenuReady()
+        {
+            var tutorial = Find<Tutorial>();
+            if (tutorial != null)
+            {
+                Tap(tutorial, "Skip");
+            }
+            var ui = Find<MainMenuUIView>();
+            var menu = Find<MainMenuManager>();
+            Func<bool> ready = () => (bool)GetField(ui, "_isUIEnabled") && (bool)GetField(menu, "canClickOnLocation")
+                && !(bool)GetField(menu, "_scrollingInProgress") && menu.GetComponent<MainMenuScroller>().IsEnabled();
+            for (int i = 0; i < 400 && !ready(); i++)
+            {
+                Frames();
+            }
+            return menu;
+        }
+
+        // From the main menu showing Jungle: taps the area and runs frames until AreaManager has opened it, its
+        // buttons shown.
+        public AreaManager EnterJungle()
+        {
+            Touch(MenuReady().transform);
+            Seconds(3f);
+            return Find<AreaManager>();
+        }
+
+        // In an area: touches its first animal until the area's buttons take presses (a first launch's guided tour
+        // asks for its three actions), presses the fair button and runs frames until the fair is there. Its game
+        // buttons are its children Offline, Trivia, Music, Match and Memo: touch them with Touch.
+        public BaseFairMenuView ToFair()
+        {
+            var manager = Find<AreaManager>();
+            var ui = Find<BaseAreaMenuUIView>();
+            for (int i = 0; i < 3 && !ui.IsEnabled(); i++)
+            {
+                Touch(manager.GetComponentsInChildren<BaseAnimalItem>()[0].GetComponent<Collider2D>());
+                Seconds(0.5f);
+            }
+            ui.transform.Find("Buttons/Fair").GetComponent<UnityEngine.UI.Button>().Press();
+            Seconds(1f);
+            return manager.GetComponentsInChildren<BaseFairMenuView>()[0];
+        }
+
+        // A finger put down over target, moved dx pixels along the screen in eight steps, and lifted.
+        public void Swipe(Transform target, float dx)
+        {
+            Vector2 start = ScreenPoint(target.position);
+            for (int i = 0; i <= 9; i++)
+            {
+                TouchPhase phase = i == 0 ? TouchPhase.Began : i == 9 ? TouchPhase.Ended : TouchPhase.Moved;
+                Input.SetTouches(new UnityEngine.Touch { position = start + new Vector2(dx * Math.Min(i, 8) / 8f, 0f), phase = phase });
+                Frames();
+            }
+        }
+
+        private static Vector2 ScreenPoint(Vector3 world)
+        {
+            Camera camera = Camera.main;
+            Vector3 offset = (world - camera.transform.position) * (Screen.height / (2f * camera.orthographicSize));
+            return new Vector2(Screen.width * 0.5f + offset.x, Screen.height * 0.5f + offset.y);
+        }
+
+        // A finger put down on from, moved in steps to where to is, and lifted there, as a drag is read
+        // through Input (the screen point of a world point as Touch takes it).
+        public void Drag(Transform from, Transform to, int steps = 4)
+        {
+            Vector2 start = ScreenPoint(from.position), end = ScreenPoint(to.position);
+            Input.SetTouches(new UnityEngine.Touch { position = start, phase = TouchPhase.Began });
+            Frames();
+            for (int i = 1; i <= steps; i++)
+            {
+                Input.SetTouches(new UnityEngine.Touch { position = Vector2.Lerp(start, end, (float)i / steps), phase = TouchPhase.Moved });
+                Frames();
+            }
+            Input.SetTouches(new UnityEngine.Touch { position = end, phase = TouchPhase.Ended });
+            Frames();
         }
 
         public class RecordCommand : EventCommand
@@ -243,97 +338,5 @@ namespace Velterel.Tests
             }
         }
 
-        // Issue 16: the main menu and the areas, reached as a user reaches them.
-
-        // From the main menu as it opens: skips the adult tutorial of a first launch and runs frames until the menu
-        // takes taps (its first showing glimpses at both neighbours first).
-        public MainMenuManager MenuReady()
-        {
-            var tutorial = UnityEngine.Object.FindObjectOfType<Velterel.View.Components.Tutorial>();
-            if (tutorial != null)
-            {
-                tutorial.transform.Find("Skip").GetComponent<Velterel.View.Components.BumpButton>().OnPointerClick(null);
-            }
-            var ui = UnityEngine.Object.FindObjectOfType<Velterel.View.MainMenuUIView>();
-            var menu = UnityEngine.Object.FindObjectOfType<MainMenuManager>();
-            Func<bool> ready = () => (bool)GetField(ui, "_isUIEnabled") && (bool)GetField(menu, "canClickOnLocation")
-                && !(bool)GetField(menu, "_scrollingInProgress") && menu.GetComponent<Velterel.View.Components.MainMenuScroller>().IsEnabled();
-            for (int i = 0; i < 400 && !ready(); i++)
-            {
-                Frames();
-            }
-            return menu;
-        }
-
-        // From the main menu showing Jungle: taps the area and runs frames until AreaManager has opened it, its
-        // buttons shown.
-        public AreaManager EnterJungle()
-        {
-            Touch(MenuReady().transform);
-            Seconds(3f);
-            return UnityEngine.Object.FindObjectOfType<AreaManager>();
-        }
-
-        // In an area: touches its first animal until the area's buttons take presses (a first launch's guided tour
-        // asks for its three actions), presses the fair button and runs frames until the fair is there. Its game
-        // buttons are its children Offline, Trivia, Music, Match and Memo: touch them with Touch.
-        public Velterel.View.BaseFairMenuView ToFair()
-        {
-            var manager = UnityEngine.Object.FindObjectOfType<AreaManager>();
-            var ui = UnityEngine.Object.FindObjectOfType<Velterel.View.BaseAreaMenuUIView>();
-            for (int i = 0; i < 3 && !ui.IsEnabled(); i++)
-            {
-                Touch(manager.GetComponentsInChildren<Velterel.View.BaseAnimalItem>()[0].GetComponent<Collider2D>());
-                Seconds(0.5f);
-            }
-            ui.transform.Find("Buttons/Fair").GetComponent<UnityEngine.UI.Button>().Press();
-            Seconds(1f);
-            return manager.GetComponentsInChildren<Velterel.View.BaseFairMenuView>()[0];
-        }
-
-        // A finger put down on the middle of a collider (an area animal's lies off its transform), lifted next frame.
-        public void Touch(Collider2D collider)
-        {
-            Vector2 point = ScreenPoint(collider.bounds.center);
-            Input.SetTouches(new UnityEngine.Touch { position = point, phase = TouchPhase.Began });
-            Frames();
-            Input.SetTouches(new UnityEngine.Touch { position = point, phase = TouchPhase.Ended });
-            Frames();
-        }
-
-        // A finger put down over target, moved dx pixels along the screen in eight steps, and lifted.
-        public void Swipe(Transform target, float dx)
-        {
-            Vector2 start = ScreenPoint(target.position);
-            for (int i = 0; i <= 9; i++)
-            {
-                TouchPhase phase = i == 0 ? TouchPhase.Began : i == 9 ? TouchPhase.Ended : TouchPhase.Moved;
-                Input.SetTouches(new UnityEngine.Touch { position = start + new Vector2(dx * Math.Min(i, 8) / 8f, 0f), phase = phase });
-                Frames();
-            }
-        }
-
-        private static Vector2 ScreenPoint(Vector3 world)
-        {
-            Camera camera = Camera.main;
-            Vector3 offset = (world - camera.transform.position) * (Screen.height / (2f * camera.orthographicSize));
-            return new Vector2(Screen.width * 0.5f + offset.x, Screen.height * 0.5f + offset.y);
-        }
-
-        // Issue 19: a finger put down on from, moved in steps to where to is, and lifted there, as a drag is read
-        // through Input (the screen point of a world point as Touch takes it).
-        public void Drag(Transform from, Transform to, int steps = 4)
-        {
-            Vector2 start = ScreenPoint(from.position), end = ScreenPoint(to.position);
-            Input.SetTouches(new UnityEngine.Touch { position = start, phase = TouchPhase.Began });
-            Frames();
-            for (int i = 1; i <= steps; i++)
-            {
-                Input.SetTouches(new UnityEngine.Touch { position = Vector2.Lerp(start, end, (float)i / steps), phase = TouchPhase.Moved });
-                Frames();
-            }
-            Input.SetTouches(new UnityEngine.Touch { position = end, phase = TouchPhase.Ended });
-            Frames();
-        }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine.UI;
 using Velterel.Controller;
@@ -24,7 +23,7 @@ namespace Velterel.Tests
         public void FirstLaunchConfirmsALanguageAddsAndRemovesKidsAndTheNextRunGoesStraightToTheMenu()
         {
             string dataPath;
-            using (var game = NewRun())
+            using (var game = new GameHost())
             {
                 dataPath = game.DataPath;
                 var mainMenu = game.Record(ScreensEvent.MustOpenMainMenu);
@@ -71,7 +70,7 @@ namespace Velterel.Tests
                 Assert.True(((MainMenuPayloads)mainMenu.Single().data).showTutorial);
                 Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception") || l.Contains("no asset at 'Prefabs/"));
             }
-            using (var game = NewRun(dataPath))
+            using (var game = new GameHost(dataPath))
             {
                 var mainMenu = game.Record(ScreensEvent.MustOpenMainMenu);
                 game.Seconds(1);
@@ -91,7 +90,7 @@ namespace Velterel.Tests
         public void PremenuAddsTheDefaultPlayerOnSkipPicksTheOnlyUserOrTheKidAndAsksWhenTwoKids()
         {
             string dataPath;
-            using (var game = NewRun())
+            using (var game = new GameHost())
             {
                 dataPath = game.DataPath;
                 game.PassPremenu();
@@ -116,14 +115,6 @@ namespace Velterel.Tests
             Assert.False(choose.FirstLaunch);
         }
 
-        // A run that starts the program as a fresh process does: the main menu not shown yet.
-        internal static GameHost NewRun(string dataPath = null)
-        {
-            typeof(ShowMainMenuCommand).GetField("_isShowingMenuFirstTime", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, true);
-            return new GameHost(dataPath);
-        }
-
         // The name typed on the add-kid form, and the keyboard closed.
         private static void TypeName(ChooseUserView choose, string name)
         {
@@ -143,7 +134,7 @@ namespace Velterel.Tests
         // An earlier run that confirmed English and saved these users through UsersModel.
         private static string SavedRun(params User[] users)
         {
-            using (var game = NewRun())
+            using (var game = new GameHost())
             {
                 game.PassPremenu();
                 var model = game.Get<IUsersModel>();
@@ -157,7 +148,7 @@ namespace Velterel.Tests
         // The next run's current user and choose-user requests once its game cover has been tapped.
         private static (User Current, List<IEvent> ChooseUser) CoverFinished(string dataPath)
         {
-            using (var game = NewRun(dataPath))
+            using (var game = new GameHost(dataPath))
             {
                 var chooseUser = game.Record(ScreensEvent.MustOpenChooseUser);
                 game.Seconds(1);

@@ -38,7 +38,7 @@ namespace Velterel.Tests
                 Assert.Contains("#AS2 | ANALYTICS | TutorialFinished | 1 | ", game.Log);
                 NoException(game);
             }
-            using (var game = PremenuTests.NewRun(dataPath))
+            using (var game = new GameHost(dataPath))
             {
                 game.Seconds(1f);
                 game.Tap(GameHost.Find<LoadingBackground>());
@@ -146,10 +146,7 @@ namespace Velterel.Tests
         // menu's first glimpse at its neighbours last for a process.
         internal static GameHost MenuRun()
         {
-            User.GuidedExpMuseumProgress.Clear();
-            User.GuidedExpFairProgress.Clear();
-            Config.FarmAndIceWasShowedByMoving = false;
-            var game = PremenuTests.NewRun();
+            var game = new GameHost();
             game.PassPremenu();
             return game;
         }
