@@ -20,7 +20,8 @@ namespace Velterel.Tests
         // and Scott, whose play button starts the first challenge, a name trivia: a wrong picture is marked and ends
         // nothing, the right one wins. The piece screen plays the snapshot; its photo button shows the Lion's photo, whose
         // touch goes back to the area with the piece saved. Three more animals open a puzzle, won by dropping each piece
-        // on its slot. The next run has the piece (read off the saved model: the collectibles screen is not here yet).
+        // on its slot. On the next run the collectibles screen has the Lion's piece: it opens its preview, and the
+        // Monkey's still-locked one does not.
         [Fact]
         public void ViewedAnimalsOpenATriviaThenAPuzzleAndTheWonPieceIsKeptForTheNextRun()
         {
@@ -68,8 +69,21 @@ namespace Velterel.Tests
             }
             using (var game = new GameHost(dataPath))
             {
-                Assert.Equal(new List<int> { 0 }, CollectiblesModel.GetUnlockedForArea(Area.Jungle));
                 Assert.Equal(2, game.Get<IUsersModel>().GetCurrentUser().GetCurrentChallenge(Area.Jungle));
+                game.Seconds(1);
+                game.Tap(GameHost.Find<LoadingBackground>());
+                game.Seconds(2);
+                game.MenuReady();
+                game.OpenCollectibles();
+                CollectionAnimalView[] animals = GameHost.Find<CollectiblesView>().GetComponentsInChildren<CollectionAnimalView>();
+                game.Touch(animals[1].transform);
+                game.Seconds(1);
+                Assert.Null(GameHost.Find<CollectiblesPreview>());
+                game.Tap(GameHost.Find<CollectiblesHelp>(), "CloseButton");
+                game.Seconds(1);
+                game.Touch(animals[0].transform);
+                game.Seconds(1);
+                Assert.NotNull(GameHost.Find<CollectiblesPreview>());
             }
         }
 
