@@ -136,6 +136,29 @@ namespace Velterel.Tests
             Assert.Equal(2, kid.CurrentProgress);
         }
 
+        // Jobs 9 and 14 on a first launch: back at the fair from a game (its home button), the area's buttons take
+        // presses again and the fade over the fair is gone; the area's Home returns to the main menu, with no fade left
+        // and the transitions beside Jungle shown.
+        [Fact]
+        public void BackAtTheFairAfterAGameTheAreaHomeReturnsToTheMenu()
+        {
+            using (var game = AtTheFair())
+            {
+                Open(game, MiniGame.Trivia);
+                game.Tap(GameHost.Find<BaseMiniGameUIView>(), "HomeButton");
+                game.Seconds(3f);
+                Assert.True(EnvironmentManager.GetIsInFair());
+                Assert.Null(GameHost.Find<BetweenScreen>());
+
+                game.Tap(GameHost.Find<BaseAreaMenuUIView>(), "Home/Button");
+                game.Seconds(3f);
+                Assert.Equal(2, game.MenuReady().GetComponentsInChildren<BaseTransitionView>().Length);
+                Assert.Null(GameHost.Find<BetweenScreen>());
+                Assert.DoesNotContain(game.Log, l => l.StartsWith("Error"));
+                TutorialAndMenuTests.NoException(game);
+            }
+        }
+
         // Job 9: without the pack the paid games are locked: a touch on the game shows the locked popup, whose fair
         // button takes the kid back to the area's fair.
         [Fact]

@@ -136,6 +136,8 @@ namespace Velterel.Tests
                 game.PassParentalGate();
                 Assert.Contains(game.Log, l => l.StartsWith("Application.OpenURL: https://play.google.com/"));
                 Assert.Null(GameHost.Find<CrossAppOfferView>());
+                Assert.Equal(0, PopupSystem.Instance.PopupCount());
+                Assert.NotNull(game.EnterJungle());
                 Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
             }
             try

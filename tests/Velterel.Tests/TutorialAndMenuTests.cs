@@ -49,6 +49,22 @@ namespace Velterel.Tests
             }
         }
 
+        // Job 3: the back key over the adult tutorial closes it as its Skip does: the menu then takes the touch that
+        // enters Jungle, and the kid's finished tutorial is saved.
+        [Fact]
+        public void BackKeyClosesTheAdultTutorialAsItsSkipDoes()
+        {
+            using (var game = MenuRun())
+            {
+                Input.PressKey(KeyCode.Escape);
+                game.Seconds(1f);
+                Assert.Null(GameHost.Find<Tutorial>());
+                Assert.NotNull(game.EnterJungle());
+                Assert.True(UsersModel.IsAdultTutorialComplete());
+                NoException(game);
+            }
+        }
+
         // Job 4: the main menu opens with Jungle (free: no lock) between its neighbours Ice and Farm and the two
         // transitions that join them; Jungle's animal stands in it.
         [Fact]

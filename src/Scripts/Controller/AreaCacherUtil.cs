@@ -27,6 +27,7 @@ public static class AreaCacherUtil
         T cached;
         if (cache.TryGetValue(key, out cached) && cached != null)
         {
+            cached.gameObject.SetActive(true);
             return cached;
         }
 

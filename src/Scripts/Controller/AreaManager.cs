@@ -177,6 +177,7 @@ public class AreaManager : BaseView
                 {
                     _currentArea.LoadFair();
                     _currentArea.MoveToFair(isAnimated: false, callback: OnLocationLayersLoaded);
+                    MainView.Instance().HideBetweenScreen();
                 }, true);
             }, true);            
         }

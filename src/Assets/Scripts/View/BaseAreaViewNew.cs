@@ -198,7 +198,7 @@ public abstract class BaseAreaViewNew : MonoBehaviour
 
     public bool IsAreaTutorialActive()
     {
-        return _site == AreaSite.Location && GuidedTutorial.IsGuidedExperienceActiveForAnimal(_activeAnimalIndex);
+        return _site == AreaSite.Location && !_isInFair && GuidedTutorial.IsGuidedExperienceActiveForAnimal(_activeAnimalIndex);
     }
 
     #endregion

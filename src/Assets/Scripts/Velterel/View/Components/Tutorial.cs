@@ -61,6 +61,8 @@ namespace Velterel.View.Components
         bool IClosable.Close()
         {
             Destroy(gameObject);
+            if (_onClosed != null)
+                _onClosed();
             return true;
         }
 
@@ -142,8 +144,6 @@ namespace Velterel.View.Components
         private void OnBackgroundUnscaled()
         {
             PopupSystem.Instance.RemovePopup(this);
-            if (_onClosed != null)
-                _onClosed();
         }
 
         public override void HandleAndroidBackButtonPressed()

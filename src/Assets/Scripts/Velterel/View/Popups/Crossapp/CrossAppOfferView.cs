@@ -94,7 +94,7 @@ namespace Velterel.View.Popups
                     AnalyticsService.Log("ParentalGatePassed", "CrossOfferingTarget", string.Empty);
                     AnalyticsService.Log("CrossMarketingOffersSelectedOK", "action", string.Empty);
                     Application.OpenURL(urlToOpen);
-                    ClosePopup();
+                    PopupSystem.Instance.RemovePopup(this);
                 }
                 else
                 {
