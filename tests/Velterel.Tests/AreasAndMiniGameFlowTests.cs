@@ -22,8 +22,9 @@ namespace Velterel.Tests
     {
         // Job 8, and job 3's steps in the area: entering Jungle from the menu opens it through AreaManager, its
         // buttons held until the first launch's guided step is done: touching the first animal plays its three
-        // actions, which completes the step and saves the animal as seen. The left arrow at the first animal changes
-        // to the area before (Ice), and home asks for the main menu.
+        // actions, which completes the step and saves the animal as seen. The name sign says the animal's name; the
+        // collectibles button opens Jungle's collectibles, whose Home comes back. The left arrow at the first animal
+        // changes to the area before (Ice), and home asks for the main menu.
         [Fact]
         public void EnteringJungleTouchingItsAnimalChangingAreaAndGoingHome()
         {
@@ -44,6 +45,19 @@ namespace Velterel.Tests
                 Assert.Equal(2, game.Log.Count(l => l == "#AS2 | OnAnimationComplete.GotoAndPlay - IDLE"));
                 Assert.Equal(new[] { 0 }, User.GuidedExpMuseumProgress);
                 Assert.True(ui.IsEnabled());
+
+                game.Tap(ui, "Buttons/AnimalName");
+                Assert.Contains("#AS2 | PLAY SOUND null - Sounds/VoiceOver/ENG/Jungle/Names/sfx_name_JungleLion", game.Log);
+                game.Tap(ui, "Buttons/Collectibles");
+                game.Seconds(2);
+                var collectibles = GameHost.Find<CollectiblesUIView>();
+                Assert.Equal(LocalizationModel.GetStringFor("Jungle").ToUpper(), collectibles.transform.Find("Title2").GetComponent<Text>().text);
+                game.Tap(collectibles, "HomeButton");
+                game.Seconds(3f);
+                Assert.Null(GameHost.Find<CollectiblesView>());
+                ui = GameHost.Find<BaseAreaMenuUIView>();
+                Assert.True(ui.IsEnabled());
+                Assert.Equal(Area.Jungle, EnvironmentManager.GetCurrentArea());
 
                 game.Tap(ui, "Buttons/Left");
                 game.Seconds(3f);

@@ -90,8 +90,9 @@ namespace Velterel.Tests
         // Job 15's rules, which challenge comes next: a repeated animal does not count; three different ones open the
         // area's current challenge of the table with the viewed animals first and the right one among them. A challenge
         // left with its back button is the next one again; each win moves that area on and only marked wins give a
-        // piece. With the pack bought (no more pieces), Home's sound trivia, whose sound exclusions leave two free
-        // animals, fills its six animals without repeating a viewed one.
+        // piece. A challenge's collections button opens the area's collectibles, whose Home goes back to the area. With
+        // the pack bought (no more pieces), Home's sound trivia, whose sound exclusions leave two free animals, fills
+        // its six animals without repeating a viewed one.
         [Fact]
         public void EachWinMovesTheAreaToItsNextChallengeAndOnlyMarkedOnesGiveAPiece()
         {
@@ -117,6 +118,14 @@ namespace Velterel.Tests
                 ViewAnimals(game, Area.Jungle, 6, 7, 8);
                 game.Send(ScreensEvent.WantCloseChallenge, true);
                 ViewAnimals(game, Area.Jungle, 0, 1, 4);
+                game.Tap(GameHost.Find<BaseChallengeUIView>(), "CollectionsButton");
+                game.Seconds(2);
+                var collectibles = GameHost.Find<CollectiblesUIView>();
+                Assert.Equal(LocalizationModel.GetStringFor("Jungle").ToUpper(), collectibles.transform.Find("Title2").GetComponent<Text>().text);
+                game.Tap(collectibles, "HomeButton");
+                game.Seconds(3);
+                Assert.Null(GameHost.Find<ChallengeBaseView>());
+                Assert.NotNull(GameHost.Find<AreaManager>());
                 Assert.Equal(new[] { Challenge.NameTrivia, Challenge.NameTrivia, Challenge.Puzzle, Challenge.SoundTrivia }, Types(opened));
                 Assert.Single(pieces);
                 Assert.Equal(2, user.GetCurrentChallenge(Area.Jungle));

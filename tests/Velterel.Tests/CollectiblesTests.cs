@@ -6,9 +6,10 @@ namespace Velterel.Tests
 {
     public class CollectiblesTests
     {
-        // Job 7: the menu's collectibles button opens the Jungle's ten animals. A locked one and the help button show
-        // the collectibles help; the unlocked one opens its preview, which shows the share button; Home goes back to
-        // the menu.
+        // Job 7: the menu's collectibles button opens the Jungle's ten animals. The grid button shows the back button,
+        // which goes back; the right and left arrows change the area. A locked one and the help button show the
+        // collectibles help; the unlocked one opens its preview, which shows the share button and closes by touch; Home
+        // goes back to the menu.
         [Fact]
         public void CollectiblesShowUnlockedAndLockedAnimalsTheHelpAndAPreviewAndGoHome()
         {
@@ -21,6 +22,20 @@ namespace Velterel.Tests
                 Assert.Equal(LocalizationModel.GetStringFor("Jungle").ToUpper(), ui.transform.Find("Title2").GetComponent<UnityEngine.UI.Text>().text);
                 CollectionAnimalView[] animals = GameHost.Find<CollectiblesView>().GetComponentsInChildren<CollectionAnimalView>();
                 Assert.Equal(10, animals.Length);
+
+                game.Tap(ui, "GridButton");
+                game.Seconds(1);
+                Assert.True(ui.backButton.activeSelf && !ui.gridButton.activeSelf && !ui.homeButton.activeSelf);
+                game.Tap(ui, "BackButton");
+                game.Seconds(1);
+                Assert.True(!ui.backButton.activeSelf && ui.gridButton.activeSelf && ui.homeButton.activeSelf);
+                var title = ui.transform.Find("Title2").GetComponent<UnityEngine.UI.Text>();
+                game.Touch(GameHost.Find<CollectiblesView>().transform.Find("RightButton"));
+                game.Seconds(1);
+                Assert.Equal(LocalizationModel.GetStringFor("Farm").ToUpper(), title.text);
+                game.Touch(GameHost.Find<CollectiblesView>().transform.Find("LeftButton"));
+                game.Seconds(1);
+                Assert.Equal(LocalizationModel.GetStringFor("Jungle").ToUpper(), title.text);
 
                 game.Touch(animals[1].transform);
                 game.Seconds(1);
@@ -38,6 +53,10 @@ namespace Velterel.Tests
                 game.Seconds(1);
                 Assert.NotNull(GameHost.Find<CollectiblesPreview>());
                 Assert.True(ui.transform.Find("ShareButton").gameObject.activeSelf);
+                game.Touch(GameHost.Find<CollectiblesPreview>().transform.Find("Close"));
+                game.Seconds(1);
+                Assert.Null(GameHost.Find<CollectiblesPreview>());
+                Assert.False(ui.transform.Find("ShareButton").gameObject.activeSelf);
 
                 game.Tap(ui, "HomeButton");
                 game.Seconds(2);
