@@ -20,10 +20,11 @@ namespace Velterel.Tests
 {
     public class AreasAndMiniGameFlowTests
     {
-        // Job 8, and job 3's steps in the area: entering Jungle from the menu opens it through AreaManager, its
-        // buttons held until the first launch's guided step is done: touching the first animal plays its three
-        // actions, which completes the step and saves the animal as seen. The left arrow at the first animal changes
-        // to the area before (Ice), and home asks for the main menu.
+        // Job 8, and job 3's steps: a tap on the menu's sign ends the click-area step (its particles go, index 1 is
+        // saved); entering Jungle from the menu opens it through AreaManager, its buttons held until the first
+        // launch's guided step is done: touching the first animal plays its three actions, which completes the step
+        // and saves the animal as seen. The left arrow at the first animal changes to the area before (Ice), and home
+        // asks for the main menu.
         [Fact]
         public void EnteringJungleTouchingItsAnimalChangingAreaAndGoingHome()
         {
@@ -31,6 +32,11 @@ namespace Velterel.Tests
             using (var game = TutorialAndMenuTests.MenuRun())
             {
                 dataPath = game.DataPath;
+                game.MenuReady();
+                Transform sign = GameHost.Find<MainMenuUIView>().transform.Find("Sign");
+                Assert.NotEmpty(sign.GetComponentsInChildren<UIParticle>());
+                game.Tap(sign.GetComponent<Button>());
+                Assert.Empty(sign.GetComponentsInChildren<UIParticle>());
                 AreaManager manager = game.EnterJungle();
                 var ui = GameHost.Find<BaseAreaMenuUIView>();
                 Assert.Equal(Area.Jungle, manager.GetComponentsInChildren<BaseAreaViewNew>()[0].GetAreaID());
@@ -61,6 +67,7 @@ namespace Velterel.Tests
             using (var game = new GameHost(dataPath))
             {
                 Assert.Equal(1, game.Get<IUsersModel>().GetCurrentUser().AnimalsViewed["JungleLion"]);
+                Assert.Equal(1, PlayerPrefs.GetInt("PlayerStepsTutorialIndex"));
             }
         }
 

@@ -37,6 +37,10 @@ namespace Velterel.Tests
                 game.Seconds(1);
                 Assert.False(wrong.isOn);
                 Assert.Null(GameHost.Find<OptionsView>());
+                Func<int, bool> asked = times => game.Log.Count(l => l == "#AS2 | PLAY SOUND - ParentalGate") == times;
+                Assert.True(asked(1));
+                game.Tap(gate, "Circle");
+                Assert.True(asked(2));
                 game.PassParentalGate();
                 OptionsView options = GameHost.Find<OptionsView>();
 
@@ -52,6 +56,10 @@ namespace Velterel.Tests
                 Assert.Equal("1", Text(options, "Stats/MinutesPlayed"));
                 StatsAnimalItemView lion = options.GetComponentsInChildren<StatsAnimalItemView>().Single();
                 Assert.Equal(LocalizationModel.GetStringFor("JungleLion"), Text(lion, "Name"));
+                game.Tap(options, "Stats/ResetButton");
+                game.Tap(options, "Stats/ConfirmReset/CancelButton");
+                Assert.False(options.transform.Find("Stats/ConfirmReset").gameObject.activeSelf);
+                Assert.Equal(1, UsersModel.GetUserMinutesPlayed());
                 game.Tap(options, "Stats/ResetButton");
                 game.Tap(options, "Stats/ConfirmReset/ConfirmButton");
                 Assert.Equal("0", Text(options, "Stats/MinutesPlayed"));
@@ -114,6 +122,10 @@ namespace Velterel.Tests
                 game.Tap(choose.transform.Find("SelectUser/ScrollView/Viewport/Content").GetComponentsInChildren<UserItem>().Single());
                 game.Seconds(2);
                 Assert.NotNull(GameHost.Find<OptionsView>());
+                Assert.True(choose == null);
+                game.Tap(GameHost.Find<OptionsView>(), "SelectUserButton");
+                game.Seconds(2);
+                Assert.True(GameHost.Find<ChooseUserView>().transform.Find("Users").gameObject.activeSelf);
                 Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
             }
             using (var game = new GameHost(dataPath))

@@ -123,9 +123,9 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 19, PopupNotificationsService: every eighth launch the cross-app offer opens after the pre-menu, and its
-        // download opens the store page once the gate is passed; on the first offer's day the offer popup opens
-        // instead, unless the pack was bought.
+        // Job 19, PopupNotificationsService: every eighth launch the cross-app offer opens after the pre-menu; its
+        // download opens the store page once the gate is passed, and its close leaves a menu that enters an area. On
+        // the first offer's day the offer popup opens instead, unless the pack was bought.
         [Fact]
         public void LaterLaunchesOpenTheCrossAppOfferWhoseDownloadPassesTheGateOrTheOffer()
         {
@@ -137,6 +137,13 @@ namespace Velterel.Tests
                 Assert.Contains(game.Log, l => l.StartsWith("Application.OpenURL: https://play.google.com/"));
                 Assert.Null(GameHost.Find<CrossAppOfferView>());
                 Assert.DoesNotContain(game.Log, l => l.StartsWith("Exception"));
+            }
+            using (var game = Launch(7, () => { }))
+            {
+                game.Tap(GameHost.Find<CrossAppOfferView>(), "CloseButton");
+                game.Seconds(1);
+                Assert.Null(GameHost.Find<CrossAppOfferView>());
+                Assert.NotNull(game.EnterJungle());
             }
             try
             {

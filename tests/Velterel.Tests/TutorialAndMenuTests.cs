@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -15,8 +16,9 @@ namespace Velterel.Tests
 {
     public class TutorialAndMenuTests
     {
-        // Job 3: the first launch's main menu opens the adult tutorial popup over Jungle; its Next buttons page it to
-        // its last screen, whose OK closes it; the kid's finished tutorial is saved, so the next launch shows none.
+        // Job 3: the first launch's main menu opens the adult tutorial popup over Jungle; Next, Prev and its page
+        // toggles page it (here to its last screen), whose OK closes it; the kid's finished tutorial is saved, so the
+        // next launch shows none.
         [Fact]
         public void AdultTutorialOpensOverTheFirstMenuAndClosesFromItsButtons()
         {
@@ -26,10 +28,16 @@ namespace Velterel.Tests
                 dataPath = game.DataPath;
                 var tutorial = GameHost.Find<Tutorial>();
                 Assert.Equal(1, PopupSystem.Instance.PopupCount());
+                Func<int, bool> shows = page => tutorial.transform.Find("Screens/Screen" + page).gameObject.activeSelf;
                 game.Tap(tutorial, "Next");
                 game.Seconds(1f);
-                game.Tap(tutorial, "Next");
+                Assert.False(shows(0));
+                game.Tap(tutorial, "Prev");
                 game.Seconds(1f);
+                Assert.True(shows(0) && !shows(1));
+                tutorial.transform.Find("Toggle2").GetComponent<Toggle>().isOn = true;
+                game.Seconds(1f);
+                Assert.True(shows(2) && !shows(0));
                 Assert.False(tutorial.transform.Find("Next").gameObject.activeSelf);
                 game.Tap(tutorial, "Ok");
                 game.Seconds(2f);
