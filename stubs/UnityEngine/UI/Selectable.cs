@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.UI (Unity's UI): Selectable, Button and Toggle; the host taps a button with OnPointerClick (or Press) and sets a toggle's isOn. Written for this project from its callers.
+// Stand-in for UnityEngine.UI (Unity's UI): Selectable, Button, Toggle and ToggleGroup; the host taps a button with OnPointerClick (or Press) and sets a toggle's isOn. Written for this project from its callers.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
@@ -43,6 +43,9 @@ namespace UnityEngine.UI
 
         public ToggleEvent onValueChanged = new ToggleEvent();
 
+        // A toggle of a group turned on turns the group's other toggles off first.
+        public ToggleGroup group;
+
         // Setting a new value raises onValueChanged, as a tap does.
         public bool isOn
         {
@@ -51,8 +54,20 @@ namespace UnityEngine.UI
             {
                 if (m_IsOn == value) return;
                 m_IsOn = value;
+                if (value && group != null)
+                {
+                    foreach (Toggle other in group.gameObject.GetComponentsInChildren<Toggle>(true))
+                    {
+                        if (other != this && other.group == group) other.isOn = false;
+                    }
+                }
                 onValueChanged.Invoke(value);
             }
         }
+    }
+
+    // Unity's ToggleGroup: the toggles that name it as their group are on one at a time.
+    public class ToggleGroup : UIBehaviour
+    {
     }
 }
