@@ -54,9 +54,7 @@ namespace Velterel.Tests
 
                 game.Tap(ui, "Buttons/AnimalName");
                 Assert.Contains("#AS2 | PLAY SOUND null - Sounds/VoiceOver/ENG/Jungle/Names/sfx_name_JungleLion", game.Log);
-                game.Tap(ui, "Buttons/Collectibles");
-                game.Seconds(2);
-                var collectibles = GameHost.Find<CollectiblesUIView>();
+                var collectibles = game.OpenCollectibles(ui);
                 Assert.Equal(LocalizationModel.GetStringFor("Jungle").ToUpper(), collectibles.transform.Find("Title2").GetComponent<Text>().text);
                 game.Tap(collectibles, "HomeButton");
                 game.Seconds(3f);

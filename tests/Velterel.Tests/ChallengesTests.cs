@@ -118,9 +118,7 @@ namespace Velterel.Tests
                 ViewAnimals(game, Area.Jungle, 6, 7, 8);
                 game.Send(ScreensEvent.WantCloseChallenge, true);
                 ViewAnimals(game, Area.Jungle, 0, 1, 4);
-                game.Tap(GameHost.Find<BaseChallengeUIView>(), "CollectionsButton");
-                game.Seconds(2);
-                var collectibles = GameHost.Find<CollectiblesUIView>();
+                var collectibles = game.OpenCollectibles(GameHost.Find<BaseChallengeUIView>(), "CollectionsButton");
                 Assert.Equal(LocalizationModel.GetStringFor("Jungle").ToUpper(), collectibles.transform.Find("Title2").GetComponent<Text>().text);
                 game.Tap(collectibles, "HomeButton");
                 game.Seconds(3);

@@ -221,10 +221,11 @@ namespace Velterel.Tests
             Seconds(1);
         }
 
-        // The main menu's collectibles button: the collectibles screen of the menu's area, once the between screen is gone.
-        public CollectiblesUIView OpenCollectibles()
+        // A screen's collectibles button (the main menu's if none is named): the collectibles screen of the screen's
+        // area, once the between screen is gone.
+        public CollectiblesUIView OpenCollectibles(Component screen = null, string button = "Buttons/Collectibles")
         {
-            Tap(Find<MainMenuUIView>(), "Buttons/Collectibles");
+            Tap(screen ?? Find<MainMenuUIView>(), button);
             Seconds(2);
             return Find<CollectiblesUIView>();
         }
