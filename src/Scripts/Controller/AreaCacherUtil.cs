@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps one instance of each area and each transition, made from its prefab the first time it is asked for.
-/// A hidden area is handed out again instead of being loaded anew; a destroyed one is made again.
+/// A hidden area or transition is shown and handed out again instead of being loaded anew; a destroyed one is made again.
 /// </summary>
 public static class AreaCacherUtil
 {
