@@ -145,8 +145,8 @@ namespace Velterel.Tests
 
         // Job 15's rules, the end of the table: the last challenge gives the last piece; after it, viewed animals open
         // the last cycle's sound trivia again and again, whose wins give neither progress nor a piece. With the pack
-        // bought, Ice's last cycle, whose sound exclusions leave one free animal, opens too: its trivia of six pictures
-        // adds the missing ones itself, under the popup of the new level.
+        // bought, Ice's last cycle opens too: its trivia of six pictures adds the three animals that no exclusion of Ice
+        // holds back, as the sound exclusions count only for the viewed animals, under the popup of the new level.
         [Fact]
         public void AfterTheLastChallengeTheLastCycleRepeatsWithoutProgressOrPieces()
         {
@@ -177,7 +177,8 @@ namespace Velterel.Tests
                 game.Send(PurchasesEvent.WantBuy, PurchasesModel.ALL_ANIMALS_PACK);
                 user.Challenges[Area.Ice] = 28;
                 Assert.Equal(new[] { false, false, true }, ViewAnimals(game, Area.Ice, 4, 5, 6));
-                Assert.Equal(new[] { 4, 5, 6, 9 }, ((StartChallengeInfo)opened[3].data).Animals);
+                List<int> iceAnimals = ((StartChallengeInfo)opened[3].data).Animals;
+                Assert.Equal(new[] { 4, 5, 6, 1, 3, 9 }, iceAnimals.Take(3).Concat(iceAnimals.Skip(3).OrderBy(a => a)));
                 PlayIntro(game);
                 Assert.Equal(6, Object.FindObjectOfType<TriviaChallengeView>().GetComponentsInChildren<TouchDispatcher>().Length);
                 Assert.NotNull(Object.FindObjectOfType<RoundPopupView>());

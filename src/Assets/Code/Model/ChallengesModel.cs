@@ -158,7 +158,7 @@ namespace Velterel.Model
 				nextChallengeIndex = LAST_CYCLE_CHALLENGE_INDEX;
 				var challenge = _challengesTable[nextChallengeIndex];
 
-				int correctIndex = UnityEngine.Random.Range(0, _viewedAnimals.Count - 1);
+				int correctIndex = UnityEngine.Random.Range(0, _viewedAnimals.Count);
 				int correctAnimal = _viewedAnimals[correctIndex];
 
 				var animals = new List<int>();
@@ -312,7 +312,7 @@ namespace Velterel.Model
 
 		private int ProcessViewedAnimal(Area area, int animal, ChallengesModel.ChallengeTableData nextChallenge)
         {
-			List<int> exclude = _exclusions[area];
+			List<int> exclude = new List<int>(_exclusions[area]);
 
 			if(nextChallenge.ChallengeType == Challenge.SoundTrivia) {
 				AddExclusionAnimals(area, exclude);
@@ -320,6 +320,7 @@ namespace Velterel.Model
 
 			if(exclude.Contains(animal) || _viewedAnimals.Contains(animal)) {
 				var availableAnimals = GetAvailableAnimalsFor(area);
+				availableAnimals.RemoveAll(exclude.Contains);
 				if (availableAnimals.Count > 0)
 				{
 					int replacement = UnityEngine.Random.Range(0, availableAnimals.Count);
