@@ -59,7 +59,7 @@ namespace Velterel.Tests
         }
 
         // Job 13 (quit): the back button puts the band away, its touched and untouched animals alike, and returns to
-        // the area at its fair.
+        // the area at its fair. The music that the band stopped starts again on the way home to the menu.
         [Fact]
         public void TheBackButtonLeavesTheBandForTheArea()
         {
@@ -74,6 +74,11 @@ namespace Velterel.Tests
                 Assert.Null(GameHost.Find<MusicalMinigame>());
                 Assert.True(((OpenArea)areas.Single().data).IsReturningFromFair);
                 Assert.NotNull(GameHost.Find<AreaManager>());
+                int menuMusic = game.Log.Count(l => l.EndsWith("Music/Music_MainMenu_Final"));
+                game.Seconds(2f);
+                game.Tap(GameHost.Find<BaseAreaMenuUIView>(), "Home/Button");
+                game.Seconds(3f);
+                Assert.Equal(menuMusic + 1, game.Log.Count(l => l.EndsWith("Music/Music_MainMenu_Final")));
                 NoException(game);
             }
         }

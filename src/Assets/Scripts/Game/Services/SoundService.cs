@@ -369,6 +369,7 @@ namespace Velterel.Service
         }
 
         public static void StopMusic() {
+            _playingMusic = null;
             instance.StopMusicTheme();
         }
 
