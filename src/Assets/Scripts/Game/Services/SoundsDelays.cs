@@ -210,7 +210,7 @@ namespace Velterel.Service
             _iceArea.Add("Seal2", 0f);
 
             _iceArea.Add("SnowshoeHare1", 0f);
-            _iceArea.Add("Snowshoehare2", 0f);
+            _iceArea.Add("SnowshoeHare2", 0f);
 
             _iceArea.Add("Walrus2", 0f);
 
@@ -293,7 +293,7 @@ namespace Velterel.Service
             _triviaSoundsConfig.Add("Iguana", "sfx_Home_Iguana_Action1");
             _triviaSoundsConfig.Add("Dolphin", "sfx_Sea_Dolphin_Action1");
             _triviaSoundsConfig.Add("Star", "sfx_Sea_Star_Action2");
-            _triviaSoundsConfig.Add("Ice", "sfx_Ice_SnowshoeHare_Action1");
+            _triviaSoundsConfig.Add("SnowshoeHare", "sfx_Ice_SnowshoeHare_Action1");
         }
     }
 }
