@@ -104,7 +104,8 @@ namespace Velterel.Tests
         }
 
         // Job 14: the finished game's outro: its replay restarts the game, its fair button returns to the area's
-        // fair; a game quit with the back button returns to the area. The finished games are read back.
+        // fair; a game quit with the back button returns to the area, and the next memo test has a background a card.
+        // The finished games are read back.
         [Fact]
         public void OutroReplaysOrReturnsToTheFairAndTheBackButtonQuitsToTheArea()
         {
@@ -129,6 +130,12 @@ namespace Velterel.Tests
                 game.Seconds(3f);
                 Assert.Null(GameHost.Find<TriviaView>());
                 Assert.Equal(Area.Jungle, GameHost.Find<AreaManager>().GetComponentsInChildren<BaseAreaViewNew>()[0].GetAreaID());
+
+                Open(game, MiniGame.Memotest);
+                game.Tap(GameHost.Find<BaseMiniGameUIView>(), "HomeButton");
+                game.Seconds(3f);
+                Open(game, MiniGame.Memotest);
+                Assert.Equal(MinigameMemoTestModel.GetPiecesList().Count, MinigameMemoTestModel.GetAnimalsBackgrounds().Count);
                 TutorialAndMenuTests.NoException(game);
             }
             User kid = KidReadBack(dataPath);

@@ -275,6 +275,7 @@ namespace Velterel.Model
 
         private void CreateBackgrounds()
         {
+            backgrounds.Clear();
             int counter = 0;
             Dictionary<string, int> usedAnimals = new Dictionary<string, int>();
 
