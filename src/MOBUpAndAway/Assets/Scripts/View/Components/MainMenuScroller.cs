@@ -114,9 +114,9 @@ namespace Velterel.View.Components
         /// </summary>
         public void SetEnabled(bool isEnabled)
         {
-            foreach(KeyValuePair<int, bool> kvp in _isDragging)
+            foreach(int key in new List<int>(_isDragging.Keys))
             {
-                _isDragging[kvp.Key]    = true;
+                _isDragging[key]        = true;
             }
             
             SetScrollEnabled(isEnabled);
@@ -345,8 +345,22 @@ namespace Velterel.View.Components
             }
             else
             {
-                OnDragEnds?.Invoke(holdTapTime, fingerId < Input.touchCount ? Input.GetTouch(fingerId).position : Input.GetTouch(0).position);
+                OnDragEnds?.Invoke(holdTapTime, GetFingerPosition(fingerId));
             }
+        }
+
+        private Vector2 GetFingerPosition(int fingerId)
+        {
+            for(int i = 0; i < Input.touchCount; i++)
+            {
+                Touch touch     = Input.GetTouch(i);
+                if(touch.fingerId == fingerId)
+                {
+                    return touch.position;
+                }
+            }
+
+            return Input.touchCount > 0 ? Input.GetTouch(0).position : Vector2.zero;
         }
 
         /// Main logic of MainMenuScroller
