@@ -157,6 +157,7 @@ namespace Velterel.View
             string audioBundleName = GetAssetBundleName(_language);
             AssetBundles.AssetBundleManager.CancelCurrentDownload(audioBundleName);
             _isBundleLoading = false;
+            _clicked = false;
             _loadLanguagePanel.SetActive(false);
             ShowConfirmOrDownloadButton();
             _packInfo.SetActive(true);
@@ -305,8 +306,6 @@ namespace Velterel.View
 
         private void OnConnectionFound()
         {
-            SnapTo(_currentFlag.transform as RectTransform);
-
             _loadLanguagePanel.SetActive(true);
             _buttonDownload.gameObject.SetActive(false);
             _buttonCancel.gameObject.SetActive(true);
@@ -315,6 +314,8 @@ namespace Velterel.View
 			{
 				_currentFlag = _languagesPanel.GetCurrentFlag();
 			}
+
+            SnapTo(_currentFlag.transform as RectTransform);
 
 			_flagCopy = Instantiate(_currentFlag);
 			var rectTransform = _flagCopy.transform as RectTransform;
