@@ -234,14 +234,16 @@ namespace Velterel.View
             {
                 Destroy(_overlayViews[_overlayViews.Count - 1].gameObject);
                 _overlayViews.RemoveAt(_overlayViews.Count - 1);
-                _currentView.gameObject.SetActive(true);
+                if (_currentView != null)
+                    _currentView.gameObject.SetActive(true);
             }
 
             if (_overlayViewsUI.Count > 0)
             {
                 Destroy(_overlayViewsUI[_overlayViewsUI.Count - 1].gameObject);
                 _overlayViewsUI.RemoveAt(_overlayViewsUI.Count - 1);
-                _currentViewUI.gameObject.SetActive(true);
+                if (_currentViewUI != null)
+                    _currentViewUI.gameObject.SetActive(true);
             }
         }
 
@@ -312,12 +314,15 @@ namespace Velterel.View
         private void CreateNonUIScreenIfMustOpimized(string nonUIPrefabPath, object parameters)
         {
             ProfilerUtils.StartProfile("CreateNonUIScreenIfMustOpimized - " + nonUIPrefabPath);
-            _prevView = _currentView;
-            BaseView prefab = Resources.Load<BaseView>(nonUIPrefabPath);
-            _currentView = Instantiate(prefab);
-            _currentView.name = prefab.name;
-            _currentView.transform.SetParent(_transformRoot, false);
-            _currentView.StartWith(_currentViewUI, parameters);
+            if (!string.IsNullOrEmpty(nonUIPrefabPath))
+            {
+                _prevView = _currentView;
+                BaseView prefab = Resources.Load<BaseView>(nonUIPrefabPath);
+                _currentView = Instantiate(prefab);
+                _currentView.name = prefab.name;
+                _currentView.transform.SetParent(_transformRoot, false);
+                _currentView.StartWith(_currentViewUI, parameters);
+            }
             ProfilerUtils.StopProfile("CreateNonUIScreenIfMustOpimized - " + nonUIPrefabPath);
         }
 
@@ -337,7 +342,7 @@ namespace Velterel.View
             {
                 BaseView newView = ViewUtil.Instantinate<BaseView>(nonUIPrefabPath, _transformRoot);
                 _overlayViews.Add(newView);
-                _overlayViews[_overlayViews.Count - 1].StartWith(_overlayViewsUI[_overlayViewsUI.Count - 1], parameters);
+                _overlayViews[_overlayViews.Count - 1].StartWith(_overlayViewsUI.Count > 0 ? _overlayViewsUI[_overlayViewsUI.Count - 1] : null, parameters);
             }
         }
 
@@ -348,7 +353,7 @@ namespace Velterel.View
                 FadeOutCurrentViewUI();
                 CreateUIScreenIfMust(uiPrefabPath, parameters, true);
                 CreateNonUIScreenIfMust(nonUIPrefabPath, parameters);
-                FadeInCurrentViewUI();
+                if (_currentViewUI != null) FadeInCurrentViewUI();
                 return;
             }
 
