@@ -141,6 +141,7 @@ namespace Velterel.View.Utils
 
         private static IEnumerator FadingCoroutine(CanvasGroup canvasGroup, int alphaFrom, int alphaTo, float time, float delay)
         {
+            yield return new WaitForSeconds(delay);
             canvasGroup.alpha = alphaFrom;
             canvasGroup.interactable = false;
             var startTime = UnityEngine.Time.time;
