@@ -311,29 +311,29 @@ public class BaseAreaAnimals : MonoBehaviour
         switch (animalName)
         {
             case "JungleGorilla":
-                return new AnimalIdleAnimation(AnimalIdleSoundPath(), new int[] { 0, 1, 2 });
+                return new AnimalIdleAnimation(AnimalIdleSoundPath(animalName), new int[] { 0, 1, 2 });
             case "FarmChicken":
-                return new AnimalIdleAnimation(AnimalIdleSoundPath(), new int[] { 0, 1, 2 });
+                return new AnimalIdleAnimation(AnimalIdleSoundPath(animalName), new int[] { 0, 1, 2 });
             case "FarmSheep":
-                return new AnimalIdleAnimation(AnimalIdleSoundPath(), new int[] { 0, 1, 2 });
+                return new AnimalIdleAnimation(AnimalIdleSoundPath(animalName), new int[] { 0, 1, 2 });
             case "FarmChick":
-                return new AnimalIdleAnimation(AnimalIdleSoundPath(), new int[] { });
+                return new AnimalIdleAnimation(AnimalIdleSoundPath(animalName), new int[] { });
             case "FarmRooster":
-                return new AnimalIdleAnimation(AnimalIdleSoundPath(), new int[] { 0 });
+                return new AnimalIdleAnimation(AnimalIdleSoundPath(animalName), new int[] { 0 });
             case "FarmPig":
-                return new AnimalIdleAnimation(AnimalIdleSoundPath(), new int[] { 0, 1 });
+                return new AnimalIdleAnimation(AnimalIdleSoundPath(animalName), new int[] { 0, 1 });
             case "HomeDog":
-                return new AnimalIdleAnimation(AnimalIdleSoundPath(), new int[] { 0, 1, 2 }); 
+                return new AnimalIdleAnimation(AnimalIdleSoundPath(animalName), new int[] { 0, 1, 2 }); 
             case "HomeCat":
-                return new AnimalIdleAnimation(AnimalIdleSoundPath(), null);
+                return new AnimalIdleAnimation(AnimalIdleSoundPath(animalName), null);
             case "HomeRabbit":
-                return new AnimalIdleAnimation(AnimalIdleSoundPath(), new int[] { 0 });
+                return new AnimalIdleAnimation(AnimalIdleSoundPath(animalName), new int[] { 0 });
             case "HomeCanary":
-                return new AnimalIdleAnimation(AnimalIdleSoundPath(), new int[] { 0, 1, 2 });
+                return new AnimalIdleAnimation(AnimalIdleSoundPath(animalName), new int[] { 0, 1, 2 });
             case "HomeFrog":
-                return new AnimalIdleAnimation(AnimalIdleSoundPath(), new int[] { 0, 1, 2 });
+                return new AnimalIdleAnimation(AnimalIdleSoundPath(animalName), new int[] { 0, 1, 2 });
             case "BirdsEagle":
-                return new AnimalIdleAnimation(AnimalIdleSoundPath(), new int[] { 0, 1, 2 });
+                return new AnimalIdleAnimation(AnimalIdleSoundPath(animalName), new int[] { 0, 1, 2 });
             default:
                 return null;
         }
@@ -341,6 +341,11 @@ public class BaseAreaAnimals : MonoBehaviour
 
     string AnimalIdleSoundPath()
     {
-        return string.Format("AnimalsSFX/" + _currentAreaID + "/sfx_{0}_{1}_Idle", _currentAreaID, _areaView.GetCurrentAnimalName());
+        return AnimalIdleSoundPath(_areaView.GetCurrentAnimalName());
+    }
+
+    private string AnimalIdleSoundPath(string animalName)
+    {
+        return string.Format("AnimalsSFX/" + _currentAreaID + "/sfx_{0}_{1}_Idle", _currentAreaID, animalName);
     }
 }
