@@ -14,6 +14,8 @@ namespace Velterel.View
 
         Transform _transform;
 
+        Tween _shakeTween;
+
         [SerializeField] private bool _inMenu = true;
 
         private void Start()
@@ -42,7 +44,8 @@ namespace Velterel.View
                 .SetEase(Ease.Linear)
                 .OnComplete(GoRight);
 
-            (_transform)
+            _shakeTween?.Kill();
+            _shakeTween = (_transform)
                 .DOShakeRotation(3f, Vector3.forward * 20f, 0, 45)
                 .SetLoops(-1);
         }
@@ -59,7 +62,8 @@ namespace Velterel.View
                 .SetEase(Ease.Linear)
                 .OnComplete(GoLeft);
 
-            (_transform)
+            _shakeTween?.Kill();
+            _shakeTween = (_transform)
                 .DOShakeRotation(3f, Vector3.forward * 20f, 0, 45)
                 .SetLoops(-1);
         }
