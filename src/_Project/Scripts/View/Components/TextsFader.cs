@@ -27,6 +27,11 @@ namespace Velterel.View.Components
 
         private void Init()
         {
+            if (_textMeshProTexts != null)
+            {
+                return;
+            }
+
             InitTextMeshProTexts();
             InitTextMeshTexts();
         }
