@@ -20,7 +20,7 @@ namespace Velterel.Tests
 {
     public class AreasAndMiniGameFlowTests
     {
-        // Job 8, and job 3's steps: a tap on the menu's sign ends the click-area step (its particles go, index 1 is
+        // The menu's guided steps: a tap on the menu's sign ends the click-area step (its particles go, index 1 is
         // saved); entering Jungle from the menu opens it through AreaManager, its buttons held until the first
         // launch's guided step is done: touching the first animal plays its three actions, which completes the step
         // and saves the animal as seen. The name sign says the animal's name; the collectibles button opens Jungle's
@@ -83,7 +83,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 9: at Jungle's fair a game button asks for its mini-game for the area, at the kid's level; a second
+        // At Jungle's fair a game button asks for its mini-game for the area, at the kid's level; a second
         // button touched while it opens is ignored. The locks stand on the games that the pack unlocks, not on the
         // band and the offline activity.
         [Fact]
@@ -106,7 +106,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 9: the fair's offline activity asks for the parental gate first; once passed, its intro popup shows,
+        // The fair's offline activity asks for the parental gate first; once passed, its intro popup shows,
         // and its continue button asks for the offline game of the area.
         [Fact]
         public void OfflineGamePassesTheParentalGateAndItsIntroFirst()
@@ -127,7 +127,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 8's locks and the offer's timing: in a locked area (Ice, before Jungle) the animal does not play, and
+        // The areas' locks and the offer's timing: in a locked area (Ice, before Jungle) the animal does not play, and
         // the right arrow and the fair button offer the pack instead of moving on; with the pack bought, they move
         // on, and the area's fair shows no locks.
         [Fact]

@@ -16,7 +16,7 @@ namespace Velterel.Tests
 {
     public class ChallengesTests
     {
-        // Job 15: from the start, three Jungle animals watched through their actions open the challenge intro with Emma
+        // From the start, three Jungle animals watched through their actions open the challenge intro with Emma
         // and Scott, whose play button starts the first challenge, a name trivia: a wrong picture is marked and ends
         // nothing, the right one wins. The piece screen plays the snapshot; its photo button shows the Lion's photo, whose
         // touch goes back to the area with the piece saved. Three more animals open a puzzle, won by dropping each piece
@@ -87,7 +87,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 15's rules, which challenge comes next: a repeated animal does not count; three different ones open the
+        // The challenges' rules, which challenge comes next: a repeated animal does not count; three different ones open the
         // area's current challenge of the table with the viewed animals first and the right one among them. A challenge
         // left with its back button is the next one again; each win moves that area on and only marked wins give a
         // piece. A challenge's collections button opens the area's collectibles, whose Home goes back to the area. With
@@ -143,7 +143,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 15's rules, the end of the table: the last challenge gives the last piece; after it, viewed animals open
+        // The challenges' rules, the end of the table: the last challenge gives the last piece; after it, viewed animals open
         // the last cycle's sound trivia again and again, whose wins give neither progress nor a piece. With the pack
         // bought, Ice's last cycle opens too: its trivia of six pictures adds the three animals that no exclusion of Ice
         // holds back, as the sound exclusions count only for the viewed animals, under the popup of the new level.

@@ -6,7 +6,7 @@ namespace Velterel.Tests
 {
     public class CollectiblesTests
     {
-        // Job 7: the menu's collectibles button opens the Jungle's ten animals. The grid button shows the back button,
+        // The menu's collectibles button opens the Jungle's ten animals. The grid button shows the back button,
         // which goes back; the right and left arrows change the area. A locked one and the help button show the
         // collectibles help; the unlocked one opens its preview, which shows the share button and closes by touch; Home
         // goes back to the menu.
@@ -16,7 +16,7 @@ namespace Velterel.Tests
             using (var game = TutorialAndMenuTests.MenuRun())
             {
                 game.MenuReady();
-                game.Get<ICollectiblesModel>().Unlock(Area.Jungle, 0); // the lion's piece, won in a challenge (job 15)
+                game.Get<ICollectiblesModel>().Unlock(Area.Jungle, 0); // the lion's piece, won in a challenge
 
                 CollectiblesUIView ui = game.OpenCollectibles();
                 Assert.Equal(LocalizationModel.GetStringFor("Jungle").ToUpper(), ui.transform.Find("Title2").GetComponent<UnityEngine.UI.Text>().text);

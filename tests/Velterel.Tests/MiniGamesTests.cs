@@ -13,7 +13,7 @@ namespace Velterel.Tests
 {
     public class MiniGamesTests
     {
-        // Job 10: a wrong piece drops out of its row, the right ones collapse the rows, the win animation ends the
+        // A wrong piece drops out of its row, the right ones collapse the rows, the win animation ends the
         // round and the next one is dealt; the fifth ends in the outro. The rounds are saved on the kid.
         [Fact]
         public void MatchItDropsAWrongPieceCollapsesTheRowsOnTheRightOnesAndEndsInTheOutro()
@@ -44,7 +44,7 @@ namespace Velterel.Tests
             Assert.Equal(4, kid.WonTimesByMiniGame[MiniGame.MatchIt][Area.Jungle]);
         }
 
-        // Job 11: a wrong pair turns back, right pairs leave the board, and the cleared board finishes the game.
+        // A wrong pair turns back, right pairs leave the board, and the cleared board finishes the game.
         [Fact]
         public void MemoTestTurnsBackAWrongPairTakesTheRightOnesAndFinishesOnTheClearedBoard()
         {
@@ -76,7 +76,7 @@ namespace Velterel.Tests
             Assert.Equal(1, kid.WonTimesByMiniGame[MiniGame.Memotest][Area.Jungle]);
         }
 
-        // Job 12: a wrong animal fails the round and is greyed out (a second touch on it is not taken), the right
+        // A wrong animal fails the round and is greyed out (a second touch on it is not taken), the right
         // one ends the round; the fifth round ends in the outro.
         [Fact]
         public void TriviaMarksAWrongAnimalEndsTheRoundOnTheRightOneAndFinishesAfterFive()
@@ -103,7 +103,7 @@ namespace Velterel.Tests
             Assert.Equal(5, kid.WonTimesByMiniGame[MiniGame.Trivia][Area.Jungle]);
         }
 
-        // Job 14: the finished game's outro: its replay restarts the game, its fair button returns to the area's
+        // The finished game's outro: its replay restarts the game, its fair button returns to the area's
         // fair; a game quit with the back button returns to the area, and the next memo test has a background a card.
         // The finished games are read back.
         [Fact]
@@ -143,7 +143,7 @@ namespace Velterel.Tests
             Assert.Equal(2, kid.CurrentProgress);
         }
 
-        // Jobs 9 and 14 on a first launch: back at the fair from a game (its home button), the area's buttons take
+        // On a first launch: back at the fair from a game (its home button), the area's buttons take
         // presses again and the fade over the fair is gone; the area's Home returns to the main menu, with no fade left
         // and the transitions beside Jungle shown.
         [Fact]
@@ -166,7 +166,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 9: without the pack the paid games are locked: a touch on the game shows the locked popup, whose fair
+        // Without the pack the paid games are locked: a touch on the game shows the locked popup, whose fair
         // button takes the kid back to the area's fair.
         [Fact]
         public void ALockedGameShowsTheLockedPopupWhoseFairButtonReturnsToTheFair()
@@ -184,7 +184,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Jobs 10-12, the levels: a lost game counts as played only; enough played and won games raise the level,
+        // The games' levels: a lost game counts as played only; enough played and won games raise the level,
         // start the counts again and deal the next level's pieces.
         [Fact]
         public void MatchItLosesOnTooManyWrongChipsAndLevelsUpAfterTenGamesWithSevenWon()

@@ -15,7 +15,7 @@ namespace Velterel.Tests
 {
     public class MusicalAndOfflineTests
     {
-        // Job 13: the band from Jungle's fair: a touch on an animal starts its tune on the animal's own channel, the
+        // The band from Jungle's fair: a touch on an animal starts its tune on the animal's own channel, the
         // next touch stops it.
         [Fact]
         public void TouchingABandAnimalStartsItsTuneAndTouchingItAgainStopsIt()
@@ -36,7 +36,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 13: Jungle's offline activity opens after the parental gate and its intro, plays its voice-overs to the
+        // Jungle's offline activity opens after the parental gate and its intro, plays its voice-overs to the
         // end and takes the kid back to the area.
         [Fact]
         public void TheOfflineActivityPlaysToItsEndAndReturnsToTheArea()
@@ -58,7 +58,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 13 (quit): the back button puts the band away, its touched and untouched animals alike, and returns to
+        // The back button puts the band away, its touched and untouched animals alike, and returns to
         // the area at its fair. The music that the band stopped starts again on the way home to the menu.
         [Fact]
         public void TheBackButtonLeavesTheBandForTheArea()

@@ -14,7 +14,7 @@ namespace Velterel.Tests
 {
     public class OptionsTests
     {
-        // Job 5: the menu's options button opens the parental gate, where a wrong number starts the question again and
+        // The menu's options button opens the parental gate, where a wrong number starts the question again and
         // the asked ones open the options. Music goes off, sound off and on; the stats tab shows the kid's minute and
         // watched animal, and its confirmed reset clears them; restore asks the store; Home saves the options and goes
         // back to the menu, and the next run reads them back.
@@ -26,8 +26,8 @@ namespace Velterel.Tests
             {
                 dataPath = game.DataPath;
                 game.MenuReady();
-                game.Send(MainViewEvent.MinutePassed); // a minute played (job 18)
-                game.Send(ChallengeEvent.AnimalViewed, new ChallengeAnimalView(Area.Jungle, 0)); // the lion watched (job 8)
+                game.Send(MainViewEvent.MinutePassed); // a minute played
+                game.Send(ChallengeEvent.AnimalViewed, new ChallengeAnimalView(Area.Jungle, 0)); // the lion watched
 
                 game.Tap(GameHost.Find<MainMenuUIView>(), "Buttons/Options");
                 game.Seconds(1);
@@ -82,7 +82,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 5, the language and kid screens from the options: a language confirmed there is set and saved and the
+        // The language and kid screens from the options: a language confirmed there is set and saved and the
         // options come back; a kid added from the options takes the default player's place and stats, is chosen, the
         // options come back, and the next run finds only the kid.
         [Fact]
@@ -93,7 +93,7 @@ namespace Velterel.Tests
             {
                 dataPath = game.DataPath;
                 game.MenuReady();
-                game.Send(MainViewEvent.MinutePassed); // a minute played (job 18)
+                game.Send(MainViewEvent.MinutePassed); // a minute played
                 game.Tap(GameHost.Find<MainMenuUIView>(), "Buttons/Options");
                 game.Seconds(1);
                 game.PassParentalGate();

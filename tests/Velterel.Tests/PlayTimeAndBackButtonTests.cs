@@ -9,7 +9,7 @@ namespace Velterel.Tests
 {
     public class PlayTimeAndBackButtonTests
     {
-        // Job 18: MainView's own timer reports each minute as the frames run; TrackMinuteCommand counts it on the
+        // MainView's own timer reports each minute as the frames run; TrackMinuteCommand counts it on the
         // current kid and saves it, and a reload reads it back.
         [Fact]
         public void EachMinuteOfPlayIsCountedOnTheCurrentKidAndSaved()
@@ -34,7 +34,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 20: the back key in the frame loop. Over the main menu's offer popup it closes that popup (the top
+        // The back key in the frame loop. Over the main menu's offer popup it closes that popup (the top
         // one) and no more; with no popup left, the main menu takes it as the wish to leave the game.
         [Fact]
         public void BackKeyClosesTheTopPopupThenLeavesTheMainMenu()

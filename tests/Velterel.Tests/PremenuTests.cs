@@ -15,7 +15,7 @@ namespace Velterel.Tests
     {
         private const string Flags = "LanguagesPanel/ScrollView/Viewport/Content/";
 
-        // Job 2, a first launch as a user goes through it: the cover's tap; a language without its voice-over pack asks
+        // A first launch as a user goes through it: the cover's tap; a language without its voice-over pack asks
         // for the internet, which is not here; English is chosen and confirmed; two kids are added (a one-letter name
         // is not taken), one is removed through the confirm popup, and the other one is chosen. The main menu is
         // asked for, and the next run reads the language and the kid back and goes straight to the menu.
@@ -85,7 +85,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 2, ShowPremenuScreensCommand's decisions: skip adds the default player; one user, or default and kid, go on; two kids are asked.
+        // ShowPremenuScreensCommand's decisions: skip adds the default player; one user, or default and kid, go on; two kids are asked.
         [Fact]
         public void PremenuAddsTheDefaultPlayerOnSkipPicksTheOnlyUserOrTheKidAndAsksWhenTwoKids()
         {

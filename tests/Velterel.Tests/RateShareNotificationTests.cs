@@ -15,7 +15,7 @@ namespace Velterel.Tests
     {
         private static readonly int Today = DateTime.Now.DayOfYear;
 
-        // Job 16: the back key on the menu closes the game; on a later day from the third launch it shows RateUs
+        // The back key on the menu closes the game; on a later day from the third launch it shows RateUs
         // instead. Rating passes the gate, is saved, and the free gift completes the kid's next Jungle challenge: its
         // collectible piece is unlocked and shown.
         [Fact]
@@ -42,7 +42,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 16's rules: on the install day the back key just quits; on a rating day RateUs's later quits, and the
+        // The rules of the rating popup: on the install day the back key just quits; on a rating day RateUs's later quits, and the
         // next close the same day just quits; a rated app always just quits.
         [Fact]
         public void RateUsShowsOnceADayAfterTheInstallDayAndNeverOnceRated()
@@ -72,7 +72,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 17: the preview of an unlocked collectible shares its picture once the gate is passed: SocialShareCommand
+        // The preview of an unlocked collectible shares its picture once the gate is passed: SocialShareCommand
         // hands the screenshot written in the data folder to the device's share sheet, and the preview closes.
         [Fact]
         public void ShareFromACollectiblePreviewPassesTheGateAndSharesItsScreenshot()
@@ -80,7 +80,7 @@ namespace Velterel.Tests
             using (var game = TutorialAndMenuTests.MenuRun())
             {
                 game.MenuReady();
-                game.Get<ICollectiblesModel>().Unlock(Area.Jungle, 0); // the lion's piece, won in a challenge (job 15)
+                game.Get<ICollectiblesModel>().Unlock(Area.Jungle, 0); // the lion's piece, won in a challenge
                 CollectiblesUIView ui = game.OpenCollectibles();
                 game.Touch(GameHost.Find<CollectiblesView>().GetComponentsInChildren<CollectionAnimalView>()[0].transform);
                 game.Seconds(3);
@@ -96,7 +96,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 19: the pre-menu's finish schedules the three reminders and, only once, the two offers, kept for the
+        // The pre-menu's finish schedules the three reminders and, only once, the two offers, kept for the
         // next launch; the first launch asks for no in-game popup.
         [Fact]
         public void PremenuFinishSchedulesRemindersEachLaunchAndOffersOnce()
@@ -123,7 +123,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 19, PopupNotificationsService: every eighth launch the cross-app offer opens after the pre-menu; its
+        // PopupNotificationsService: every eighth launch the cross-app offer opens after the pre-menu; its
         // download opens the store page once the gate is passed, and its close leaves a menu that enters an area. On
         // the first offer's day the offer popup opens instead, unless the pack was bought.
         [Fact]

@@ -8,7 +8,7 @@ namespace Velterel.Tests
 {
     public class StartTests
     {
-        // Job 1: StartCommand runs through every model and service and creates MainView, which opens the game cover
+        // StartCommand runs through every model and service and creates MainView, which opens the game cover
         // from its prefab; the cover ends after its time and the first launch goes on to the language screen.
         // A second run counts one more entry and opens the cover again.
         [Fact]

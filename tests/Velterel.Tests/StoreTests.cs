@@ -13,7 +13,7 @@ namespace Velterel.Tests
 {
     public class StoreTests
     {
-        // Job 6: the collectibles' purchase popup buys the animals pack. The stand-in store answers unpaid and nothing
+        // The collectibles' purchase popup buys the animals pack. The stand-in store answers unpaid and nothing
         // unlocks; only the test's own call makes it answer paid: then the pack is owned, the reminders are switched
         // off, and both stay so after a reload, where the store is no more asked for the owned pack.
         [Fact]
@@ -60,7 +60,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 6, purchases switched off in the options: the unlock button shows the warning popup instead of the
+        // Purchases switched off in the options: the unlock button shows the warning popup instead of the
         // purchase popup, and its OK gives the screen's buttons back.
         [Fact]
         public void WithPurchasesSwitchedOffTheUnlockButtonShowsTheWarning()

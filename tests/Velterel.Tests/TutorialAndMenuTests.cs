@@ -16,7 +16,7 @@ namespace Velterel.Tests
 {
     public class TutorialAndMenuTests
     {
-        // Job 3: the first launch's main menu opens the adult tutorial popup over Jungle; Next, Prev and its page
+        // The first launch's main menu opens the adult tutorial popup over Jungle; Next, Prev and its page
         // toggles page it (here to its last screen), whose OK closes it; the kid's finished tutorial is saved, so the
         // next launch shows none.
         [Fact]
@@ -62,7 +62,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 3: the back key over the adult tutorial closes it as its Skip does: the menu then takes the touch that
+        // The back key over the adult tutorial closes it as its Skip does: the menu then takes the touch that
         // enters Jungle, and the kid's finished tutorial is saved.
         [Fact]
         public void BackKeyClosesTheAdultTutorialAsItsSkipDoes()
@@ -78,7 +78,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 4: the main menu opens with Jungle (free: no lock) between its neighbours Ice and Farm and the two
+        // The main menu opens with Jungle (free: no lock) between its neighbours Ice and Farm and the two
         // transitions that join them; Jungle's animal stands in it.
         [Fact]
         public void MainMenuOpensWithJungleBetweenItsNeighbours()
@@ -99,7 +99,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 4: the right arrow moves the menu to Farm (a second press while it scrolls is ignored), the left one
+        // The right arrow moves the menu to Farm (a second press while it scrolls is ignored), the left one
         // back to Jungle, and a swipe to the right past Jungle wraps round to Ice; each area is kept on the kid.
         [Fact]
         public void ArrowsAndTheScrollerMoveTheMenuFromAreaToArea()
@@ -125,7 +125,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Jobs 4 and 19: tapping a locked area offers the pack instead of entering it; the offer's buy asks first
+        // Tapping a locked area offers the pack instead of entering it; the offer's buy asks first
         // whether there is internet, and the stand-in has none: the no-internet popup is asked for.
         [Fact]
         public void LockedAreaOffersThePackWhoseBuyFindsNoInternet()
@@ -149,7 +149,7 @@ namespace Velterel.Tests
             }
         }
 
-        // Job 19, the offer's timing: a pack bought while the offer is open (here through the store, answering paid)
+        // The offer's timing: a pack bought while the offer is open (here through the store, answering paid)
         // turns it into the purchase-success popup, and closing that enters the area that was offered.
         [Fact]
         public void PackBoughtWhileOfferedShowsTheSuccessPopupAndEntersTheArea()
