@@ -1135,8 +1135,8 @@ namespace Velterel.View
 
                     _countAutoPlayTime = false;
 
-                    var animalGo = _armatures[AnimalNames[_activeAnimalIndex]].Display.UnityTransform;
-                    animalGo.GetComponent<BaseAnimalItem>().PlayAnimalAnimation();
+                    var animalTransform = _armatures[AnimalNames[_activeAnimalIndex]].Display.UnityTransform;
+                    animalTransform.GetComponent<BaseAnimalItem>().PlayAnimalAnimation();
                     ProfilerUtils.Log("AutoPlayAnimation", 0);
                 }
             }

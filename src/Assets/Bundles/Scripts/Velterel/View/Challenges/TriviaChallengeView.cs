@@ -239,18 +239,18 @@ namespace Velterel.View
 		private void LoadAnimalPicture(string animal, Transform anchor)
         {
 			var resourceName = MeshPathes.MiniGames.Puzzle + _data.Area + animal;
-			var wolfMesh = ViewUtil.CreateSimpleMesh(animal, resourceName, anchor);
+			var animalMesh = ViewUtil.CreateSimpleMesh(animal, resourceName, anchor);
 
-			wolfMesh.transform.localScale = new Vector3(0.45f, 0.45f, 1.0f);
-			wolfMesh.transform.localPosition = new Vector3(0, 0, -1.0f);
+			animalMesh.transform.localScale = new Vector3(0.45f, 0.45f, 1.0f);
+			animalMesh.transform.localPosition = new Vector3(0, 0, -1.0f);
 
-			var collider = wolfMesh.AddComponent<BoxCollider2D> ();
+			var collider = animalMesh.AddComponent<BoxCollider2D> ();
 			collider.size = new Vector2 (3.0f, 4.0f);
-			var dispatcher = wolfMesh.AddComponent<TouchDispatcher> ();
-			dispatcher.SetData (animal);
-			dispatcher.OnTouched = OnTouched;
+			var touchDispatcher = animalMesh.AddComponent<TouchDispatcher> ();
+			touchDispatcher.SetData (animal);
+			touchDispatcher.OnTouched = OnTouched;
 
-			_animalsPictures [animal] = wolfMesh;
+			_animalsPictures [animal] = animalMesh;
 		}
 
 		private void OnTouched(object data, float time, int touchesCount)

@@ -37,8 +37,8 @@ public class MemoTestItem : MonoBehaviour
         if (position == Vector2.zero)
             position = new Vector3(-0.05f, -0.03f, 0);
 
-        var animalTransform = ViewUtil.CreateSimpleMesh("Animal", MeshPathes.Animals.MiniIcons + location + "/" + animal, _animalObject.transform);
-        animalTransform.transform.localPosition = position;
+        var animalMesh = ViewUtil.CreateSimpleMesh("Animal", MeshPathes.Animals.MiniIcons + location + "/" + animal, _animalObject.transform);
+        animalMesh.transform.localPosition = position;
 
         touchDispatcher = gameObject.AddComponent<TouchDispatcher>();
         touchDispatcher.OnTouchUp = OnClick;
