@@ -186,9 +186,9 @@ public class LocalNotificationsModel : ILocalNotificationsModel
             }
         }
 
-        int delayHours = Convert.ToInt32(notificationsConfig[notificationKey]);
+        int delayDays = Convert.ToInt32(notificationsConfig[notificationKey]);
 
-        DateTime date = DateTime.Now.AddDays(delayHours);
+        DateTime date = DateTime.Now.AddDays(delayDays);
         date = new DateTime(date.Year, date.Month, date.Day, 19, 0, 0);
 
         return date;
