@@ -39,13 +39,13 @@ namespace Velterel.Model
         {
 			_collectibles = new Dictionary<Area, List<int>>();
 
-			string profileScore = PlayerPrefs.GetString(COLLECTIBLES_KEY + "_" + UsersModel.GetUserName());
-			if(string.IsNullOrEmpty(profileScore))
+			string savedCollectibles = PlayerPrefs.GetString(COLLECTIBLES_KEY + "_" + UsersModel.GetUserName());
+			if(string.IsNullOrEmpty(savedCollectibles))
 			{
 				return;
 			}
 
-            TextReader tr = new StringReader(profileScore);
+            TextReader tr = new StringReader(savedCollectibles);
             
             var item = Com.Viperstudio.Utils.Json.Deserialize(tr) as Dictionary<string, object>;
             foreach (KeyValuePair<string, object> kvp in item)
