@@ -12,7 +12,7 @@ namespace Velterel.Model
 
 		public static Type 	  CurrentActivitiesSet	{ get; private set; }
 		public static MiniGame CurrentMiniGame 		{ get; private set; }
-		public static Area   CurrentNumber    		{ get; private set; }
+		public static Area   CurrentArea    		{ get; private set; }
 
 		//*****************************************************
 		//  PUBLIC METHODS
@@ -31,34 +31,34 @@ namespace Velterel.Model
 
         public static int GetNextNumberIndex(string number)
         {
-            int currentLetterIndex = Array.FindIndex(Config.NumbersList, s => s.Equals(number));
-            int indexToSet = currentLetterIndex < Config.NumbersList.Length - 1 ? currentLetterIndex + 1 : 0;
+            int currentNumberIndex = Array.FindIndex(Config.NumbersList, s => s.Equals(number));
+            int indexToSet = currentNumberIndex < Config.NumbersList.Length - 1 ? currentNumberIndex + 1 : 0;
 
             return indexToSet;
         }
 
         public static int GetPrevNumberIndex(string number)
         {
-            int currentLetterIndex = Array.FindIndex(Config.NumbersList, s => s.Equals(number));
-            int indexToSet = currentLetterIndex > 0 ? currentLetterIndex - 1 : Config.NumbersList.Length - 1;
+            int currentNumberIndex = Array.FindIndex(Config.NumbersList, s => s.Equals(number));
+            int indexToSet = currentNumberIndex > 0 ? currentNumberIndex - 1 : Config.NumbersList.Length - 1;
 
             return indexToSet;
         }
 
-        public static string GetNextNumber(string letter)
+        public static string GetNextNumber(string number)
         {
-            return Config.NumbersList[GetNextNumberIndex(letter)];
+            return Config.NumbersList[GetNextNumberIndex(number)];
         }
 
-        public static string GetPrevNumber(string letter)
+        public static string GetPrevNumber(string number)
         {
-            return Config.NumbersList[GetPrevNumberIndex(letter)];
+            return Config.NumbersList[GetPrevNumberIndex(number)];
         }
 
-		public static void UpdateCurrent(MiniGame miniGame, Area number)
+		public static void UpdateCurrent(MiniGame miniGame, Area area)
 		{
 			ActivitiesSet.CurrentMiniGame = miniGame;
-			ActivitiesSet.CurrentNumber  = number;
+			ActivitiesSet.CurrentArea  = area;
 		}
 	}
 }
