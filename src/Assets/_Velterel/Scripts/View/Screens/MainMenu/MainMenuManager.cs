@@ -67,9 +67,9 @@ public class MainMenuManager : BaseView
 
 	private Area right;
 
-	private AreaTransition transition1;
+	private AreaTransition rightTransition;
 
-	private AreaTransition transition2;
+	private AreaTransition leftTransition;
 
 	private MainMenuUIView _mainMenuUI;
 
@@ -247,8 +247,8 @@ public class MainMenuManager : BaseView
 		Area[] leftRightAreas = GetLeftRightAreasID(position);
 		AreaTransition[] leftRightTransitions = GetLeftRightTransitionsID(position);
 
-		transition1 = leftRightTransitions[0];
-		transition2 = leftRightTransitions[1];
+		rightTransition = leftRightTransitions[0];
+		leftTransition = leftRightTransitions[1];
 		left = leftRightAreas[0];
 		right = leftRightAreas[1];
 
@@ -263,14 +263,14 @@ public class MainMenuManager : BaseView
 		CreateArea(left, GetNextAreaPosition(-1));
 		CreateArea(right, GetNextAreaPosition(1));
 
-		CreateTransition(transition2, GetNextTransitionPosition(-1));
-		CreateTransition(transition1, GetNextTransitionPosition(1));
+		CreateTransition(leftTransition, GetNextTransitionPosition(-1));
+		CreateTransition(rightTransition, GetNextTransitionPosition(1));
 
 		_areas[right].transform.localPosition = new Vector3(( AreaWidth + TransitionWidth ) * ( currentPosition + 1 ), 0, 5);
 		_areas[left].transform.localPosition = new Vector3(( AreaWidth + TransitionWidth ) * ( currentPosition - 1 ), 0, 5);
 
-		_transitions[transition1].transform.localPosition = new Vector3(( TransitionWidth - 1.5f ) + ( AreaWidth + TransitionWidth ) * currentPosition, 0, -1);
-		_transitions[transition2].transform.localPosition = new Vector3(-( TransitionWidth - 1.5f ) + ( AreaWidth + TransitionWidth ) * currentPosition, 0, -1);
+		_transitions[rightTransition].transform.localPosition = new Vector3(( TransitionWidth - 1.5f ) + ( AreaWidth + TransitionWidth ) * currentPosition, 0, -1);
+		_transitions[leftTransition].transform.localPosition = new Vector3(-( TransitionWidth - 1.5f ) + ( AreaWidth + TransitionWidth ) * currentPosition, 0, -1);
 
 		_areas[currentArea].StartMainMenuAnimalsAnimation();
 		_areas[left].StopMainMenuAnimalsAnimation();
@@ -334,8 +334,8 @@ public class MainMenuManager : BaseView
 
 	private void CreateBorderAreas()
 	{
-		_transitions[transition1].LoadMeshes(true);
-		_transitions[transition2].LoadMeshes(true);
+		_transitions[rightTransition].LoadMeshes(true);
+		_transitions[leftTransition].LoadMeshes(true);
 
 		_areas[left].LoadMainMenuLayers(() =>
 		{
@@ -520,7 +520,7 @@ public class MainMenuManager : BaseView
 			}
 
 		foreach ( var transition in _transitions )
-			if ( transition.Key != transition2 )
+			if ( transition.Key != leftTransition )
 				transition.Value.Reset();
 
 		StartCoroutine(ShiftAreaAndZoomCamera(currentArea));
@@ -653,7 +653,7 @@ public class MainMenuManager : BaseView
 
 		canClickOnLocation = false;
 		_mainMenuUI.SetUIEnabled(false);
-		_transitions[transition2].LoadMeshes(false);
+		_transitions[leftTransition].LoadMeshes(false);
 
 		_areas[left].LoadMainMenuLayers(() => { ScrollMainMenu(-1); }, true);
 	}
@@ -668,7 +668,7 @@ public class MainMenuManager : BaseView
 
 		canClickOnLocation = false;
 		_mainMenuUI.SetUIEnabled(false);
-		_transitions[transition1].LoadMeshes(false);
+		_transitions[rightTransition].LoadMeshes(false);
 
 		_areas[right].LoadMainMenuLayers(() => { ScrollMainMenu(+1); }, true);
 	}
