@@ -28,31 +28,31 @@ public class ProfilerUtils
 
 	private static readonly int[] ActiveLogGroupes = new int[1] { 100 };
 
-	private static Dictionary<string, Stopwatch> list = new Dictionary<string, Stopwatch>();
+	private static Dictionary<string, Stopwatch> stopwatches = new Dictionary<string, Stopwatch>();
 
 	public static void StartProfile(string key)
 	{
-		list[key] = new Stopwatch();
-		list[key].Start();
+		stopwatches[key] = new Stopwatch();
+		stopwatches[key].Start();
 	}
 
 	public static void StopProfile(string key)
 	{
-		if (list.ContainsKey(key))
+		if (stopwatches.ContainsKey(key))
 		{
-			list[key].Stop();
-			System.TimeSpan elapsed = list[key].Elapsed;
-			string arg = $"{elapsed.Hours:00}:{elapsed.Minutes:00}:{elapsed.Seconds:00}.{elapsed.Milliseconds:00}";
-			string arg2 = "PROFILE";
-			UnityEngine.Debug.Log(arg2 + " - #" + key + " " + elapsed.TotalMilliseconds + " | " + arg);
-			list.Remove(key);
+			stopwatches[key].Stop();
+			System.TimeSpan elapsed = stopwatches[key].Elapsed;
+			string elapsedText = $"{elapsed.Hours:00}:{elapsed.Minutes:00}:{elapsed.Seconds:00}.{elapsed.Milliseconds:00}";
+			string tag = "PROFILE";
+			UnityEngine.Debug.Log(tag + " - #" + key + " " + elapsed.TotalMilliseconds + " | " + elapsedText);
+			stopwatches.Remove(key);
 		}
 	}
 
 	public static void Log(string data, int flag = 0, int logGroup = 100)
 	{
-		string arg = "#AS2";
-		UnityEngine.Debug.Log(arg + " | " + data);
+		string tag = "#AS2";
+		UnityEngine.Debug.Log(tag + " | " + data);
 	}
 
 	public static void Log(string data, LoggingServices service, int logGroup = 100)
