@@ -350,15 +350,15 @@ namespace Velterel.View
 
         private bool Overlaps(Bounds slot, Bounds item)
         {
-            float a_left = (float)slot.center.x - slot.extents.x;
-            float a_right = (float)slot.center.x + slot.extents.x;
-            float a_bottom = (float)slot.center.y - slot.extents.y;
-            float a_top = (float)slot.center.y + slot.extents.y;
+            float a_left = slot.center.x - slot.extents.x;
+            float a_right = slot.center.x + slot.extents.x;
+            float a_bottom = slot.center.y - slot.extents.y;
+            float a_top = slot.center.y + slot.extents.y;
 
-            float b_left = (float)item.center.x - item.extents.x;
-            float b_right = (float)item.center.x + item.extents.x;
-            float b_bottom = (float)item.center.y - item.extents.y;
-            float b_top = (float)item.center.y + item.extents.y;
+            float b_left = item.center.x - item.extents.x;
+            float b_right = item.center.x + item.extents.x;
+            float b_bottom = item.center.y - item.extents.y;
+            float b_top = item.center.y + item.extents.y;
 
             return !(a_left > b_right || a_right < b_left || a_bottom > b_top || a_top < b_bottom);
         }
