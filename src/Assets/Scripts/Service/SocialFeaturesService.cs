@@ -51,7 +51,7 @@ namespace Velterel.Service
                     repeatCount++;
                     if (repeatCount > 10)
                     {
-                        ProfilerUtils.Log("no file created!!!", default(ProfilerUtils.LoggingServices), 4);
+                        ProfilerUtils.Log("no file created!!!", default(ProfilerUtils.LoggingServices), ProfilerUtils.ProfilingGroupes.SocialFeatures);
                         yield break;
                     }
                 }

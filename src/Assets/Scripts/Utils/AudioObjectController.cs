@@ -10,7 +10,7 @@ public class AudioObjectController : MonoBehaviour
     public AudioSource musicSource;
     public AudioSource voiceOverSource;
 
-    private float _musicVolume = 0.5f; 
+    private float _musicVolume = Velterel.Constants.Config.MusicVolume; 
 
     private IEnumerator musicSwitchEnumerator;
 
