@@ -1067,8 +1067,7 @@ namespace Velterel.View
             string animalSoundName = animalsData[_activeAnimalIndex];
             float totalSoundLength = SoundsDelay.PlaySoundWithDelay(animalSoundName, playCount - 1, currentArea);
 
-	        int index = playCount;
-            string animalVoMuseumName = currentArea + "/Museum/sfx_museum_" + animalSoundName + index;
+            string animalVoMuseumName = currentArea + "/Museum/sfx_museum_" + animalSoundName + playCount;
             string voSoundName = LocalizationModel.CurrentLanguageCode + "/" + animalVoMuseumName;
 
             _voSoundPlay = true;

@@ -348,15 +348,12 @@ public class LocalNotificationsModel : ILocalNotificationsModel
 
     private int ConvertDayToInt(DayOfWeek day)
     {
-        int num = (int)day;
-        return num;
+        return (int)day;
     }
 
     private DayOfWeek ConvertIntToDay(int dayNumber)
     {
-        DayOfWeek day = (DayOfWeek)dayNumber;
-
-        return day;
+        return (DayOfWeek)dayNumber;
     }
 }
 }

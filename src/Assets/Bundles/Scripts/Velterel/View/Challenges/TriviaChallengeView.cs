@@ -60,8 +60,7 @@ namespace Velterel.View
 
             _hintTime = Time.time + HintDelay;
 
-			var tmpGameObj = animalsAnchors[AnimalsCount - 2];
-			anchors = tmpGameObj.GetComponentsInChildren<Transform> ();
+			anchors = animalsAnchors[AnimalsCount - 2].GetComponentsInChildren<Transform> ();
 
 			var animalsToShow = GetAnimalsToShow();
 			for(var i = 0; i < AnimalsCount; i++)
