@@ -106,9 +106,9 @@ namespace Velterel.Controller
 
             DelayCallManager.Init();
 
-            GameObject aux = new GameObject("AndroidBackButtonController");
-            aux.AddComponent<AndroidBackButtonController>();
-            GameObject.DontDestroyOnLoad(aux);
+            GameObject backButtonController = new GameObject("AndroidBackButtonController");
+            backButtonController.AddComponent<AndroidBackButtonController>();
+            GameObject.DontDestroyOnLoad(backButtonController);
         }
 
         private void CreateMainView()

@@ -300,10 +300,10 @@ namespace Velterel.View
             ShowNewDifficultyLevelPopup(animals);
         }
 
-        private void OnPiecesCompared(bool flag)
+        private void OnPiecesCompared(bool matched)
         {
             _openedAnimal = string.Empty;
-            if (flag)
+            if (matched)
                 SoundService.PlaySound("sfx_memory_game_success_01", SoundService.SoundType.SFX, -1);
             else
                 SoundService.PlaySound("sfx_memory_game_wrong_01", SoundService.SoundType.SFX, -1);
