@@ -142,9 +142,9 @@ namespace Velterel.Model
             
 			if ((File.Exists(path)))
 			{
-				StreamReader readerUrls = File.OpenText(path);
-				dataAsJson = readerUrls.ReadToEnd();
-				readerUrls.Close();
+				StreamReader reader = File.OpenText(path);
+				dataAsJson = reader.ReadToEnd();
+				reader.Close();
 			}
 			else
 			{

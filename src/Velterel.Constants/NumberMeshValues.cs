@@ -26,9 +26,9 @@ namespace Velterel.Constants
         public static string GetMeshPathFor(char c, Font font)
         {
             var cString = c.ToString();
-            int asd;
+            int digit;
             
-            if (cString.Equals("-") || cString.Equals(" ") || int.TryParse(cString, out asd))
+            if (cString.Equals("-") || cString.Equals(" ") || int.TryParse(cString, out digit))
             {
                 return NumberMeshesPath + font.ToString() + "/minus";   
             }
