@@ -52,9 +52,9 @@ namespace Velterel.View.MainMenuManagers
 		public static float GetMainMenuCorrection(Area areaID)
 		{
 			var areasList = System.Enum.GetValues(typeof(Area)) as Area[];
-			var areasManager = new List<Area>(areasList);
+			var areas = new List<Area>(areasList);
 
-			var areaIndex = areasManager.IndexOf(areaID);
+			var areaIndex = areas.IndexOf(areaID);
 
 			return LocationEnteringCorrection[areaIndex];
 		}
@@ -332,10 +332,10 @@ namespace Velterel.View.MainMenuManagers
         {
             if (rotateObjectsList.Contains(animalContainer.transform))
             {
-                var userAgentValue = -1f;
+                var flippedScaleX = -1f;
                 var animalTransformScale = animalContainer.transform.localScale.x;
-                userAgentValue *= animalTransformScale;
-                animalContainer.transform.DOScaleX(userAgentValue, 0f);
+                flippedScaleX *= animalTransformScale;
+                animalContainer.transform.DOScaleX(flippedScaleX, 0f);
             }
        }
 
@@ -500,11 +500,11 @@ namespace Velterel.View.MainMenuManagers
             {
                 var areaIndex = areasToCreate[i];
 
-                var loadLayersWithNoDelay = areaIndex != _currentPositionIndex;
+                var loadLayersWithDelay = areaIndex != _currentPositionIndex;
 
-                CreateAreaLocation(areas[areaIndex], areaIndex, loadLayersWithNoDelay, _staticContentContainers[(areaIndex + 1) * 2]);
+                CreateAreaLocation(areas[areaIndex], areaIndex, loadLayersWithDelay, _staticContentContainers[(areaIndex + 1) * 2]);
 
-                if (!loadLayersWithNoDelay)
+                if (!loadLayersWithDelay)
                 {
                     yield return new WaitForEndOfFrame();
                 }
