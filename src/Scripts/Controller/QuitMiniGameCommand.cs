@@ -20,11 +20,11 @@ namespace Velterel.Controller
 
         public override void Execute()
         {
-            MiniGameEventPayloads.HomeClicked miniGame = (MiniGameEventPayloads.HomeClicked)Event.data;
+            MiniGameEventPayloads.HomeClicked homeClicked = (MiniGameEventPayloads.HomeClicked)Event.data;
 
-            if (!miniGame.IsFinished)
+            if (!homeClicked.IsFinished)
             {
-                UsersModel.GetCurrentUser().IncrementQuittingTimes(miniGame.MiniGame, Area.Jungle);
+                UsersModel.GetCurrentUser().IncrementQuittingTimes(homeClicked.MiniGame, Area.Jungle);
                 UsersModel.Save();
             }
 

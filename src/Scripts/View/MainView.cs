@@ -442,14 +442,14 @@ namespace Velterel.View
         public void CreateAreaManager(object parameters)
         {
           
-            BaseAreaMenuUIView prefab = ViewUtil.Instantinate<BaseAreaMenuUIView>(UIPrefabPathes.Areas.GetFor(Area.Jungle), _transformRootUI, true);
-            prefab.StartWith(parameters);
+            BaseAreaMenuUIView areaUI = ViewUtil.Instantinate<BaseAreaMenuUIView>(UIPrefabPathes.Areas.GetFor(Area.Jungle), _transformRootUI, true);
+            areaUI.StartWith(parameters);
 
             BaseView prefabBase = Resources.Load<BaseView>(GamePrefabPathes.AreaManager);
             _currentView = Instantiate(prefabBase);
             _currentView.name = prefabBase.name;
             _currentView.transform.SetParent(_transformRoot, false);
-            _currentView.StartWith(prefab, parameters);
+            _currentView.StartWith(areaUI, parameters);
         }
 
         #endregion
