@@ -16,9 +16,7 @@ namespace Velterel.Controller
 		
 		public override void Execute ()
 		{
-			string arg = Event.data.ToString();
-			
-            minigameTriviaModel.AnimalSelected(arg);	
+            minigameTriviaModel.AnimalSelected(Event.data.ToString());	
 		}
 	}
 

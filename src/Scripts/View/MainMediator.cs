@@ -75,8 +75,7 @@ namespace Velterel.View
 
         private void MustOpenMainMenuHandler(IEvent payload)
         {
-            MainMenuPayloads vars = (MainMenuPayloads)payload.data;
-            View.ShowMainMenu(UIPrefabPathes.MainMenuUI, GamePrefabPathes.MainMenuManager, vars);
+            View.ShowMainMenu(UIPrefabPathes.MainMenuUI, GamePrefabPathes.MainMenuManager, (MainMenuPayloads)payload.data);
         }
 
         private void MustOpenOptionsHandler(IEvent payload)
