@@ -97,7 +97,7 @@ namespace Biz.cylaVik.DragonBones_v_ColoredMeshes.Display {
 			//Создаем слой для маски, только если активирован режим использования маски
 			if (DragonBones.IsCreateFadeArmatureMode) {
 				// Add mask
-				var mask = (GameObject) Object.Instantiate(prefab, _transform, true);
+				var mask = Object.Instantiate(prefab, _transform, true);
 
 				mask.name = prefab.name + "_Mask";
 				var maskTransform = mask.transform;
