@@ -78,7 +78,7 @@ public class GuidedTutorial
         if (Config.LAUNCH_NUMBER <= 1)
         {
             var progress = User.GuidedExpMuseumProgress;
-            return progress.Count < 10;
+            return progress.Count < BaseAreaAnimals.AnimalsCountInArea;
         }
         return false;
     }
