@@ -52,7 +52,7 @@ public class LayersLoader : MonoBehaviour
         {
             for (int i = 0; i < FairFileNames.Length; i++)
             {
-                Mesh meshTemp = (Mesh)Resources.Load<Mesh>("Meshes/" + areaName + "Location/Fair/" + FairFileNames[i]);
+                Mesh meshTemp = Resources.Load<Mesh>("Meshes/" + areaName + "Location/Fair/" + FairFileNames[i]);
                 if(meshTemp != null)
                 transform.FindChild(FairLayerChildName[i]).transform.GetComponent<MeshFilter>().mesh = meshTemp ;
             }
@@ -61,14 +61,14 @@ public class LayersLoader : MonoBehaviour
         {
             for (int i = 0; i < MenuLayers.Length; i++)
             {
-                Mesh meshTemp = (Mesh)Resources.Load<Mesh>("Meshes/Menu/" + areaName + "/" + FileNames[i]);
+                Mesh meshTemp = Resources.Load<Mesh>("Meshes/Menu/" + areaName + "/" + FileNames[i]);
                 if (meshTemp != null)
                     transform.FindChild(MenuLayers[i]).transform.GetComponent<MeshFilter>().mesh = meshTemp;
             }
 
             for (int i = 0; i < LocationLayers.Length; i++)
             {
-                Mesh meshTemp = (Mesh)Resources.Load<Mesh>("Meshes/" + areaName + "Location/Area/Layers/" + FileNames[i]);
+                Mesh meshTemp = Resources.Load<Mesh>("Meshes/" + areaName + "Location/Area/Layers/" + FileNames[i]);
                 if (meshTemp != null)
                     transform.FindChild(LocationLayers[i]).transform.GetComponent<MeshFilter>().mesh = meshTemp;
             }
