@@ -172,7 +172,7 @@ namespace Velterel.View.Components
 
         private void UpdateTexts(int rightAnswers)
         {
-            bool isRu = LocalizationModel.CurrentLanguage == LocalizationLanguage.Arabic;
+            bool isArabic = LocalizationModel.CurrentLanguage == LocalizationLanguage.Arabic;
 
             string result = string.Empty;
 
@@ -180,7 +180,7 @@ namespace Velterel.View.Components
             {
                 string number = GetTextForNumber(_requiredNumbers[i]);
 
-                if (isRu)
+                if (isArabic)
                 {
                     number = ArabicFixer.Fix(number);
                 }
@@ -192,7 +192,7 @@ namespace Velterel.View.Components
 
                 if (i < 2)
                 {
-                    if (isRu)
+                    if (isArabic)
                     {
                         number = " ، " + number;
                     }
@@ -202,7 +202,7 @@ namespace Velterel.View.Components
                     }
                 }
 
-                if (isRu)
+                if (isArabic)
                 {
                     result = number + result;
                 }
