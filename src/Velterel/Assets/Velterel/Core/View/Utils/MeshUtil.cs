@@ -286,8 +286,8 @@ namespace Velterel.View.Utils
         {
             var offset = vertices.Count;
             AddCircle(vertices, triangles, radius, z, trianglesCount);
-            var startIndex = vertices.Count - offset;
-            ChangeCircleVertices(vertices, offset, startIndex,
+            var verticesCount = vertices.Count - offset;
+            ChangeCircleVertices(vertices, offset, verticesCount,
                 new Vector3(x, y, z),
                 new Vector3(x, y, z), radius, startAngle, endAngle);
         }
