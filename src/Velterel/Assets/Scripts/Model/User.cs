@@ -843,28 +843,28 @@ namespace Velterel.Model
 
         private int GetAnimalIconIndex (int colorIndex)
 		{
-            int range = 0;
+            int iconIndex = 0;
             switch (colorIndex) {
             case 0:
-                range = UnityEngine.Random.Range (14, 16);
+                iconIndex = UnityEngine.Random.Range (14, 16);
                 break;
             case 1:
-                range = UnityEngine.Random.Range (11, 14);
+                iconIndex = UnityEngine.Random.Range (11, 14);
                 break;
             case 2:
-                range = UnityEngine.Random.Range (8, 11);
+                iconIndex = UnityEngine.Random.Range (8, 11);
                 break;
             case 3:
-                range = UnityEngine.Random.Range (5, 8);
+                iconIndex = UnityEngine.Random.Range (5, 8);
                 break;
             case 4:
-                range = UnityEngine.Random.Range (3, 5);
+                iconIndex = UnityEngine.Random.Range (3, 5);
                 break;
             case 5:
-                range = UnityEngine.Random.Range (0, 2);
+                iconIndex = UnityEngine.Random.Range (0, 2);
                 break;
             }
-            return range;
+            return iconIndex;
         }
 
 		#endregion PrivateMethods
