@@ -111,9 +111,9 @@ namespace Velterel.View
             _view = view;
         }
 
-        public void UpdateAreaData(Area newAreaName, int newAnimalId, string animalName = "")
+        public void UpdateAreaData(Area newArea, int newAnimalId, string animalName = "")
         {
-            _currentLocationID = newAreaName;
+            _currentLocationID = newArea;
             _currentAnimalID = newAnimalId;
             _currentAnimalName = animalName;
 
@@ -240,14 +240,14 @@ namespace Velterel.View
             DOTween.To(() => _homeButtonsContainer.anchoredPosition, x => _homeButtonsContainer.anchoredPosition = x, new Vector2(0f, -_initUIPos), 0.5f);
         }
 
-        public void HideButtons(bool showHomeBtn = true)
+        public void HideButtons(bool hideHomeBtn = true)
         {
             if (!_isButtonsShown)
             {
                 return;
             }
 
-            if (showHomeBtn)
+            if (hideHomeBtn)
             {
                 DOTween.To(() => _homeButtonsContainer.anchoredPosition, x => _homeButtonsContainer.anchoredPosition = x, new Vector2(0f, _initUIPos), 0.5f);
             }
