@@ -41,13 +41,13 @@ namespace Velterel.View
         private Area _currentArea;
         private bool _waitingTillSuccessPopupClosed;
         private bool _isUIEnabled = false;
-        bool _onClicked = false; // prevent multi-spam clicks
+        bool _wasClicked = false; // prevent multi-spam clicks
 
         //---------------------------------------------------------------------
         public override void StartWith(object parameters)
         {
             base.StartWith(parameters);
-            _onClicked = false;
+            _wasClicked = false;
 
 	        _showHandOnSign = false;
 	        _showHandOnSignTime = 0.0f;
@@ -149,12 +149,12 @@ namespace Velterel.View
         // UI ----------------------------------
         public void OnCollectiblesClick()
         {
-            if (_onClicked || !_isUIEnabled)
+            if (_wasClicked || !_isUIEnabled)
             {
                 return;
             }
             _isUIEnabled = false;
-            _onClicked = true;
+            _wasClicked = true;
             dispatcher.Dispatch(ScreensEvent.WantOpenCollectibles, new ScreensEventPayloads.OpenCollectiblesScreen(_currentArea, true));
         }
 
