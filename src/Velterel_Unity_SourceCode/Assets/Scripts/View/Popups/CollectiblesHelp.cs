@@ -26,7 +26,7 @@ public class CollectiblesHelp : FadingEventView, IClosable, IPopup
 
 	bool IClosable.Close()
 	{
-		CLosePopup();
+		ClosePopup();
 		return true;
 	}
 
@@ -35,7 +35,7 @@ public class CollectiblesHelp : FadingEventView, IClosable, IPopup
 		PopupSystem.Instance.RemovePopup(this);
 	}
 
-	private void CLosePopup()
+	private void ClosePopup()
 	{
 		if(_closing)
 		{
