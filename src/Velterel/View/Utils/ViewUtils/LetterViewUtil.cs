@@ -106,10 +106,10 @@ namespace Velterel.View.Utils
 			}
 
 			// Prepare mesh
-			var mesh2 = MeshUtil.CreateMeshFrom(metaMesh);
+			var dashedLineMesh = MeshUtil.CreateMeshFrom(metaMesh);
 
 			var childGo = new GameObject("Dashed Line");
-			MeshUtil.ApplyMeshFor(mesh2, childGo, Biz.cylaVik.DragonBones_v_ColoredMeshes.Materials.CustomMaterials.OnlyVerticesColorMaterial);
+			MeshUtil.ApplyMeshFor(dashedLineMesh, childGo, Biz.cylaVik.DragonBones_v_ColoredMeshes.Materials.CustomMaterials.OnlyVerticesColorMaterial);
 			childGo.transform.SetParent(go.transform, false);
 		}
 
