@@ -111,8 +111,7 @@ namespace Velterel.View.Utils
 		public static Armature CreateMeshedBoneAnimation(string assetsPath, string animationName, 
 			bool playOnCreated = true, string regularSkeleton = "skeleton", bool isUILayer = false)
 		{
-			var realSkeletonName = regularSkeleton;
-			var rawData = Velterel.Utils.DataUtil.LoadRawData(assetsPath + realSkeletonName);
+			var rawData = Velterel.Utils.DataUtil.LoadRawData(assetsPath + regularSkeleton);
 
 			var armatureName = Constants.BoneAnimations.MetaData.GetFor(animationName).ArmatureName;
 			var skeletonName = Constants.BoneAnimations.MetaData.GetFor(animationName).SkeletonName;
@@ -123,8 +122,7 @@ namespace Velterel.View.Utils
 		public static Armature CreateMeshedBoneAnimationSerialized(string assetsPath, string animationName, bool playOnCreated = true,
 			string regularSkeleton = "skeleton")
 		{
-			var realSkeletonName = regularSkeleton;
-			var animationSerializable = Velterel.Utils.DataUtil.LoadRawData<AnimationSerializable>(assetsPath + realSkeletonName);
+			var animationSerializable = Velterel.Utils.DataUtil.LoadRawData<AnimationSerializable>(assetsPath + regularSkeleton);
 
 			var armatureName = Constants.BoneAnimations.MetaData.GetFor(animationName).ArmatureName;
 			var skeletonName = Constants.BoneAnimations.MetaData.GetFor(animationName).SkeletonName;

@@ -193,8 +193,7 @@ namespace Velterel.View
 
             string prefabPath = UIPrefabPathes.Popups.GetFor(type);
             GameObject prefab = Resources.Load<GameObject>(prefabPath);
-            GameObject go = ViewUtil.Instantinate(prefab, _transformUIRoot, false, false);
-            return go;
+            return ViewUtil.Instantinate(prefab, _transformUIRoot, false, false);
         }
 
 		public void AddFullScreenRaycastBlocker()

@@ -95,8 +95,7 @@ namespace Velterel.View.OptionsSubviews
             try
             {
                 var culture = new System.Globalization.CultureInfo(cult);
-                string res = startDate.ToString("MMM. dd, yyyy", culture);
-                _playSinceDate.text = res;
+                _playSinceDate.text = startDate.ToString("MMM. dd, yyyy", culture);
             }
             catch(Exception)
             {

@@ -39,8 +39,7 @@ public class BaseTransitionView : MonoBehaviour {
         for (int i = 0; i < 3; i++) {
             if (_parts[i].mesh.vertexCount == 0)
             {
-                string pathStr = path + (i + 1);
-                _parts[i].mesh = Resources.Load<Mesh>(pathStr);
+                _parts[i].mesh = Resources.Load<Mesh>(path + (i + 1));
 
                 if (async) {
                     yield return new WaitForEndOfFrame();
