@@ -528,9 +528,9 @@ namespace Velterel.View
             float length = SoundService.PlayLocalizedSound("Trivia/sfx_Trivia_intro_name");
             yield return new WaitForSeconds(length);
 
-            string animalFullName = MinigameMatchItModel.GetRightAnimalName(_location);
+            string animalName = MinigameMatchItModel.GetRightAnimalName(_location);
 
-            string soundName = _location + "/Names/sfx_name_" + animalFullName;
+            string soundName = _location + "/Names/sfx_name_" + animalName;
             SoundService.PlayLocalizedSound(soundName);
 
             UnlockAllPieces();
