@@ -62,7 +62,7 @@ namespace Velterel.View
 
         private List<Armature> _armatures = new List<Armature>();
         
-        private bool _staredFlyAwayCoroutine;
+        private bool _startedFlyAwayCoroutine;
         
         public override void StartWith(BaseViewUI viewUI, object parameters)
         {
@@ -587,7 +587,7 @@ namespace Velterel.View
             _hintTime = float.MaxValue;
             SimpleTutorialUtil.HideHintIfPresent();
             
-            _staredFlyAwayCoroutine = false;
+            _startedFlyAwayCoroutine = false;
 
             _selectedPiece = piece;
             _selectedPieceRow = rowIndex;
@@ -667,10 +667,10 @@ namespace Velterel.View
                 _piecesToFlyAway[i].transform.DOLocalMove(endPosition, PIECE_FLYAWAY_DURATION)
                         .OnComplete(() =>
                         {
-                            if (!_staredFlyAwayCoroutine) 
+                            if (!_startedFlyAwayCoroutine) 
                             {
                                 StartCoroutine(WaitDispatchSelectedPiece());
-                                _staredFlyAwayCoroutine = true;
+                                _startedFlyAwayCoroutine = true;
                             }
                         });
             }
