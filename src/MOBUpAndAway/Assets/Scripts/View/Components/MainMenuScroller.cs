@@ -366,24 +366,24 @@ namespace Velterel.View.Components
         /// Main logic of MainMenuScroller
         private void Drag(int fingerId, Vector2 touchPosition)
         {
-            Vector3 newTouchPosition        = new Vector2(touchPosition.x - _lastPositions[fingerId].x, 0);
+            Vector3 touchDelta              = new Vector2(touchPosition.x - _lastPositions[fingerId].x, 0);
             SetLastTouchPosition(fingerId, touchPosition);
 
             float curOffset                 = Mathf.Abs(CalculateOffset().x);
             if(curOffset > 0)
             {
-                newTouchPosition           *= Mathf.Clamp((1.0f - curOffset / ViewValues.ViewWidth), 0.0f, 1.0f);
+                touchDelta                 *= Mathf.Clamp((1.0f - curOffset / ViewValues.ViewWidth), 0.0f, 1.0f);
             }
 
-            if(newTouchPosition.magnitude >= 1.0f)
+            if(touchDelta.magnitude >= 1.0f)
             {
                 if (!UseDeviceInput)
                 {
-                    SetContentPosition(_transformContent.localPosition + (Vector3)(newTouchPosition * ViewValues.CameraPixelsToUnits));
+                    SetContentPosition(_transformContent.localPosition + (Vector3)(touchDelta * ViewValues.CameraPixelsToUnits));
                 }
                 else
                 {
-                    SetContentPosition(_transformContent.localPosition + (Vector3)(newTouchPosition * ViewValues.PixelsToUnits));
+                    SetContentPosition(_transformContent.localPosition + (Vector3)(touchDelta * ViewValues.PixelsToUnits));
                 }
             }
         }
@@ -405,15 +405,15 @@ namespace Velterel.View.Components
         private Vector2 CalculateOffset()
         {
             Vector2 offset                  = Vector2.zero;
-            float touch                     = _transformContent.localPosition.x;
+            float contentX                  = _transformContent.localPosition.x;
 
-            if(touch < _xMin)
+            if(contentX < _xMin)
             {
-                offset.x                    = _xMin - touch;
+                offset.x                    = _xMin - contentX;
             }
-            else if(touch > _xMax)
+            else if(contentX > _xMax)
             {
-                offset.x                    = _xMax - touch;
+                offset.x                    = _xMax - contentX;
             }
 
             return offset;

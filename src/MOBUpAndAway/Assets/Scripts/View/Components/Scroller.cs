@@ -264,20 +264,20 @@ namespace Velterel.View.Components
         private void Drag(Vector2 touchPosition)
         {
             /// Calculate current deltaPosition, considering we move in the exact direction
-            Vector3 newTouchPosition        = new Vector2(touchPosition.x - _lastTouchPosition.x, 0);
+            Vector3 touchDelta              = new Vector2(touchPosition.x - _lastTouchPosition.x, 0);
             _lastTouchPosition              = touchPosition;
 
             /// Dump delta according to the offset amount, when offset gets smaller we also get more flexible scroll
             float curOffset                 = Mathf.Abs(CalculateOffset().x);
             if(curOffset > 0)
             {
-                newTouchPosition           *= Mathf.Clamp((1.0f - curOffset / ViewValues.ViewWidth), 0.0f, 1.0f);
+                touchDelta                 *= Mathf.Clamp((1.0f - curOffset / ViewValues.ViewWidth), 0.0f, 1.0f);
             }
 
             /// Offset is valid => apply offset to the content
-            if(newTouchPosition.magnitude >= 1.0f)
+            if(touchDelta.magnitude >= 1.0f)
             {
-                SetContentPosition(_transformContent.localPosition + (Vector3)(newTouchPosition * ViewValues.PixelsToUnits));
+                SetContentPosition(_transformContent.localPosition + (Vector3)(touchDelta * ViewValues.PixelsToUnits));
             }
         }
 
@@ -292,15 +292,15 @@ namespace Velterel.View.Components
         private Vector2 CalculateOffset()
         {
             Vector2 offset                  = Vector2.zero;
-            float touch                     = _transformContent.localPosition.x;
+            float contentX                  = _transformContent.localPosition.x;
 
-            if(touch < _xMin)
+            if(contentX < _xMin)
             {
-                offset.x                    = _xMin - touch;
+                offset.x                    = _xMin - contentX;
             }
-            else if(touch > _xMax)
+            else if(contentX > _xMax)
             {
-                offset.x                    = _xMax - touch;
+                offset.x                    = _xMax - contentX;
             }
 
             return offset;
