@@ -379,11 +379,11 @@ namespace Velterel.View.Components
             {
                 if (!UseDeviceInput)
                 {
-                    SetContentPosition(_transformContent.localPosition + (Vector3)(touchDelta * ViewValues.CameraPixelsToUnits));
+                    SetContentPosition(_transformContent.localPosition + touchDelta * ViewValues.CameraPixelsToUnits);
                 }
                 else
                 {
-                    SetContentPosition(_transformContent.localPosition + (Vector3)(touchDelta * ViewValues.PixelsToUnits));
+                    SetContentPosition(_transformContent.localPosition + touchDelta * ViewValues.PixelsToUnits);
                 }
             }
         }
@@ -398,7 +398,7 @@ namespace Velterel.View.Components
                     _newPosition.x               = _xMax;
                 else if (_newPosition.x < _xMin)
                     _newPosition.x               = _xMin;
-                _transformContent.localPosition  = (Vector3)_newPosition;
+                _transformContent.localPosition  = _newPosition;
             }
         }
         

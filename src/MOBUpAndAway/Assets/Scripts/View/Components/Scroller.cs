@@ -277,7 +277,7 @@ namespace Velterel.View.Components
             /// Offset is valid => apply offset to the content
             if(touchDelta.magnitude >= 1.0f)
             {
-                SetContentPosition(_transformContent.localPosition + (Vector3)(touchDelta * ViewValues.PixelsToUnits));
+                SetContentPosition(_transformContent.localPosition + touchDelta * ViewValues.PixelsToUnits);
             }
         }
 
