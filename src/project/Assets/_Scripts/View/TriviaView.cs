@@ -158,9 +158,9 @@ namespace Velterel.View
                 if (anchor != null)
                 {
                     var t = _animalsAnchors[index].transform;
-                    var token = new Vector3(t.position.x, t.position.y, -5);
-                    SimpleTutorialUtil.ShowHintAnimation(t, token, 1);
-                    SimpleTutorialUtil.PlayTapTutorial(t, token, 1);
+                    var hintPosition = new Vector3(t.position.x, t.position.y, -5);
+                    SimpleTutorialUtil.ShowHintAnimation(t, hintPosition, 1);
+                    SimpleTutorialUtil.PlayTapTutorial(t, hintPosition, 1);
                     if (MinigameTriviaModel.GetGameType() == MinigameTriviaModel.TriviaMinigameType.TriviaMinigameSound)
                         PlayAnimalSound();
                 }
@@ -185,10 +185,10 @@ namespace Velterel.View
                 _pedestals[i].gameObject.SetActive(false);
             }
 
-            int[] ch = pedistalsConfig[count];
-            for (int i = 0; i < ch.Length; i++)
+            int[] pedestalNumbers = pedistalsConfig[count];
+            for (int i = 0; i < pedestalNumbers.Length; i++)
             {
-                _pedestals[ch[i] - 1].gameObject.SetActive(true);
+                _pedestals[pedestalNumbers[i] - 1].gameObject.SetActive(true);
             }
         }
 
@@ -222,7 +222,7 @@ namespace Velterel.View
 
         private IEnumerator ActivateCurrentLocationAnimals(List<string> animals)
         {
-            List<string> _exludeAnimals = new List<string>();
+            List<string> excludedAnimals = new List<string>();
 
             int animalsCount = animals.Count;
             for (int i = 0; i < animalsCount; i++)
@@ -233,7 +233,7 @@ namespace Velterel.View
 
                 ArmatureContainer armatureContainer = _animationsContainers[index].GetComponent<ArmatureContainer>();
                 string animalName = _location + animals[i];
-                bool isExtended = _exludeAnimals.IndexOf(animals[i]) == -1;
+                bool isExtended = excludedAnimals.IndexOf(animals[i]) == -1;
                 CreateAnimal(armatureContainer, animalName, isExtended);
                 _colliders[index].SetData(animals[i]);
 
@@ -297,9 +297,9 @@ namespace Velterel.View
 
         private void AdjustAnimalCollider(ArmatureContainer animal)
         {
-            BoxCollider2D colllider = animal.gameObject.GetComponent<BoxCollider2D>();
-            colllider.offset = animal.Armature.GetLocalBounds().center;
-            colllider.size = animal.Armature.GetLocalBounds().size;
+            BoxCollider2D boxCollider = animal.gameObject.GetComponent<BoxCollider2D>();
+            boxCollider.offset = animal.Armature.GetLocalBounds().center;
+            boxCollider.size = animal.Armature.GetLocalBounds().size;
         }
 
         private void OnAnimalClickedResult(bool correctChoise, string animalName)
