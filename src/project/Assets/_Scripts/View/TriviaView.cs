@@ -103,9 +103,7 @@ namespace Velterel.View
             pedistalsConfig[5] = new int[] { 2, 3, 4, 5, 6 };
             pedistalsConfig[6] = new int[] { 1, 2, 3, 4, 5, 6 };
 
-            Area location = _location;
-
-            ViewUtil.Instantinate<GameObject>(GamePrefabPathes.MiniGames.Trivia.Backgrounds + location, _backgroundContainer, false);
+            ViewUtil.Instantinate<GameObject>(GamePrefabPathes.MiniGames.Trivia.Backgrounds + _location, _backgroundContainer, false);
 
             for (int i = 0; i < _animalsAnchors.Length; i++)
                 _initAnchorsPositions.Add(_animalsAnchors[i].transform.localPosition);
