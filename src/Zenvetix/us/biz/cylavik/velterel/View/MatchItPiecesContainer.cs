@@ -8,11 +8,11 @@ public class MatchItPiecesContainer : MonoBehaviour {
 
 	[SerializeField] private List<float> _containersYCoords;
 
-	List<Vector3> _layersZ = new List<Vector3>();
+	List<Vector3> _startPositions = new List<Vector3>();
 
 	private void Start() {
 		for (int i = 0; i < _parents.Count; i++) {
-			_layersZ.Add(_parents[i].transform.localPosition);
+			_startPositions.Add(_parents[i].transform.localPosition);
 		}
 	}
 
@@ -35,7 +35,7 @@ public class MatchItPiecesContainer : MonoBehaviour {
 
 	public void ReturnContainersToOriginalZ() {
 		for (int i = 0; i < _parents.Count; i++) {
-			_parents[i].transform.localPosition = _layersZ[i];
+			_parents[i].transform.localPosition = _startPositions[i];
 		}
 	}
 }
