@@ -40,8 +40,8 @@ namespace Velterel.MusicalSubviews
 		private void CreateLightObject()
 		{
 			this._mesh = new Mesh();
-			GameObject onj = ViewUtil.CreateSimpleMesh("Light", this._mesh);
-			onj.transform.SetParent(transform, false);
+			GameObject lightObject = ViewUtil.CreateSimpleMesh("Light", this._mesh);
+			lightObject.transform.SetParent(transform, false);
 		}
 
 		private void UpdateMesh(float offsetX)
