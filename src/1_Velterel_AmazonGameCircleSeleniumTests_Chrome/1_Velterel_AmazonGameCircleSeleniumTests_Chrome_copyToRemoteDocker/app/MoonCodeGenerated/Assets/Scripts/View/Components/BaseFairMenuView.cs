@@ -30,7 +30,7 @@ namespace Velterel.View
         [SerializeField] private List<Transform> _minigamesLockedOverlays;
         [SerializeField] private List<GameObject> _animalsToHide;
 
-        private List<int> _actiatedAnimalsIndexes = new List<int>();
+        private List<int> _activatedAnimalsIndexes = new List<int>();
 
         private int _currentPositionIndex;
 
@@ -248,7 +248,7 @@ namespace Velterel.View
 
         private IEnumerator ActivateCurrentLocationAnimals()
         {
-            if (_actiatedAnimalsIndexes.Contains(_currentPositionIndex))
+            if (_activatedAnimalsIndexes.Contains(_currentPositionIndex))
             {
                 yield break;
             }
@@ -294,7 +294,7 @@ namespace Velterel.View
                 }
             }
 
-            _actiatedAnimalsIndexes.Add(_currentPositionIndex);
+            _activatedAnimalsIndexes.Add(_currentPositionIndex);
 
             if (_onAnimalsCreated != null)
             {
