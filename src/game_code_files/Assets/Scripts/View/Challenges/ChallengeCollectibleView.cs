@@ -38,16 +38,16 @@ namespace Velterel.View
 			_viewUI.SetBackButtonVisibility(false);
 			SetEventHandlers();
 
-			ScreensEventPayloads.OpenChallengeCollectible challengeCollectibleGO = parameters as ScreensEventPayloads.OpenChallengeCollectible;
-			_area = challengeCollectibleGO.AreaID;
-			_collectible = challengeCollectibleGO.Collectible;
-			_isFreeGift = challengeCollectibleGO.FromFreeGift;
+			ScreensEventPayloads.OpenChallengeCollectible payload = parameters as ScreensEventPayloads.OpenChallengeCollectible;
+			_area = payload.AreaID;
+			_collectible = payload.Collectible;
+			_isFreeGift = payload.FromFreeGift;
 			_viewUI.CloseOnBack = _isFreeGift;
 
 			_animalPreview.SetActive(false);
 			ShowPhotoButton(BoneAnimations.Names.Snapshot);
 
-			if(challengeCollectibleGO.FromFreeGift == true)
+			if(payload.FromFreeGift == true)
 			{
 				this.transform.localScale = new Vector3(1.5f, 1.5f, 1);
 				this.Invoke("AddBlocker", 0.2f);
