@@ -113,11 +113,11 @@ namespace Velterel.View.Components.BonusPanelManagers
 		}
 
 		private void AddSubCircle(float radius, Transform parent, Vector3 localPosition,
-		                          List<Mesh> _meshes)
+		                          List<Mesh> meshes)
 		{
 			Mesh mesh = MeshUtil.CreateCircleMesh(radius, 32);
 			CreateCircleWith(mesh, parent, localPosition);
-			_meshes.Add(mesh);
+			meshes.Add(mesh);
 		}
 
 		private void CreateCircleWith(Mesh mesh, Transform parent, Vector3 localPosition)
