@@ -291,10 +291,10 @@ namespace Velterel.View
 
 		void UpdadeButtonsActivity()
 		{
-			bool defaultModeSwitcher = currentUIMode != GRID_MODE;
-			gridButton.SetActive(defaultModeSwitcher);
-			homeButton.SetActive(defaultModeSwitcher);
-			backButton.SetActive(!defaultModeSwitcher);
+			bool isDefaultMode = currentUIMode != GRID_MODE;
+			gridButton.SetActive(isDefaultMode);
+			homeButton.SetActive(isDefaultMode);
+			backButton.SetActive(!isDefaultMode);
 		}
 		
 		private void EnableButtonsInteractable()
