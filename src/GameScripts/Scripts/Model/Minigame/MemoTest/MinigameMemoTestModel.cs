@@ -247,10 +247,10 @@ namespace Velterel.Model
             while(iterator > 0 && j > 0)
             {
                 iterator--;
-                int eggIndex = UnityEngine.Random.Range(0, piecesCount - 1);
-                if(pieces[eggIndex] == null)
+                int pieceIndex = UnityEngine.Random.Range(0, piecesCount - 1);
+                if(pieces[pieceIndex] == null)
                 {
-                    pieces[eggIndex] = animals[j - 1];
+                    pieces[pieceIndex] = animals[j - 1];
                     j--;
                 }
             }
