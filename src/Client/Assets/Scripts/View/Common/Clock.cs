@@ -13,7 +13,7 @@ namespace Velterel.View
         private Transform _minutesHand;
         private Transform _secondsHand;
 
-        private float _lastTime = -3.4028235E+38f;
+        private float _lastTime = float.MinValue;
 
         private const float RadiusSmall = 0.68f;
         private const float RadiusBig = 0.9f;
