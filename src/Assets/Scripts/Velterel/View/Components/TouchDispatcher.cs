@@ -103,9 +103,9 @@ namespace Velterel.View.Components
             }
 		}
 
-        protected virtual bool CheckCollision(Vector3 screenPosition)
+        protected virtual bool CheckCollision(Vector3 worldPosition)
         {
-            return ColliderUtil.OverlapPointWithBlocking(_collider2D, screenPosition);
+            return ColliderUtil.OverlapPointWithBlocking(_collider2D, worldPosition);
         }
 
         public void SetData(object data)

@@ -8,9 +8,9 @@ namespace Velterel.View.Components
     {
         #region PRIVATE_METHODS
 
-        protected override bool CheckCollision(Vector3 screenPosition)
+        protected override bool CheckCollision(Vector3 worldPosition)
         {
-            return ColliderUtil.WasClickOnCollider(_collider2D, screenPosition);
+            return ColliderUtil.WasClickOnCollider(_collider2D, worldPosition);
         }
 
         #endregion

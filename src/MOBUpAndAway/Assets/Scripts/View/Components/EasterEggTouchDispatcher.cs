@@ -8,9 +8,9 @@ namespace Velterel.View.Components
     {
         #region PRIVATE_METHODS
 
-        protected override bool CheckCollision(Vector3 screenPosition)
+        protected override bool CheckCollision(Vector3 worldPosition)
         {
-            return CheckClickOnEasterEgg(_collider2D, screenPosition);
+            return CheckClickOnEasterEgg(_collider2D, worldPosition);
         }
 
         private bool CheckClickOnEasterEgg(Collider2D collider2D, Vector3 worldPoint)
