@@ -339,11 +339,6 @@ public class BaseAreaAnimals : MonoBehaviour
         }
     }
 
-    string AnimalIdleSoundPath()
-    {
-        return AnimalIdleSoundPath(_areaView.GetCurrentAnimalName());
-    }
-
     private string AnimalIdleSoundPath(string animalName)
     {
         return string.Format("AnimalsSFX/" + _currentAreaID + "/sfx_{0}_{1}_Idle", _currentAreaID, animalName);
