@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using strange.extensions.dispatcher.eventdispatcher.api;
+using UnityEngine;
 using UnityEngine.UI;
 using Velterel.Controller;
 using Velterel.Model;
@@ -17,8 +18,9 @@ namespace Velterel.Tests
 
         // A first launch as a user goes through it: the cover's tap; a language without its voice-over pack asks
         // for the internet, which is not here; English is chosen and confirmed; two kids are added (a one-letter name
-        // is not taken), one is removed through the confirm popup, and the other one is chosen. The main menu is
-        // asked for, and the next run reads the language and the kid back and goes straight to the menu.
+        // is not taken), the back key while the confirm popup fades in cancels it, one is removed through the confirm
+        // popup, and the other one is chosen. The main menu is asked for, and the next run reads the language and the
+        // kid back and goes straight to the menu.
         [Fact]
         public void FirstLaunchConfirmsALanguageAddsAndRemovesKidsAndTheNextRunGoesStraightToTheMenu()
         {
@@ -55,6 +57,15 @@ namespace Velterel.Tests
                 AddKid(game, choose, "Ben", 6);
                 var users = choose.transform.Find("Users/ScrollView/Viewport/Content").GetComponentsInChildren<UserItem>();
                 Assert.Equal(new[] { "Ana", "Ben" }, users.Select(u => u.User.Name));
+
+                game.Tap(users[1], "ButtonRemove");
+                while (GameHost.Find<ConfirmPopup>() == null)
+                    game.Frames();
+                game.Frames(2);
+                Input.PressKey(KeyCode.Escape);
+                game.Seconds(1);
+                Assert.Null(GameHost.Find<ConfirmPopup>());
+                Assert.Equal(2, game.Get<IUsersModel>().GetUsers().Count());
 
                 game.Tap(users[1], "ButtonRemove");
                 game.Seconds(1);

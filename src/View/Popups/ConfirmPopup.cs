@@ -15,6 +15,7 @@ namespace Velterel.View.Popups
 		[SerializeField] private Text _textDoShadow;
 
         private PopupType _popupType;
+        private bool _closing;
 		private Action<PopupType, object> _onFinish = (type, result) => {};
 
 		void IPopup.Show(PopupType type, Transform gamePopupsRoot, Action<PopupType, object> OnFinish, object extraData)
@@ -31,6 +32,11 @@ namespace Velterel.View.Popups
 
 		bool IClosable.Close()
 		{
+			if (!_closing)
+			{
+				_closing = true;
+				StartCoroutine(FinishCoroutine(false));
+			}
 			return true;
 		}
 
@@ -54,6 +60,7 @@ namespace Velterel.View.Popups
 		
 		private void Finish(bool result)
 		{
+			_closing = true;
             PopupSystem.Instance.RemovePopup(this);
             StartCoroutine(FinishCoroutine(result));
         }
