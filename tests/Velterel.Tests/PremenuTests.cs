@@ -59,9 +59,7 @@ namespace Velterel.Tests
                 Assert.Equal(new[] { "Ana", "Ben" }, users.Select(u => u.User.Name));
 
                 game.Tap(users[1], "ButtonRemove");
-                while (GameHost.Find<ConfirmPopup>() == null)
-                    game.Frames();
-                game.Frames(2);
+                game.Seconds(0.4f);
                 Input.PressKey(KeyCode.Escape);
                 game.Seconds(1);
                 Assert.Null(GameHost.Find<ConfirmPopup>());
